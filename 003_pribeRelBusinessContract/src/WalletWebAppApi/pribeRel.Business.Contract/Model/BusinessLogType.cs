@@ -1,0 +1,8 @@
+namespace pribeRel.Business.Contract.Model
+{
+    public enum BusinessLogType
+    {
+        Application
+    }
+
+}

@@ -1,0 +1,9 @@
+namespace pribeRel.Business.Contract.Model
+{
+    public enum InboundEventType
+    {
+        AuthenticationRequired,
+        CredentialRenewalRequired,
+        CredentialBoundToDevice
+    }
+}

@@ -1,0 +1,11 @@
+namespace pribeRel.Business.Contract.Model
+{
+    public enum LinkingProcessStatus
+    {
+        Idle,
+        Pending,
+        Success,
+        Cancelled,
+        Failure
+    }
+}

@@ -1,0 +1,10 @@
+namespace pribeRel.Business.Contract.Model
+{
+    public enum OutboundEventType
+    {
+        AuthenticationAccepted,
+        AuthenticationRejected,
+        StepUpCompleted,
+        StepUpCancelled
+    }
+}

@@ -1,0 +1,7 @@
+namespace pribeRel.Business.Contract.Model
+{
+    public enum TaskReason
+    {
+        Linking
+    }
+}

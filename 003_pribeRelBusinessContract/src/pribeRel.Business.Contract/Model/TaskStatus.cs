@@ -1,0 +1,12 @@
+namespace pribeRel.Business.Contract.Model
+{
+    public enum TaskStatus
+    {
+        Submitted,
+        Pending,
+        TechnicalError,
+        Failed,
+        Timeout,
+        Verified
+    }
+}

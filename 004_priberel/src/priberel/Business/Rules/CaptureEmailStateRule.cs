@@ -1,0 +1,17 @@
+using pribeRel.Business.Contract;
+using pribeRel.Business.Specification.Link;
+using pribeRel.Services.Uri.Contract;
+
+namespace pribeRel.Business.Rules
+{
+    public class CaptureEmailStateRule : Rule
+    {
+        public CaptureEmailStateRule(IUriService uriService) :
+            base(
+                BusinessState.CaptureEmailState,
+                new EmailLinkSpecification(uriService)
+            )
+        {
+        }
+    }
+}

@@ -1,0 +1,17 @@
+using pribeRel.Business.Contract;
+using pribeRel.Business.Specification.Link.Identity;
+using pribeRel.Services.Uri.Contract;
+
+namespace pribeRel.Business.Rules
+{
+    public class DriverLicenceStateRule : Rule
+    {
+        public DriverLicenceStateRule(IUriService uriService) :
+            base(
+                BusinessState.DriverLicenceState,
+                new DriverLicenceLinkSpecification(uriService)
+            )
+        {
+        }
+    }
+}

@@ -1,0 +1,17 @@
+using pribeRel.Business.Contract;
+using pribeRel.Business.Specification.Link.Linking;
+using pribeRel.Services.Uri.Contract;
+
+namespace pribeRel.Business.Rules
+{
+    public class LinkingStateRule : Rule
+    {
+        public LinkingStateRule(IUriService uriService) :
+            base(
+                BusinessState.LinkIdState,
+                new LinkingProcessLinkSpecification(uriService)
+            )
+        {
+        }
+    }
+}

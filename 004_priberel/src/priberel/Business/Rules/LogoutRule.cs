@@ -1,0 +1,16 @@
+using pribeRel.Business.Contract;
+using pribeRel.Business.Specification;
+
+namespace pribeRel.Business.Rules
+{
+    public class LogoutRule : Rule
+    {
+        public LogoutRule() :
+            base(
+                BusinessState.LoggedOutState,
+                new AuthenticationExpiredSpecification()
+            )
+        {
+        }
+    }
+}

@@ -1,0 +1,18 @@
+using pribeRel.Business.Contract;
+using pribeRel.Business.Specification.Link;
+using pribeRel.Services.Uri.Contract;
+
+namespace pribeRel.Business.Rules
+{
+    public class PersonalDetailsStateRule : Rule
+    {
+        public PersonalDetailsStateRule(IUriService uriService) :
+            base(
+                BusinessState.PersonalDetailsState,
+                // capture Personal Details link
+                new PersonalDetailsLinkSpecification(uriService)
+            )
+        {
+        }
+    }
+}

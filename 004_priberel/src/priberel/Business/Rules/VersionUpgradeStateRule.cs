@@ -1,0 +1,16 @@
+using pribeRel.Business.Contract;
+using pribeRel.Business.Specification;
+
+namespace pribeRel.Business.Rules
+{
+    public class VersionUpgradeStateRule : Rule
+    {
+        public VersionUpgradeStateRule() :
+            base(
+                BusinessState.RequiredVersionUpgradeState,
+                new VersionUpgradeSpecification()
+            )
+        {
+        }
+    }
+}

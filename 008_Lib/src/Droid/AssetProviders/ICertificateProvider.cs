@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace pribeRel.Droid.AssetProviders
+{
+    public interface ICertificateProvider
+    {
+        IEnumerable<int> GetResourceIDs();
+    }
+}

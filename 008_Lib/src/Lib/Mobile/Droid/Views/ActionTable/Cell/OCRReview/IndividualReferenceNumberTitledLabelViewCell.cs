@@ -1,0 +1,14 @@
+using Android.Views;
+using pribeRel.Droid.Steps;
+using pribeRel.Droid.Steps.OCRReview;
+
+namespace pribeRel.Droid.Views.ActionTable.Cell.OCRReview
+{
+    public class IndividualReferenceNumberTitledLabelViewCell : OCRReviewInputViewHolder
+    {
+        public IndividualReferenceNumberTitledLabelViewCell(IStepActivity stepActivity, ViewGroup parent)
+        : base(stepActivity, LayoutInflater.From(parent.Context).Inflate(Resource.Layout.TableViewCell_OCRReviewTitledLabel_IndividualReferenceNumber, parent, false))
+        {
+        }
+    }
+}

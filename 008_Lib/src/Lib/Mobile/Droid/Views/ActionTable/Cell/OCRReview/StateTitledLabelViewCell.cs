@@ -1,0 +1,13 @@
+using Android.Content;
+using Android.Views;
+using pribeRel.Droid.Steps;
+using pribeRel.Droid.Steps.OCRReview;
+
+namespace pribeRel.Droid.Views.ActionTable.Cell.OCRReview
+{
+    public class StateTitledLabelViewCell : OCRReviewInputViewHolder
+    {
+        public StateTitledLabelViewCell(IStepActivity context, ViewGroup parent)
+        : base(context, LayoutInflater.From(parent.Context).Inflate(Resource.Layout.TableViewCell_OCRReviewTitledLabel_State, parent, false)) { }
+    }
+}

@@ -1,0 +1,15 @@
+using pribeRel.Services.SoftwareKeyboard;
+using pribeRel.Events.Keyboard;
+
+namespace pribeRel.Droid.Events.Keyboard
+{
+    public class SoftwareKeyboardServiceBase : ISoftwareKeyboardService
+    {
+        public virtual event SoftwareKeyboardEventHandler Visible;
+
+        public void InvokeKeyboardVisibility(SoftwareKeyboardEventArgs args)
+        {
+            Visible?.Invoke(this, args);
+        }
+    }
+}

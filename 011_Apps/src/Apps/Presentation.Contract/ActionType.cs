@@ -1,0 +1,11 @@
+namespace pribeRel.Presentation.Contract
+{
+    public enum ActionType
+    {
+        Clone,
+        Next,
+        Cancel,
+        Previous,
+        Browse,
+    }
+}

@@ -1,0 +1,11 @@
+namespace pribeRel.Presentation.Contract
+{
+    public enum BiometricType
+    {
+        Touch,
+        Face,
+        FingerPrint,
+        Generic,
+        None,
+    }
+}

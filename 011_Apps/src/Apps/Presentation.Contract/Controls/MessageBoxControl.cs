@@ -1,0 +1,8 @@
+namespace pribeRel.Presentation.Contract.Controls
+{
+    public enum MessageBoxControlType
+    {
+        None,
+        IpLevel,
+    }
+}

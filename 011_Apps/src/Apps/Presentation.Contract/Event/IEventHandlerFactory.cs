@@ -1,0 +1,9 @@
+using pribeRel.Business.Contract.Model;
+
+namespace pribeRel.Presentation.Contract.Event
+{
+    public interface IEventHandlerFactory
+    {
+        IEventHandler GetEventHandler(InboundEventModel inboundEventModel);
+    }
+}

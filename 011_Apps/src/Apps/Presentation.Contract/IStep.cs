@@ -1,0 +1,8 @@
+namespace pribeRel.Presentation.Contract
+{
+    public interface IStep
+    {
+        IViewModel ViewModel { get; }
+        void RefreshViewModel();
+    }
+}

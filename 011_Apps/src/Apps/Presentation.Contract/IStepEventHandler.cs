@@ -1,0 +1,7 @@
+namespace pribeRel.Presentation.Contract
+{
+    public interface IStepEventHandler
+    {
+        bool StepHandlesEvents(IStep step);
+    }
+}

@@ -1,0 +1,7 @@
+namespace pribeRel.Presentation.Contract
+{
+    public interface ITokenRegistrationManager
+    {
+         void HandleTokenChanged();
+    }
+}

@@ -1,0 +1,9 @@
+namespace pribeRel.Presentation.Contract
+{
+    public enum ImageType
+    {
+        JPG,
+        PNG,
+        BMP,
+    }
+}

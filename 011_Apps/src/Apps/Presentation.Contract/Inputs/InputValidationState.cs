@@ -1,0 +1,9 @@
+namespace pribeRel.Presentation.Contract.Inputs
+{
+    public enum ValidationState
+    {
+        Invalid,
+        NotValidated,
+        Valid,
+    }
+}

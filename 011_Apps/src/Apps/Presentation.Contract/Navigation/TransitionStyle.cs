@@ -1,0 +1,15 @@
+namespace pribeRel.Presentation.Contract.Navigation
+{
+    public enum TransitionStyle
+    {
+        SlideUp,
+        SlideDown,
+        SlideRightIn,
+        SlideLeftIn,
+        SlideRightOut,
+        SlideLeftOut,
+        FadeIn,
+        FadeOut,
+        None
+    }
+}

@@ -1,0 +1,8 @@
+namespace pribeRel.Presentation.Contract
+{
+    public enum RuntimeType
+    {
+        iOS,
+        Android
+    }
+}

@@ -1,0 +1,9 @@
+namespace pribeRel.Presentation.Contract.Steps.AccountSetup
+{
+    public enum AccountSetupAction
+    {
+        Register,
+        Recover,
+        Help
+    }
+}

@@ -1,0 +1,9 @@
+namespace pribeRel.Presentation.Contract.Steps.AccountSetup
+{
+    public interface IAccountSetupStep : IStep
+    {
+        void OnRegisterClicked();
+        void OnRecoverClicked();
+        void OnExistingAccountClicked();
+    }
+}

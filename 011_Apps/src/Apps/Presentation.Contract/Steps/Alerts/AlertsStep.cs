@@ -1,0 +1,9 @@
+namespace pribeRel.Presentation.Contract.Steps.Alerts
+{
+    public enum AlertIconType
+    {
+        Information,
+        Warning,
+        Success,
+    }
+}

@@ -1,0 +1,9 @@
+namespace pribeRel.Presentation.Contract.Steps.Authenticate
+{
+    public enum AuthenticateAction
+    {
+        Biometric,
+        Password,
+        ForgottenPassword,
+    }
+}

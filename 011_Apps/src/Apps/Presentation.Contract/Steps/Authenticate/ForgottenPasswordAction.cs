@@ -1,0 +1,8 @@
+namespace pribeRel.Presentation.Contract.Steps.Authenticate
+{
+    public enum ForgottenPasswordAction
+    {
+        Continue,
+        Cancel,
+    }
+}

@@ -1,0 +1,7 @@
+namespace pribeRel.Presentation.Contract.Steps.Authenticate
+{
+    public interface ILoginStep : IStep
+    {
+        void OnLogin();
+    }
+}

@@ -1,0 +1,7 @@
+namespace pribeRel.Presentation.Contract.Steps.Authenticate
+{
+    public enum LoginAction
+    {
+        Login,
+    }
+}

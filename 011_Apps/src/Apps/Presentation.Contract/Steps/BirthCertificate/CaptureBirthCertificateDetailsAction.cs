@@ -1,0 +1,9 @@
+namespace pribeRel.Presentation.Contract.Steps.BirthCertificate
+{
+    public enum CaptureBirthCertificateDetailsAction
+    {
+        Submit,
+        Back,
+        Help
+    }
+}

@@ -1,0 +1,9 @@
+namespace pribeRel.Presentation.Contract.Steps.BirthCertificate
+{
+    public interface ICaptureBirthCertificateDetailsStep : IStep
+    {
+        void OnBack();
+        void OnBrowseClicked();
+        void OnSubmit();
+    }
+}

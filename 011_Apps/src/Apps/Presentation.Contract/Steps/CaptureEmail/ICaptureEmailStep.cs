@@ -1,0 +1,7 @@
+namespace pribeRel.Presentation.Contract.Steps.CaptureEmail
+{
+    public interface ICaptureEmailStep : IStep
+    {
+        void OnNextClicked();
+    }
+}

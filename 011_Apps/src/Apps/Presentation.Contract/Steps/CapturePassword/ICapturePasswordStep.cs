@@ -1,0 +1,7 @@
+namespace pribeRel.Presentation.Contract.Steps.CapturePassword
+{
+    public interface ICapturePasswordStep : IStep
+    {
+        void OnCreateCredential();
+    }
+}

@@ -1,0 +1,7 @@
+namespace pribeRel.Presentation.Contract.Steps.DocumentIdentitySuccess
+{
+    public interface IDocumentIdentitySuccessStep : IStep
+    {
+        void OnNext();
+    }
+}

@@ -1,0 +1,9 @@
+using GalaSoft.MvvmLight.Command;
+
+namespace pribeRel.Presentation.Contract.Steps
+{
+    public interface IStepActionableLabelItem
+    {
+        RelayCommand TapCommand { get; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace pribeRel.Presentation.Contract.Steps
+{
+    public interface IStepSectionActionItem : IStepSection
+    {
+        StepSectionActionControl<string> ActionTitle { get; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace pribeRel.Presentation.Contract.Steps
+{
+    public interface IStepSectionSwitchItem: IStepSectionItem
+    {
+        StepSectionActionControl<bool> Selected { get; set; }
+    }
+}

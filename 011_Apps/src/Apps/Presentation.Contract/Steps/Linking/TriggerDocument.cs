@@ -1,0 +1,7 @@
+namespace pribeRel.Presentation.Contract.Steps.Linking
+{
+    public enum TriggerDocument
+    {
+        Passport, Medicare, DriverLicence, BirthCertificate, AustralianVisa, ImmiCard, CitizenshipCertificate
+    }
+}

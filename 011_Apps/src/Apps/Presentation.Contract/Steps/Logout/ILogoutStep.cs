@@ -1,0 +1,7 @@
+namespace pribeRel.Presentation.Contract.Steps.Logout
+{
+    public interface ILogoutStep : IStep
+    {
+        void OnLogin();
+    }
+}

@@ -1,0 +1,16 @@
+namespace pribeRel.Presentation.Contract.Steps.OnBoarding
+{
+    public interface IOnBoardingStep : IStep
+    {
+        void OnNextClicked();
+        void OnCloseClicked();
+    }
+
+    public enum OnBoardingStepScreens
+    {
+        WhatIsPribeRel,
+        BeforeYouStart,
+        SignUpEmail,
+        LoginSecurely
+    }
+}

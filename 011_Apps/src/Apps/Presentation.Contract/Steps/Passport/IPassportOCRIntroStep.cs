@@ -1,0 +1,9 @@
+namespace pribeRel.Presentation.Contract.Steps.Passport
+{
+    public interface IPassportOCRIntroStep : IStep
+    {
+        void OnEnterManually();
+        void OnPerformScan();
+        void OnPreviousAsync();
+    }
+}

@@ -1,0 +1,7 @@
+namespace pribeRel.Presentation.Contract.Steps.RecoverableDeadEnd
+{
+    public interface IRecoverableDeadEndStep : IStep
+    {
+        void OnNext();
+    }
+}

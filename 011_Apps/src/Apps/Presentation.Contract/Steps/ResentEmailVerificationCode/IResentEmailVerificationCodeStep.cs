@@ -1,0 +1,7 @@
+namespace pribeRel.Presentation.Contract.Steps.ResentEmailVerificationCode
+{
+    public interface IResentEmailVerificationCodeStep : IStep
+    {
+        void Dismiss();
+    }
+}

@@ -1,0 +1,8 @@
+namespace pribeRel.Presentation.Contract.Steps
+{
+    public enum StepSectionLabelLayout
+    {
+        Horizontal,
+        Vertical,
+    }
+}

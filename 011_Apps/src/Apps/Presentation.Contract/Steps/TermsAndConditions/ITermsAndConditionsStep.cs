@@ -1,0 +1,8 @@
+namespace pribeRel.Presentation.Contract.Steps.TermsAndConditions
+{
+    public interface ITermsAndConditionsStep : IStep
+    {
+        void OnAccept();
+        void OnReject();
+    }
+}

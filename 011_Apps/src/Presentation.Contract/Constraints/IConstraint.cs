@@ -1,0 +1,9 @@
+namespace pribeRel.Presentation.Contract.Constraints
+{
+    public interface IConstraint
+    {
+        ConstraintType Type { get; }
+
+        ConstraintValidationResult IsSatisfied(object value);
+    }
+}

@@ -1,0 +1,9 @@
+namespace pribeRel.Presentation.Contract.Steps.AccountDetails
+{
+    public class ChangeEmailStepSectionHeader : StepSection
+    {
+        public ChangeEmailStepSectionHeader() : base()
+        {
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace pribeRel.Presentation.Contract.Steps.AccountDetails
+{
+    public class IdentityDetailsStepSectionHeader : StepSection
+    {
+        public IdentityDetailsStepSectionHeader() : base()
+        {
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace pribeRel.Presentation.Contract.Steps.AccountDetails
+{
+    public class VerifyAdditionalDocumentsStepSectionHeader : StepSection
+    {
+        public VerifyAdditionalDocumentsStepSectionHeader() : base()
+        {
+        }
+    }
+}

@@ -1,0 +1,56 @@
+using System;
+using System.Collections.Generic;
+using System.Text.RegularExpressions;
+using pribeRel.Presentation.Contract.Constraints;
+
+namespace pribeRel.Presentation.Contract.Inputs
+{
+    public class MarriageCertificateSecondaryGivenNameInput : TextInput
+    {
+        private const string Pattern = @"^(?! )[A-Za-z0-9 '-]*$";
+        private const string RequiredFieldMessage = "This field is required";
+        private const string ErrorMessage = "This field is invalid";
+
+        private readonly Func<string> _stateProvider;
+
+        public override string Value
+        {
+            get { return base.Value?.Replace("’", "'"); }
+            set { base.Value = value; }
+        }
+
+        private int MaxLength => _stateProvider() == StatesEnum.VIC.ToString() ? 80 : 60;
+
+        private int MinLength => _stateProvider() == StatesEnum.QLD.ToString() || _stateProvider() == StatesEnum.TAS.ToString() ? 1 : 0;
+
+        private bool Mandatory => _stateProvider() == StatesEnum.QLD.ToString() || _stateProvider() == StatesEnum.TAS.ToString();
+
+        public MarriageCertificateSecondaryGivenNameInput(string label, string locatorId, Func<string> stateProvider)
+            : base(label, locatorId, InputMetaData.GivenName, true)
+        {
+            _stateProvider = stateProvider;
+            SetupConstraints();
+        }
+
+        public void SetupConstraints()
+        {
+            var constraints = new List<IConstraint>();
+
+            if (Mandatory)
+            {
+                constraints.Add(new MandatoryConstraint(RequiredFieldMessage));
+            }
+
+            constraints.Add(new MinLengthConstraint(MinLength, RequiredFieldMessage));
+            constraints.Add(new MaxLengthConstraint(MaxLength, ErrorMessage));
+            constraints.Add(new RegexConstraint(new Regex(Pattern), ErrorMessage));
+
+            Constraints = constraints;
+        }
+
+        public override void FromString(string value)
+        {
+            Value = value;
+        }
+    }
+}

@@ -1,0 +1,31 @@
+using System.Collections.Generic;
+using pribeRel.Presentation.Contract.Constraints;
+
+namespace pribeRel.Presentation.Contract.Inputs
+{
+    public class MarriageCertificateStateInput : MultipleChoiceInput<string>
+    {
+        private static readonly List<string> options = new List<string>
+        {
+            StatesEnum.ACT.ToString(),
+            StatesEnum.NSW.ToString(),
+            StatesEnum.NT.ToString(),
+            StatesEnum.QLD.ToString(),
+            StatesEnum.SA.ToString(),
+            StatesEnum.TAS.ToString(),
+            StatesEnum.VIC.ToString(),
+            StatesEnum.WA.ToString()
+        };
+
+        public MarriageCertificateStateInput(string label, string locatorId, 
+            InputMetaData metadata = InputMetaData.MarriageCertificateState)
+            : base(label, locatorId, options, true, metadata)
+        {
+        }
+
+        public override void FromString(string value)
+        {
+            Value = value;
+        }
+    }
+}

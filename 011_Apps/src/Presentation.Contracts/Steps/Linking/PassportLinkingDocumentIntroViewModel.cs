@@ -1,0 +1,18 @@
+using System.Collections.Generic;
+using pribeRel.Presentation.Contract.Controls;
+using pribeRel.Presentation.Contract.Steps.Dashboard.Document;
+
+namespace pribeRel.Presentation.Contract.Steps.Linking
+{
+    public class PassportLinkingDocumentIntroViewModel : LinkingDocumentIntroViewModel
+    {
+        public override LabelControl ProposedNameTitle { get; }
+
+        public PassportLinkingDocumentIntroViewModel(INavigationMediator navigationMediator,
+            LinkingDocumentIntroStep step, IEnumerable<IDocument> documents,
+            NameChangeContext nameChangeContext) : base(navigationMediator, step, documents, nameChangeContext)
+        {
+            ProposedNameTitle = new LabelControl("Your passport name is", ProposedNameTitleLocatorId);
+        }
+    }
+}

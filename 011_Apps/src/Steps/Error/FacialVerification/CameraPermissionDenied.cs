@@ -1,0 +1,9 @@
+namespace pribeRel.Presentation.Contract.Steps.FacialVerification
+{
+    public class CameraPermissionDenied : RecoverableLivenessErrorDetails
+    {
+        public CameraPermissionDenied() : base(LivenessCodes.LIV000006.ToString())
+        {
+        }
+    }
+}

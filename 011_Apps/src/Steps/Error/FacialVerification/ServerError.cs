@@ -1,0 +1,9 @@
+namespace pribeRel.Presentation.Contract.Steps.FacialVerification
+{
+    public class ServerError : RecoverableLivenessErrorDetails
+    {
+        public ServerError() : base(LivenessCodes.LIV000007.ToString())
+        {
+        }
+    }
+}

@@ -1,0 +1,11 @@
+namespace pribeRel.Presentation.Contract.Steps.AccountDetails
+{
+    public enum AccountDetailsAction
+    {
+        DriverLicence,
+        Passport,
+        Medicare,
+        FVS,
+        SupportedServices
+    }
+}

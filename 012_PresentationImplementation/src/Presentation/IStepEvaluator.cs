@@ -1,0 +1,9 @@
+using pribeRel.Presentation.States;
+
+namespace pribeRel.Presentation
+{
+    public interface IStepEvaluator
+    {
+        bool IsValidState(IState state);
+    }
+}

@@ -1,0 +1,8 @@
+namespace pribeRel.Presentation
+{
+    enum NavigationScopeState
+    {
+        Started,
+        Complete
+    }
+}

@@ -1,0 +1,15 @@
+using pribeRel.Presentation.Contract;
+using pribeRel.Presentation.Contract.Steps.Dashboard;
+using pribeRel.Business.Contract.Common.Application;
+using pribeRel.Business.Contract.Common.Process;
+using pribeRel.Presentation.States.Dashboard;
+
+namespace pribeRel.Presentation.Steps.Dashboard
+{
+    public class DashboardActionableStep : BaseDashboardActionableStep
+    {
+        public DashboardActionableStep(DashboardState state, INavigationMediator navigationMediator, IApplication application) : base(state, navigationMediator, application)
+        {
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace pribeRel.Services.Cache.Contract
+{
+    public enum CacheState
+    {
+        Invalid, Expired, Missing, Current
+    }
+}

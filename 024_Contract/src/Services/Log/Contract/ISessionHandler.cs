@@ -1,0 +1,7 @@
+namespace pribeRel.Services.Log.Contract
+{
+    public interface ISessionHandler
+    {
+        string SessionId { get; }
+    }
+}
