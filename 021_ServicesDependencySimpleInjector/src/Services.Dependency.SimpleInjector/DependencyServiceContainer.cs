@@ -2,6 +2,7 @@ using System;
 using pribeRel.Services.Dependency.Contract;
 using SimpleInjector;
 using SimpleInjector.Advanced;
+using Scope = pribeRel.Services.Dependency.Contract.Scope;
 
 namespace pribeRel.Services.Dependency.SimpleInjector {
     public class DependencyServiceContainer : IDependencyService {

@@ -119,8 +119,8 @@ namespace pribeRel.Services.Http.Mock
         {
             if (TransportCertificateInvalid)
             {
-                throw new CodedException(HttpExceptionCodes.InvalidServerCertificateException.ToString(), "",
-                    HttpExceptionCodes.InvalidServerCertificateException.GetDescription());
+                throw new CodedException(HttpExceptionCodes.CER000001.ToString(), "",
+                    HttpExceptionCodes.CER000001.GetDescription());
             }
 
             ScenariosLocation scenariosLocation = null;
@@ -243,8 +243,8 @@ namespace pribeRel.Services.Http.Mock
                 var code = message.StatusCode;
                 if (code.ToString().Equals("0"))
                 {
-                    var errCode = HttpExceptionCodes.BadRequestException;
-                    throw new CodedException(errCode.ToString(), "", HttpExceptionCodes.BadRequestException.GetDescription());
+                    var errCode = HttpExceptionCodes.NWK000003;
+                    throw new CodedException(errCode.ToString(), "", HttpExceptionCodes.NWK000003.GetDescription());
                 }
                 var content = scenario.Response == null ? String.Empty : GetContent(scenario.Response);
                 message.Content = new StringContent(content);

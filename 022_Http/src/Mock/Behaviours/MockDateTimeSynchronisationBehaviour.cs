@@ -36,8 +36,8 @@ namespace pribeRel.Services.Http.Mock.Behaviours
             {
                 if (ex is CodedException)
                     throw;
-                throw new CodedException(HttpExceptionCodes.ReadResponseException.ToString(), "",
-                    HttpExceptionCodes.ReadResponseException.GetDescription(), ex);
+                throw new CodedException(HttpExceptionCodes.NWK000002.ToString(), "",
+                    HttpExceptionCodes.NWK000002.GetDescription(), ex);
             }
         }
     }

@@ -89,7 +89,7 @@ namespace pribeRel.Services.Crypto.Common
 
             var certificateEntry = store.GetCertificate("SomeAlias");
             var privateKey = (Org.BouncyCastle.Crypto.Parameters.RsaPrivateCrtKeyParameters)store.GetKey("SomeAlias").Key;
-            var windowsRsa = DotNetUtilities.ToRSA(privateKey);
+            var windowsRsa = System.Security.Cryptography.RSA.Create(DotNetUtilities.ToRSAParameters(privateKey));
 
             var x509 = new X509Certificate2(certificateEntry.Certificate.GetEncoded());
 

@@ -54,7 +54,7 @@ namespace pribeRel.Services.Crypto.Common
         public string GetEncodedCredential(string credentialQualifier)
         {
             if (!_secureStorage.HasKey($"{StorageKey.CREDENTIAL}{credentialQualifier}"))
-                throw new CryptoException(CryptoExceptionCode.InvalidCredential);
+                throw new Contract.CryptoException(CryptoExceptionCode.CRY000003);
             return _secureStorage.GetValue($"{StorageKey.CREDENTIAL}{credentialQualifier}");
         }
 

@@ -41,8 +41,8 @@ namespace pribeRel.Services.Crypto.Common
             catch (Exception ez)
             {
                 throw new CryptoException(
-                    CryptoExceptionCode.UnknownCryptoException.ToString(),
-                    CryptoExceptionCode.UnknownCryptoException.GetDescription(),
+                    CryptoExceptionCode.CRY000006.ToString(),
+                    CryptoExceptionCode.CRY000006.GetDescription(),
                     ez);
             }
         }
@@ -67,10 +67,10 @@ namespace pribeRel.Services.Crypto.Common
                 );
 
                 if (cert == null)
-                    throw new CryptoException(CryptoExceptionCode.InvalidCertificate);
+                    throw new CryptoException(CryptoExceptionCode.CRY000004);
 
                 if (!cert.HasPrivateKey)
-                    throw new CryptoException(CryptoExceptionCode.InvalidPrivateKey);
+                    throw new CryptoException(CryptoExceptionCode.CRT000001);
 
                 return new GetCredentialResult(
                     cert,
@@ -83,7 +83,7 @@ namespace pribeRel.Services.Crypto.Common
             catch (Exception ez)
             {
                 throw new CryptoException(
-                    CryptoExceptionCode.FailedToSolveCredentialQualifier.ToString(),
+                    CryptoExceptionCode.CRY000005.ToString(),
                     ez.Message,
                     ez);
             }
@@ -109,7 +109,7 @@ namespace pribeRel.Services.Crypto.Common
             catch (Exception ez)
             {
                 throw new CryptoException(
-                    CryptoExceptionCode.InvalidCertificate.ToString(),
+                    CryptoExceptionCode.CRY000004.ToString(),
                     "Unable to insert the credential",
                     ez);
             }

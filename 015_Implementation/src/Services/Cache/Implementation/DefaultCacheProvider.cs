@@ -97,7 +97,7 @@ namespace pribeRel.Services.Cache.Implementation
                 return new CacheResult<T>( cacheResult.Data, CacheState.Expired );
             }
 
-            return new CacheResult<T>( cacheResult.Data, CacheState.Valid );
+            return new CacheResult<T>( cacheResult.Data, CacheState.Current );
         }
 
         public string SerializeCache(CacheContainer<T> obj)

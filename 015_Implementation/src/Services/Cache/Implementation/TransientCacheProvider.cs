@@ -84,7 +84,7 @@ namespace pribeRel.Services.Cache.Implementation
                 return new CacheResult<T>( result.Data, CacheState.Expired );
             }
 
-            return new CacheResult<T>( result.Data, CacheState.Valid );
+            return new CacheResult<T>( result.Data, CacheState.Current );
         }
     }
 }

@@ -1,0 +1,56 @@
+namespace pribeRel.Services.Storage.Contract
+{
+    /// <summary>
+    /// The names of the values kept in storage; a key is the member's name, followed by a qualifier where one is used
+    /// </summary>
+    public enum StorageKey
+    {
+        Access2014Credential,
+        Access2014CredentialExpiry,
+        Access2014RefreshCredential,
+        AccountCredential,
+        AccountQualifier,
+        BiometricsPreference,
+        CREDENTIAL,
+        CREDENTIAL_ID,
+        CREDENTIAL_TYPES,
+        CeremonyCorrelationId,
+        CeremonyDateOfBirth,
+        CeremonyEmail,
+        CeremonyFirstName,
+        CeremonyIdentityProofingLevel,
+        CeremonyLastName,
+        CredentialId,
+        CredentialPassword,
+        CredentialQualifier,
+        DeviceAddress,
+        DeviceCredentialResourceAddress,
+        DeviceIdentity,
+        DevicePushNotificationsEnabled,
+        DeviceRequireCredentialRegistrationUpdate,
+        DeviceToken,
+        Dob,
+        Email,
+        FirstName,
+        FirstRun,
+        IPLevel,
+        IdentityId,
+        KeystoreCredential,
+        KeystorePassword,
+        LastName,
+        PASSWORD,
+        PRIVATE_KEY,
+        Pkcs10,
+        PreviousIdentityId,
+        ProcessId,
+        ProcessIdentityProofingLevel,
+        RecoveryCode,
+        RenewalCredentialQualifier,
+        RenewalP10,
+        TRANSACTION_COMPLETE,
+        UserPassword,
+        UserPasswordFailures,
+        UserPasswordHashed,
+        UserPasswordLockout
+    }
+}

@@ -1,0 +1,108 @@
+// Stand-in for Xamarin.Essentials, which no registry here serves: only the members pribeRel calls.
+// SecureStorage keeps its values in a file of the user's local application data, as the device keeps them across starts;
+// MainThread posts to the main loop that the device sets, and runs the work at once while there is none;
+// Connectivity reports the host's network, which is always on here.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Threading;
+using System.Threading.Tasks;
+using Newtonsoft.Json;
+
+namespace Xamarin.Essentials
+{
+    public static class SecureStorage
+    {
+        private static readonly object Lock = new object();
+
+        private static string FilePath => Path.Combine(
+            Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create),
+            "pribeRel", "secure-storage.json");
+
+        public static Task SetAsync(string key, string value)
+        {
+            Update(values => values[key] = value);
+            return Task.CompletedTask;
+        }
+
+        public static Task<string> GetAsync(string key)
+        {
+            lock (Lock)
+                return Task.FromResult(Read().TryGetValue(key, out var value) ? value : null);
+        }
+
+        public static bool Remove(string key)
+        {
+            var removed = false;
+            Update(values => removed = values.Remove(key));
+            return removed;
+        }
+
+        public static void RemoveAll() => Update(values => values.Clear());
+
+        private static void Update(Action<Dictionary<string, string>> change)
+        {
+            lock (Lock)
+            {
+                var values = Read();
+                change(values);
+                Directory.CreateDirectory(Path.GetDirectoryName(FilePath));
+                File.WriteAllText(FilePath, JsonConvert.SerializeObject(values));
+            }
+        }
+
+        private static Dictionary<string, string> Read() => File.Exists(FilePath)
+            ? JsonConvert.DeserializeObject<Dictionary<string, string>>(File.ReadAllText(FilePath)) ?? new Dictionary<string, string>()
+            : new Dictionary<string, string>();
+    }
+
+    public static class MainThread
+    {
+        /// <summary>The device's main loop; set by whoever plays the device.</summary>
+        public static SynchronizationContext MainLoop { get; set; }
+
+        public static void BeginInvokeOnMainThread(Action action)
+        {
+            var loop = MainLoop;
+            if (loop == null || loop == SynchronizationContext.Current) action();
+            else loop.Post(_ => action(), null);
+        }
+    }
+
+    public enum NetworkAccess
+    {
+        Unknown,
+        None,
+        Internet
+    }
+
+    public class ConnectivityChangedEventArgs : EventArgs
+    {
+        public ConnectivityChangedEventArgs(NetworkAccess access) => NetworkAccess = access;
+
+        public NetworkAccess NetworkAccess { get; }
+    }
+
+    public static class Connectivity
+    {
+        public static NetworkAccess NetworkAccess => NetworkAccess.Internet;
+
+        public static event EventHandler<ConnectivityChangedEventArgs> ConnectivityChanged;
+    }
+
+    public enum DeviceType
+    {
+        Unknown,
+        Physical,
+        Virtual
+    }
+
+    public static class DeviceInfo
+    {
+        public static string Manufacturer => "Host";
+
+        public static string Model => Environment.MachineName;
+
+        public static DeviceType DeviceType => DeviceType.Physical;
+    }
+}
