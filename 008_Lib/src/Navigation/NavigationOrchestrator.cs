@@ -57,7 +57,7 @@ namespace pribeRel.Droid.Navigation
         protected override void Transition(TransitionIntent intent, System.Action onCompletion)
         {
             // Logging
-            _logger.Verbose($"Transitioning from {intent.FromStep?.GetType().Name ?? "Any"} to {intent.ToStep.GetType().Name}", methodName: "Transition");
+            _logger.Verbose($"Transitioning from {intent.FromStep?.GetType().Name ?? "Any"} to {intent.ToStep.GetType().Name}", category: "Transition");
 
             // Entry and exit animations
             var info = TransitionCreator.GetTransitionInfo(intent);
@@ -150,7 +150,7 @@ namespace pribeRel.Droid.Navigation
                     var stepId = CurrentActivity.Intent.GetStringExtra(_stepId);
                     if (_stepDictionary.TryRemove(stepId, out var transitionHolder))
                     {
-                        _logger.Verbose($"Removed step ({transitionHolder.Intent.ToStep.GetType().Name}) for activity {CurrentActivity.GetType().Name}", methodName: "Transition");
+                        _logger.Verbose($"Removed step ({transitionHolder.Intent.ToStep.GetType().Name}) for activity {CurrentActivity.GetType().Name}", category: "Transition");
                     }
                 }
                 //</Guard>
@@ -161,7 +161,7 @@ namespace pribeRel.Droid.Navigation
 
         public void OnActivityCreated(Activity activity, Bundle savedInstanceState)
         {
-            _logger.Verbose(activity.GetType().Name, methodName: "OnActivityCreated");
+            _logger.Verbose(activity.GetType().Name, category: "OnActivityCreated");
 
             CurrentActivity = activity;
 
@@ -180,17 +180,17 @@ namespace pribeRel.Droid.Navigation
         public void OnActivityDestroyed(Activity activity)
         {
             DismissDialogOnDestroy();
-            _logger.Verbose(activity.GetType().Name, methodName: "OnActivityDestroyed");
+            _logger.Verbose(activity.GetType().Name, category: "OnActivityDestroyed");
         }
 
         public void OnActivityPaused(Activity activity)
         {
-            _logger.Verbose(activity.GetType().Name, methodName: "OnActivityPaused");
+            _logger.Verbose(activity.GetType().Name, category: "OnActivityPaused");
         }
 
         public void OnActivityResumed(Activity activity)
         {
-            _logger.Verbose(activity.GetType().Name, methodName: "OnActivityResumed");
+            _logger.Verbose(activity.GetType().Name, category: "OnActivityResumed");
             CurrentActivity = activity;
             if (activity is TimerActivity timerActivity)
             {
@@ -207,7 +207,7 @@ namespace pribeRel.Droid.Navigation
                     // but if we call completion this will close the activity
                     if (transitionHolder.OnCompletionExecuted == false)
                     {
-                        _logger.Verbose("Running completion callback.", methodName: "OnActivityResumed");
+                        _logger.Verbose("Running completion callback.", category: "OnActivityResumed");
                         transitionHolder.OnCompletionExecuted = true;
                         transitionHolder.OnCompletion();
                         _serverEventManager.DidFinishLoadingStep(transitionHolder.Intent.ToStep);
@@ -218,17 +218,17 @@ namespace pribeRel.Droid.Navigation
 
         public void OnActivitySaveInstanceState(Activity activity, Bundle outState)
         {
-            _logger.Verbose(activity.GetType().Name, methodName: "OnActivitySaveInstanceState");
+            _logger.Verbose(activity.GetType().Name, category: "OnActivitySaveInstanceState");
         }
 
         public void OnActivityStarted(Activity activity)
         {
-            _logger.Verbose(activity.GetType().Name, methodName: "OnActivityStarted");
+            _logger.Verbose(activity.GetType().Name, category: "OnActivityStarted");
         }
 
         public void OnActivityStopped(Activity activity)
         {
-            _logger.Verbose(activity.GetType().Name, methodName: "OnActivityStopped");
+            _logger.Verbose(activity.GetType().Name, category: "OnActivityStopped");
             if (CurrentActivity == activity)
             {
                 CurrentActivity = null;
@@ -241,9 +241,9 @@ namespace pribeRel.Droid.Navigation
         {
             if (AppInBackground.Value)
             {
-                _logger.Verbose("App foregrounded.", methodName: "OnMoveToForeground");
+                _logger.Verbose("App foregrounded.", category: "OnMoveToForeground");
                 OnAppForegrounded();
-                _eventService.Publish<object>(EventKey.EnterForeground);
+                _eventService.Publish<object>(EventKey.AppEnterForeground);
             }
         }
 
@@ -251,9 +251,9 @@ namespace pribeRel.Droid.Navigation
         [Java.Interop.Export]
         public void OnMoveToBackground()
         {
-            _logger.Verbose("App backgrounded", methodName: "OnMoveToBackground");
+            _logger.Verbose("App backgrounded", category: "OnMoveToBackground");
             OnAppBackgrounded();
-            _eventService.Publish<object>(EventKey.EnterBackground);
+            _eventService.Publish<object>(EventKey.AppEnterBackground);
         }
 
         // Connection step check

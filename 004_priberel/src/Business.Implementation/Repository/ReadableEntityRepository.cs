@@ -10,6 +10,7 @@ using pribeRel.Services.Api.Contract;
 using pribeRel.Services.Api.Contract.Model;
 using pribeRel.Services.Api.Contract.Model.Poi;
 using pribeRel.Services.Log.Contract;
+using PoiResponseModel = pribeRel.Services.Api.Contract.Model.Poi.PoiResponseModel;
 
 namespace pribeRel.Business.Repository
 {

@@ -34,7 +34,7 @@ namespace pribeRel.Business.Repository
 
             var cachedValue = _cacheProvider.Get(key);
 
-            if (cachedValue.State == Services.Cache.Contract.CacheState.Found)
+            if (cachedValue.State == Services.Cache.Contract.CacheState.Current)
             {
                 var result = cachedValue.Data;
 

@@ -174,7 +174,7 @@ namespace pribeRel.Business.Component
                 }
                 catch (CryptoException exception)
                 {
-                    if (exception.Code == CryptoExceptionCode.PrivateKeyMissing.ToString())
+                    if (exception.Code == CryptoExceptionCode.CRT000001.ToString())
                     {
                         if (retryCount == 0)
                         {

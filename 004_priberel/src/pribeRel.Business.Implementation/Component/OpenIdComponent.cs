@@ -69,7 +69,7 @@ namespace pribeRel.Business.Component
             }
             catch (OpenIdException openIdException)
             {
-                if (openIdException.Code == OpenIdErrorCode.NotAuthorized.ToString())
+                if (openIdException.Code == OpenIdErrorCode.Unauthorised.ToString())
                 {
                     _logger.Error($"OpenId validation failed with {openIdException.Description}", openIdException, openIdException.Code);
                     throw new RecoverableAuthenticationException(BusinessExceptionCode.OpenIdNotAuthorised);

@@ -29,7 +29,7 @@ namespace pribeRel.Presentation.Event
         {
              var currentState = new Presentation.Contract.States.StepInfo(loadedStep, Command.Continue);
              var step = await _authRequestState.BeginStateAsync(currentState, completionHandler, associatedEvent);
-             _eventService.Publish(EventKey.NewTransition, new TransitionIntent(loadedStep, step));      
+             _eventService.Publish(EventKey.TransitionRequested, new TransitionIntent(loadedStep, step));      
         }
 
 

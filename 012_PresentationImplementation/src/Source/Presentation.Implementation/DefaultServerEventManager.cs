@@ -31,8 +31,8 @@ namespace pribeRel.Presentation
             _logger = logger;
 
             _eventService = eventService;
-            _eventService.Subscribe<object>(this, Services.Event.Contract.EventKey.AppEnteredForeground, OnEnteredForeground);
-            _eventService.Subscribe<object>(this, Services.Event.Contract.EventKey.AppEnteringBackground, OnEnteringBackground);
+            _eventService.Subscribe<object>(this, Services.Event.Contract.EventKey.AppEnterForeground, OnEnteredForeground);
+            _eventService.Subscribe<object>(this, Services.Event.Contract.EventKey.AppEnterBackground, OnEnteringBackground);
 
             _eventListenerComponent = eventListenerComponent;
             _eventHandlerFactory = eventHandlerFactory;

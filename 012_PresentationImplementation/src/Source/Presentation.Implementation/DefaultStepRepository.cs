@@ -54,7 +54,7 @@ namespace pribeRel.Presentation
             _eventService = eventService;
             _logShipperComponent = logShipperComponent;
 
-            _eventService.Subscribe<object>(this, Services.Event.Contract.EventKey.SessionExpired, OnSessionExpired);
+            _eventService.Subscribe<object>(this, Services.Event.Contract.EventKey.UserLoggedOut, OnSessionExpired);
 
             _businessStateAndTypeMapping = new Dictionary<BusinessState, Type>
             {

@@ -79,7 +79,7 @@ namespace pribeRel.Presentation
 
             eventService.Subscribe<NetworkState>(
                 this,
-                EventKey.NetworkStateChanged,
+                EventKey.NoInternetConnection,
                 intent =>
                 {
                     lock (_processLock)

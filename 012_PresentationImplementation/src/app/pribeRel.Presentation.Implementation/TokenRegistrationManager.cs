@@ -24,7 +24,7 @@ namespace pribeRel.Presentation
             _eventService = eventService;
             // Register to monitor identity updates so the device can be automatically registered
             _logger.Debug( "Registering for identity updates", ".ctor");
-            _eventService.Subscribe<IAuthenticationContext>( this, EventKey.IdentityUpdated, OnIdentityUpdated, true );
+            _eventService.Subscribe<IAuthenticationContext>( this, EventKey.SystemAuthenticated, OnIdentityUpdated, true );
         }
 
         public void HandleTokenChanged()

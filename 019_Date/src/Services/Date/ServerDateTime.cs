@@ -17,7 +17,7 @@ namespace pribeRel.Services.Date
                     throw new InvalidOperationException("Unable to read server time before synchronisation");
                 }
                 long dateTimeTicksDifference = GetCurrentTimeInMillseconds() - _lastSynchronisationTickCount;
-                return (new DateTimeOffset(_lastSynchronisationDateTime)).AddMilliseconds(dateTimeTicksDifference).Date;
+                return (new DateTimeOffset(_lastSynchronisationDateTime)).AddMilliseconds(dateTimeTicksDifference).LocalDateTime.Date;
             }
         }
         public static DateTime Now
@@ -29,7 +29,7 @@ namespace pribeRel.Services.Date
                     throw new InvalidOperationException("Unable to read server time before synchronisation");
                 }
                 long dateTimeTicksDifference = GetCurrentTimeInMillseconds() - _lastSynchronisationTickCount;
-                return (new DateTimeOffset(_lastSynchronisationDateTime)).AddMilliseconds(dateTimeTicksDifference).DateTime;
+                return (new DateTimeOffset(_lastSynchronisationDateTime)).AddMilliseconds(dateTimeTicksDifference).LocalDateTime;
             }
         }
         public static DateTime NowOrLocal {
@@ -40,7 +40,7 @@ namespace pribeRel.Services.Date
                     return DateTime.Now;
                 }
                 long dateTimeTicksDifference = GetCurrentTimeInMillseconds() - _lastSynchronisationTickCount;
-                return (new DateTimeOffset(_lastSynchronisationDateTime)).AddMilliseconds(dateTimeTicksDifference).DateTime;
+                return (new DateTimeOffset(_lastSynchronisationDateTime)).AddMilliseconds(dateTimeTicksDifference).LocalDateTime;
             }
         }
         public static DateTime UtcNow

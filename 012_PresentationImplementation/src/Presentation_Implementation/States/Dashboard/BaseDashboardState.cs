@@ -63,7 +63,7 @@ namespace pribeRel.Presentation.States.Dashboard
         public override Task<StepInfo> BeginStateAsync(StepInfo currentStep = null, Command command = Command.Begin,
             IViewModel viewModel = null)
         {
-            _eventService.Subscribe<IAuthenticationContext>(this, EventKey.AuthenticationLoaded, authContext =>
+            _eventService.Subscribe<IAuthenticationContext>(this, EventKey.SystemAuthenticated, authContext =>
             {
                 if (authContext.AuthenticatedState == AuthenticationState.Abandoned ||
                     authContext.AuthenticatedState == AuthenticationState.Undetermined)
@@ -94,7 +94,7 @@ namespace pribeRel.Presentation.States.Dashboard
                 if (!(intent.ToStep is DashboardStep) && !(intent.ToStep is AccountDetailsStep) &&
                     !(intent.ToStep is AboutStep))
                 {
-                    _eventService.UnSubscribe<IAuthenticationContext>(this, EventKey.AuthenticationLoaded);
+                    _eventService.UnSubscribe<IAuthenticationContext>(this, EventKey.SystemAuthenticated);
                     _eventService.UnSubscribe<TransitionIntent>(this, EventKey.TransitionCompleted);
                 }
             });

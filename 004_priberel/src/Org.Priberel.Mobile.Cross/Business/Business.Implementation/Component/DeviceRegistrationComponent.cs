@@ -166,12 +166,12 @@ namespace pribeRel.Business.Component
                 }
                 else
                 {
-                    _logger.Warning($"Device Registration failed with {result.Error.ErrorMessage.Description}", methodName: nameof(SendRequestAsync));
+                    _logger.Warning($"Device Registration failed with {result.Error.ErrorMessage.Description}", category: nameof(SendRequestAsync));
                 }
             }
             catch (Exception e)
             {
-                _logger.Error($"Device Registration failed with {e.Message}", e, (e as CodedException)?.Code ?? "DRE000001", methodName: nameof(SendRequestAsync));
+                _logger.Error($"Device Registration failed with {e.Message}", e, (e as CodedException)?.Code ?? "DRE000001", category: nameof(SendRequestAsync));
             }
             finally
             {

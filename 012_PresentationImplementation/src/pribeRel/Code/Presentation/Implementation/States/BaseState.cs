@@ -485,7 +485,7 @@ namespace pribeRel.Presentation.States
 				           BusinessExceptionCode.CallInsideCall.ToString(),
 				           BusinessExceptionCode.ProcessFailed.ToString(),
 				           BusinessExceptionCode.InvalidatedEnvironment.ToString(),
-			               CryptoExceptionCode.KeyCreationFailed.ToString(),
+			               CryptoExceptionCode.CRY000006.ToString(),
 				           StorageExceptionCode.Inaccessible.ToString(),
 			}.Contains(errorCode);
 		}
