@@ -5,6 +5,8 @@ namespace pribeRel.Business.Contract.Model
         AuthenticationAccepted,
         AuthenticationRejected,
         StepUpCompleted,
-        StepUpCancelled
+        StepUpCancelled,
+        UpdateAttribute,
+        VerificationCompletedEvent
     }
 }

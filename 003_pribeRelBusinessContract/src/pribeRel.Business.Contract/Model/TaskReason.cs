@@ -2,6 +2,7 @@ namespace pribeRel.Business.Contract.Model
 {
     public enum TaskReason
     {
-        Linking
+        Linking,
+        MatchNotMade
     }
 }

@@ -4,9 +4,11 @@ namespace pribeRel.Business.Contract.Model
     {
         Submitted,
         Pending,
+        Running,
         TechnicalError,
         Failed,
         Timeout,
-        Verified
+        Verified,
+        Pass
     }
 }

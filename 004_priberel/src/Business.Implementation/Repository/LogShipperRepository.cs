@@ -1,7 +1,6 @@
 using AutoMapper;
 using pribeRel.Business.Contract.Common.Application;
 using pribeRel.Business.Contract.Model;
-using pribeRel.Business.Contract.Runtime;
 using pribeRel.Services.Api.Contract;
 using pribeRel.Services.Api.Contract.Model.System.LogShipping;
 using pribeRel.Services.Log.Contract;

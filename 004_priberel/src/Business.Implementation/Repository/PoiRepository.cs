@@ -161,7 +161,7 @@ namespace pribeRel.Business.Repository
             // In case of VAT link present POI will redirect user to process that provider of that VAT
             // In other cases POI provides link to itself, variations or logout
             // We don't support VAT links so PDN can expect only POI link or DataNative link(only on DataNative platform)
-            ResourceLink processLink = GetPoiLink(Contract.Common.Process.TargetType.POI, links);
+            ResourceLink processLink = GetPoiLink(Contract.Common.Process.TargetType.Poi, links);
             IProcess process = Application.CurrentSession.SessionProcess;
             try
             {

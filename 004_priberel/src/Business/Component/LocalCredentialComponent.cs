@@ -201,7 +201,7 @@ namespace pribeRel.Business.Component
             _passwordManager.SetUserPassword(password);
 
             //Password workstream requires setting IP Level to IP2. Biometrics/Recovery Code IP3
-            _secureStorage.SetValue(StorageKey.ProcessIdentityProofingLevel.ToString(), IdentityProofingLevel.IP2.ToString());
+            _secureStorage.SetValue(StorageKey.ProcessIdentityProofingLevel.ToString(), IdentityProofingLevel.P2.ToString());
         }
 
         public bool ChangePassword(string currentPassword, string newPassword)
@@ -217,7 +217,7 @@ namespace pribeRel.Business.Component
 
         public bool ShowBiometricChallenge()
         {
-            return BiometricsPreference.GetValueOrDefault() && _application.Device.Capabilities.Any(e=>e.Equals(DeviceCapability.Biometrics) || e.Equals(DeviceCapability.FaceAuthentication) || e.Equals(DeviceCapability.TouchAuthentication) || e.Equals(DeviceCapability.FacialRecognition));
+            return BiometricsPreference.GetValueOrDefault() && _application.Device.Capabilities.Any(e=>e.Equals(DeviceCapability.TouchID) || e.Equals(DeviceCapability.Fingerprint) || e.Equals(DeviceCapability.FaceID) || e.Equals(DeviceCapability.FaceUnlock));
         }
         
         public void UpdateIdentity(string firstName, string lastName, string dateOfBirth)

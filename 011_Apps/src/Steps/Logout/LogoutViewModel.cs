@@ -14,8 +14,8 @@ namespace pribeRel.Presentation.Contract.Steps.Logout
         private const string SessionExpiredErrorDescription = @"For security purposes, we have logged you out of pribeRel.<br/><br/>Login to continue using pribeRel.";
 
         public LogoutViewModel(INavigationMediator navigationMediator, System.Action onlogin,LogoutReason logoutReason)
-            : base(navigationMediator,logoutReason== LogoutReason.Expired? SessionExpiredErrorTitle : ActivityExpiredErrorTitle, onlogin, "Login", "login",
-                logoutReason== LogoutReason.Expired ? SessionExpiredErrorDescription : ActivityExpiredErrorDescription)
+            : base(navigationMediator,logoutReason== LogoutReason.MaximumTimeoutReached? SessionExpiredErrorTitle : ActivityExpiredErrorTitle, onlogin, "Login", "login",
+                logoutReason== LogoutReason.MaximumTimeoutReached ? SessionExpiredErrorDescription : ActivityExpiredErrorDescription)
         {
         }
     }

@@ -16,17 +16,17 @@ namespace pribeRel.Presentation.Event
 
         public IEventHandler GetEventHandler(InboundEventModel inboundEvent)
         {
-            if (inboundEvent.EventType == InboundEventType.TransactionAuthentication)
+            if (inboundEvent.EventType == InboundEventType.AuthenticationRequired)
             {
                 return _dependencyService.Resolve<AuthenticationEventHandler>();
             }
 
-            if (inboundEvent.EventType == InboundEventType.RenewalRequired)
+            if (inboundEvent.EventType == InboundEventType.CredentialRenewalRequired)
             {
                 return _dependencyService.Resolve<RenewalRequiredEventHandler>();
             }
 
-            if (inboundEvent.EventType == InboundEventType.CredentialBound)
+            if (inboundEvent.EventType == InboundEventType.CredentialBoundToDevice)
             {
                 return _dependencyService.Resolve<CredentialBoundEventHandler>();
             }

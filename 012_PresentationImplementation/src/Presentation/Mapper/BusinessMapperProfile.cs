@@ -19,9 +19,9 @@ using pribeRel.Presentation.Contract.Steps.UpdateEmail;
 using AustralianVisaModel = pribeRel.Business.Contract.Model.AustralianVisaModel;
 using BirthCertificateModel = pribeRel.Business.Contract.Model.BirthCertificateModel;
 using CitizenshipCertificateModel = pribeRel.Business.Contract.Model.CitizenshipCertificateModel;
-using DrivingLicenceModel = pribeRel.Business.Contract.Model.DrivingLicenceModel;
+using DrivingLicenceModel = pribeRel.Business.Contract.Model.DriverLicenceModel;
 using ImmiCardModel = pribeRel.Business.Contract.Model.ImmiCardModel;
-using MarriageCertificateModel = pribeRel.Business.Contract.Model.MarriageCertificateModel;
+using MarriageCertificateModel = pribeRel.Business.Contract.Model.MarriageCertificateDocumentModel;
 using MedicareDetailsModel = pribeRel.Business.Contract.Model.MedicareDetailsModel;
 using PassportModel = pribeRel.Business.Contract.Model.PassportModel;
 

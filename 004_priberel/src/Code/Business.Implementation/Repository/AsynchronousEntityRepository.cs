@@ -146,13 +146,13 @@ namespace pribeRel.Business.Repository
                     //no matter what the status, move to the next part of the task
                     return await ProcessTaskResponseAsync(response, taskLink, originalDocumentResource);
 
-                case TaskStatus.Fail:
+                case TaskStatus.Failed:
                     throw new BusinessException(BusinessExceptionCode.TaskResponseModelFail);
 
                 case TaskStatus.Timeout:
                     throw new TimeoutException(BusinessExceptionCode.Timeout);
 
-                case TaskStatus.Error:
+                case TaskStatus.TechnicalError:
                     throw new BusinessException(BusinessExceptionCode.TaskResponseModelError);
 
                 default:

@@ -1,22 +1,17 @@
 using System.Threading.Tasks;
 using AutoMapper;
 using pribeRel.Business.Contract;
-using pribeRel.Business.Contract.BFF;
 using pribeRel.Business.Contract.Common.Application;
 using pribeRel.Business.Contract.Common.Process;
 using pribeRel.Business.Contract.Model;
 using pribeRel.Business.Contract.Model.Variation;
-using pribeRel.Business.Helpers;
 using pribeRel.Business.Identity;
 using pribeRel.Business.Specification.Link.Variation;
 using pribeRel.Services.Api.Contract;
 using pribeRel.Services.Api.Contract.Model;
-using pribeRel.Services.Api.Contract.Model.ChallengeInitiate;
 using pribeRel.Services.Api.Contract.Model.Credential;
-using pribeRel.Services.Api.Contract.Model.IdentityProofing;
 using pribeRel.Services.Log.Contract;
 using TaskStatus = pribeRel.Business.Contract.Model.TaskStatus;
-using ProcessType = pribeRel.Business.Contract.Model.ProcessType;
 
 namespace pribeRel.Business.Repository
 {

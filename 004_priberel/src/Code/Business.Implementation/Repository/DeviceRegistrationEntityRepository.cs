@@ -1,6 +1,4 @@
 using AutoMapper;
-using pribeRel.Business.Contract.BFF;
-using pribeRel.Business.Contract.BFF.Identity;
 using pribeRel.Business.Contract.Common.Application;
 using pribeRel.Business.Contract.Model;
 using pribeRel.Services.Api.Contract;

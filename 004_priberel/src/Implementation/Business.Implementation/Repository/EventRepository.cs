@@ -3,14 +3,12 @@ using AutoMapper;
 using pribeRel.Business.Contract;
 using pribeRel.Business.Contract.Component;
 using pribeRel.Business.Contract.Common.Application;
-using pribeRel.Business.Contract.Model.Credential;
 using pribeRel.Business.Contract.Model;
 using pribeRel.Services.Api.Contract;
 using pribeRel.Services.Api.Contract.Model;
 using pribeRel.Services.Api.Contract.Model.Event;
 using pribeRel.Services.Log.Contract;
 using pribeRel.Core.Exceptions;
-using pribeRel.Business.Contract.Model.Issue;
 
 // perform repository action against the BE
 
@@ -25,7 +23,7 @@ namespace pribeRel.Business.Repository
       
         protected override Exception GetProcessErrorException(ApiHttpException apiHttpException)
         {
-            return (InvalidApiResponseCode)apiHttpException.ResponseCode == InvalidApiResponseCode.EVENT_ALREADY_ACCEPTED ?
+            return apiHttpException.Code == InvalidApiResponseCode.EVENT_ALREADY_ACCEPTED ?
                 apiHttpException : base.GetProcessErrorException(apiHttpException);
         }
     }

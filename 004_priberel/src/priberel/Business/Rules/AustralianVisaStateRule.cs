@@ -8,7 +8,7 @@ namespace pribeRel.Business.Rules
     public class AustralianVisaStateRule : Rule
     {
         public AustralianVisaStateRule(IUriService uriService) :
-            base(BusinessState.AuvState,
+            base(BusinessState.AustralianVisa,
                 // Australian visa capability
                 new AustralianVisaCapabilitySpecification()
                     .And(new AustralianVisaLinkSpecification(uriService)))

@@ -21,7 +21,7 @@ namespace pribeRel.Business.Rules
         /// <inheritdoc />
         public BindingFailedRule(IUriService uriService) :
             base(
-                BusinessState.BindingFailedState,
+                BusinessState.BindingFailed,
                 new OnlyOneNextLinkSpecification(uriService)
                     .And(new ExplicitBindLinkSpecification(uriService))
                     .AndNot(new LockedProcessSpecification())

@@ -7,7 +7,7 @@ namespace pribeRel.Business.Rules
     public class BirthCertificateStateRule : Rule
     {
         public BirthCertificateStateRule(IUriService uriService) :
-            base(BusinessState.BirthCertificateState,
+            base(BusinessState.BirthCertificate,
                 new BirthCertificateLinkSpecification(uriService)
             )
         {

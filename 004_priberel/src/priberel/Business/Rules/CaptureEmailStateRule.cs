@@ -8,7 +8,7 @@ namespace pribeRel.Business.Rules
     {
         public CaptureEmailStateRule(IUriService uriService) :
             base(
-                BusinessState.CaptureEmailState,
+                BusinessState.Email,
                 new EmailLinkSpecification(uriService)
             )
         {

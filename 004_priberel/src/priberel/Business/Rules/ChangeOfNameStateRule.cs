@@ -9,7 +9,7 @@ namespace pribeRel.Business.Rules
     {
         public ChangeOfNameStateRule(IUriService uriService) :
             base(
-                BusinessState.ChangeOfNameCertificateState,
+                BusinessState.NameChangeCertificateAuthorised,
                 // change of name capacity
                 new ChangeOfNameCapabilitySpecification()
                     .And(new ChangeOfNameCertificateLinkSpecification(uriService))

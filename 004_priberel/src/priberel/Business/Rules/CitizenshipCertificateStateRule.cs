@@ -8,7 +8,7 @@ namespace pribeRel.Business.Rules
     public class CitizenshipCertificateStateRule : Rule
     {
         public CitizenshipCertificateStateRule(IUriService uriService) :
-            base(BusinessState.CitizenshipCertificateState,
+            base(BusinessState.CitizenshipCertificate,
                 // citizenship certificate capability
                 new CitizenshipCertificateCapabilitySpecification()
                     .And(new CitizenshipCertificateLinkSpecification(uriService))

@@ -16,7 +16,7 @@ namespace pribeRel.Business.Rules
         /// <inheritdoc />
         public DashboardDisabledStateRule() :
             base(
-                BusinessState.DashboardDisabledState,
+                BusinessState.Dashboard,
                 new LockedProcessSpecification()
                     .Or(new UnableToVerifyProcessSpecification())
             )

@@ -19,7 +19,7 @@ namespace pribeRel.Business.Rules
         /// <inheritdoc />
         public DashboardStateRule(IUriService uriService) :
             base(
-                BusinessState.DashboardState,
+                BusinessState.ZeroProofing,
                 new HasNoLinksSpecification()
                     .Or(new PassportLinkSpecification(uriService))
                     .Or(new DriverLicenceLinkSpecification(uriService))

@@ -8,7 +8,7 @@ namespace pribeRel.Business.Rules
     {
         public DriverLicenceStateRule(IUriService uriService) :
             base(
-                BusinessState.DriverLicenceState,
+                BusinessState.DriverLicence,
                 new DriverLicenceLinkSpecification(uriService)
             )
         {

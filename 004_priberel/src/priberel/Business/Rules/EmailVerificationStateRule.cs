@@ -7,7 +7,7 @@ namespace pribeRel.Business.Rules
     public class EmailVerificationStateRule : Rule
     {
         public EmailVerificationStateRule(IUriService uriService) :
-            base(BusinessState.EmailVerificationState,
+            base(BusinessState.EmailVerification,
                 new EmailVerificationLinkSpecification(uriService)
             )
         {

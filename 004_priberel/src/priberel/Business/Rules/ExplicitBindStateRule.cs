@@ -8,7 +8,7 @@ namespace pribeRel.Business.Rules
     {
         public ExplicitBindStateRule(IUriService uriService) :
             base(
-                BusinessState.BindPribeRelState,
+                BusinessState.BindPribeRel,
                 new ExplicitBindLinkSpecification(uriService)
             )
         {

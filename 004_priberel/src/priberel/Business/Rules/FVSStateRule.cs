@@ -9,7 +9,7 @@ namespace pribeRel.Business.Rules
     {
         public FVSStateRule(IUriService uriService)
             : base
-            (BusinessState.FVSState,
+            (BusinessState.FacialVerificationOption,
                 new FvsPassportCapabilitySpecification()
                     .And(new FVSLinkSpecification(uriService))
             )

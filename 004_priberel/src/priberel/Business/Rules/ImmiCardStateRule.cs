@@ -8,7 +8,7 @@ namespace pribeRel.Business.Rules
     public class ImmiCardStateRule : Rule
     {
         public ImmiCardStateRule(IUriService uriService):
-            base(BusinessState.ImmiCardState,
+            base(BusinessState.ImmiCard,
                 // immi card capability
                 new ImmiCardCapabilitySpecification()
                     .And(new ImmiCardLinkSpecification(uriService))

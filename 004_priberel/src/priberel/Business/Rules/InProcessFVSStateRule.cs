@@ -23,7 +23,7 @@ namespace pribeRel.Business.Rules
         /// <inheritdoc />
         public InProcessFVSStateRule(IUriService uriService) :
             base(
-                BusinessState.InProcessFVSState,
+                BusinessState.FacialVerification,
                 new PassportResourceSpecification(uriService)
                     .And(new FvsPassportCapabilitySpecification())
                     .And(new CameraDeviceCapabilitySpecification())

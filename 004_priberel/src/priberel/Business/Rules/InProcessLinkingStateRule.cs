@@ -19,7 +19,7 @@ namespace pribeRel.Business.Rules
         /// <inheritdoc />
         public InProcessLinkingStateRule(IUriService uriService) :
             base(
-                BusinessState.InProcessLinkingState,
+                BusinessState.LinkingContinuation,
                 new PassportResourceSpecification(uriService)
                     .Or(new MedicareResourceSpecification(uriService))
                     .Or(new DriverLicenceResourceSpecification(uriService))

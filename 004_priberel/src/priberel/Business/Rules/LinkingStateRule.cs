@@ -8,7 +8,7 @@ namespace pribeRel.Business.Rules
     {
         public LinkingStateRule(IUriService uriService) :
             base(
-                BusinessState.LinkIdState,
+                BusinessState.LinkingDocumentOption,
                 new LinkingProcessLinkSpecification(uriService)
             )
         {

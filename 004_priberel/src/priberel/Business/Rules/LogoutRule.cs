@@ -7,7 +7,7 @@ namespace pribeRel.Business.Rules
     {
         public LogoutRule() :
             base(
-                BusinessState.LoggedOutState,
+                BusinessState.Logout,
                 new AuthenticationExpiredSpecification()
             )
         {

@@ -8,7 +8,7 @@ namespace pribeRel.Business.Rules
     public class MarriageCertificateStateRule : Rule
     {
         public MarriageCertificateStateRule(IUriService uriService) :
-            base(BusinessState.MarriageCertificateState,
+            base(BusinessState.MarriageCertificateAuthorised,
                 // marriage certificate capability
                 new MarriageCertificateCapabilitySpecification()
                     .And(new MarriageCertificateLinkSpecification(uriService))

@@ -8,7 +8,7 @@ namespace pribeRel.Business.Rules
     {
         public MedicareStateRule(IUriService uriService) :
             base(
-                BusinessState.MedicareState,
+                BusinessState.Medicare,
                 new MedicareLinkSpecification(uriService)
             )
         {

@@ -7,7 +7,7 @@ namespace pribeRel.Business.Rules
     public class PassportStateRule : Rule
     {
         public PassportStateRule(IUriService uriService) :
-            base(BusinessState.PassportState,
+            base(BusinessState.Passport,
                 new PassportLinkSpecification(uriService)
             )
         {

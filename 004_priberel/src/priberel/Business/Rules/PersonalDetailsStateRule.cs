@@ -8,7 +8,7 @@ namespace pribeRel.Business.Rules
     {
         public PersonalDetailsStateRule(IUriService uriService) :
             base(
-                BusinessState.PersonalDetailsState,
+                BusinessState.PersonalDetails,
                 // capture Personal Details link
                 new PersonalDetailsLinkSpecification(uriService)
             )

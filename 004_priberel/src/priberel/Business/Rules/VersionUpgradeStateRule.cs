@@ -7,7 +7,7 @@ namespace pribeRel.Business.Rules
     {
         public VersionUpgradeStateRule() :
             base(
-                BusinessState.RequiredVersionUpgradeState,
+                BusinessState.VersionUpgrade,
                 new VersionUpgradeSpecification()
             )
         {

@@ -40,7 +40,7 @@ namespace pribeRel.Presentation.States.Linking
                     }
 
                     var documents = GetDocuments(observer.Response.Links);
-                    var nameChangeContext = new NameChangeContext(observer.Response.FromName, observer.Response.ToName, observer.Response.Links);
+                    var nameChangeContext = new NameChangeContext(observer.Response.CurrentName, observer.Response.ProposedName, observer.Response.Links);
 
                     var introActionableStep = ShowStep(new LinkingDocumentIntroActionableStep(this, StateContext.NavigationMediator, documents, nameChangeContext));
                     return new TransitionIntent(GetCurrentStep(), introActionableStep);

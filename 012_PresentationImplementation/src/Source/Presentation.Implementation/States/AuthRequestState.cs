@@ -76,7 +76,7 @@ namespace pribeRel.Presentation.States
                         var currentStep = GetCurrentStep();
 
                         var nextStepInfo = await RespondWithEvent(
-                            OutboundEventType.Confirmed
+                            OutboundEventType.AuthenticationAccepted
                         );
 
                         return new TransitionIntent(
@@ -107,7 +107,7 @@ namespace pribeRel.Presentation.States
                         var currentStep = GetCurrentStep();
 
                         var nextStepInfo = await RespondWithEvent(
-                            OutboundEventType.Rejected
+                            OutboundEventType.AuthenticationRejected
                         );
                         return new TransitionIntent(currentStep, nextStepInfo);
                     }

@@ -27,7 +27,7 @@ namespace pribeRel.Presentation.Steps.Dashboard
         {
             ProcessState processState = State.GetProcessState();
             StepViewModel =
-                processState == ProcessState.Add || processState == ProcessState.Charge
+                processState == ProcessState.NotStarted || processState == ProcessState.Pending
                     ? new DefaultDashboardViewModel(NavigationMediator, this, State.GetFirstName(), State.GetDocuments(this), State.GetAuthStrength(), State.HasSystemIdentity(), processState)
                     : new DashboardViewModel(NavigationMediator, this, State.GetFirstName(), State.GetDocuments(this), State.GetAuthStrength(), State.HasSystemIdentity());
             

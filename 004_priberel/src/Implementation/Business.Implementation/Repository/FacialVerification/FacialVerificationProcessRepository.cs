@@ -32,7 +32,7 @@ namespace pribeRel.Business.Repository
 
         protected override Exception GetProcessErrorException(ApiHttpException apiHttpException)
         {
-            if ((InvalidApiResponseCode)apiHttpException.ResponseCode == InvalidApiResponseCode.PROCESS_ALREADY_INITIATED)
+            if (apiHttpException.Code == InvalidApiResponseCode.PROCESS_ALREADY_INITIATED)
             {
                 var message = Mapper.Map<IEnumerable<Message>>(apiHttpException.Model.Messages).First();
                 throw new RecoverableDeadEndError(message.Code, message.Title, message.Description);

@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.Linq;
 using pribeRel.Services.Api.Contract.Model;
 
 namespace pribeRel.Services.Api.Contract
@@ -17,11 +19,29 @@ namespace pribeRel.Services.Api.Contract
             if (Links == null && Messages == null)
                 throw new InvalidApiResponseException(InvalidApiResponseCode.ApiReturnedEmpty);
         }
+
+        /// <summary>
+        /// The first message of type "error", or null when there is none
+        /// </summary>
+        public AppMessage GetFirstErrorMessage()
+        {
+            return Messages?.FirstOrDefault(message => "error".Equals(message.Type, StringComparison.OrdinalIgnoreCase));
+        }
+
+        /// <summary>
+        /// Whether the error leaves a way on: a link to the API that asks for an authentication
+        /// </summary>
+        public bool HasNextLink()
+        {
+            return Links != null && Links.Any(link => "Api".Equals(link.TargetType, StringComparison.OrdinalIgnoreCase) && link.AuthType != null && link.AuthType != AuthenticationType.None);
+        }
     }
 
     public class AppMessage
     {
         public string Code { get; set; }
+
+        public string Type { get; set; }
 
         public string Title { get; set; }
 

@@ -13,7 +13,15 @@ namespace pribeRel.Services.Api.Contract
         MethodNotAllowed,
         NotAcceptable,
         UnsupportedMediaType,
-        ApiReturnedEmpty
+        ApiReturnedEmpty,
+        DeadEnd,
+        ResumableDeadEnd,
+        ProcessFailed,
+        UserDenied,
+        Timeout,
+        PollExceeded,
+        EVENT_ALREADY_ACCEPTED,
+        PROCESS_ALREADY_INITIATED
     }
 
     public class InvalidApiResponseException : Exception

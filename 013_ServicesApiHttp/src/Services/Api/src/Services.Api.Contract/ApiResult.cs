@@ -52,6 +52,11 @@ namespace pribeRel.Services.Api.Contract
         MethodNotAllowed,
         NotAcceptable,
         UnsupportedMediaType,
-        Unknown
+        Unknown,
+        FatalFailure,
+        FailResponse,
+        IssueRequired,
+        NoActionRequired,
+        NfcTaskRequired
     }
 }

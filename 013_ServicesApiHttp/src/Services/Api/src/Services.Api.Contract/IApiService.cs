@@ -44,14 +44,4 @@ namespace pribeRel.Services.Api.Contract
         {
         }
     }
-
-    public enum AuthenticationType
-    {
-        None,
-        Anonymous,
-        APIKey,
-        Bearer,
-        Certificate,
-        Credential
-    }
 }

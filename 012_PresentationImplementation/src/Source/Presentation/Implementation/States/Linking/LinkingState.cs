@@ -303,7 +303,7 @@ namespace pribeRel.Presentation.States.Linking
 
                     IEnumerable<IDocument> selectedDocuments = GetDocuments(result.Response.Links);
 
-                    var nameChangeContext = new NameChangeContext(result.Response.FromName, result.Response.ToName, result.Response.Links);
+                    var nameChangeContext = new NameChangeContext(result.Response.CurrentName, result.Response.ProposedName, result.Response.Links);
 
                     IStep linkingDocumentIntroStep = new LinkingDocumentIntroActionableStep(this, StateContext.NavigationMediator, selectedDocuments, nameChangeContext);
 

@@ -13,4 +13,17 @@ namespace pribeRel.Services.Api.Contract.Model
 
         public string TargetType { get; set; }
     }
+
+    public enum AuthenticationType
+    {
+        None,
+        Anonymous,
+        APIKey,
+        Bearer,
+        Certificate,
+        Credential,
+        AccountAssured,
+        Nonrepudiable,
+        Repudiable
+    }
 }

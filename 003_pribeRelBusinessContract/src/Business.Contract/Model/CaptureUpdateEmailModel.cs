@@ -1,0 +1,12 @@
+namespace pribeRel.Business.Contract.Model
+{
+    public class CaptureUpdateEmailModel
+    {
+        public string EmailAddress { get; }
+
+        public CaptureUpdateEmailModel(string emailAddress)
+        {
+            EmailAddress = emailAddress;
+        }
+    }
+}

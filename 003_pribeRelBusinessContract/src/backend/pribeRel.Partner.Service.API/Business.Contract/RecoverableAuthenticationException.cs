@@ -1,0 +1,9 @@
+namespace pribeRel.Business.Contract
+{
+    public class RecoverableAuthenticationException : BusinessException
+    {
+        public RecoverableAuthenticationException(BusinessExceptionCode exceptionCode) : base(exceptionCode)
+        {
+        }
+    }
+}

@@ -1,0 +1,11 @@
+namespace pribeRel.Business.Contract
+{
+    public enum BusinessTokenType
+    {
+        AccessToken,
+        AssuranceToken,
+        CredentialToken,
+        VerificationCommand,
+        Assertion
+    }
+}

@@ -1,0 +1,18 @@
+using System.Threading.Tasks;
+using pribeRel.Business.Contract.Model;
+
+namespace pribeRel.Business.Contract.Common.Session
+{
+    public interface ISessionManager
+    {
+        Task<LoginResult> LoginUsingPasswordAsync(string password);
+
+        Task<LoginResult> LoginUsingBiometricAsync();
+
+        Task<LoginResult> LoginUsingKeystoreAsync();
+
+        void Logout(LogoutReason sessionExpiryReason);
+
+        void Reset();
+    }
+}

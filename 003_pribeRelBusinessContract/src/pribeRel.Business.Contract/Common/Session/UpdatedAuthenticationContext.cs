@@ -1,0 +1,47 @@
+using pribeRel.Business.Contract.Common.Process;
+
+namespace pribeRel.Business.Contract.Common.Session
+{
+    /// <summary>
+    /// An authentication context whose identity carries new first and last names.
+    /// </summary>
+    public class UpdatedAuthenticationContext : IAuthenticationContext
+    {
+        private readonly IAuthenticationContext _origin;
+
+        public AuthenticationState AuthenticatedState => _origin.AuthenticatedState;
+
+        public string AuthenticatedSessionIdentity => _origin.AuthenticatedSessionIdentity;
+
+        public INorriNexPrincipal Current { get; }
+
+        public ICredential CurrentCredential => _origin.CurrentCredential;
+
+        public UpdatedAuthenticationContext(IAuthenticationContext origin, string firstName, string lastName)
+        {
+            _origin = origin;
+            Current = new UpdatedPrincipal(origin.Current, firstName, lastName);
+        }
+
+        private class UpdatedPrincipal : INorriNexPrincipal
+        {
+            private readonly INorriNexPrincipal _origin;
+
+            public bool HasSystemIdentity => _origin.HasSystemIdentity;
+
+            public IdentityProofingLevel IPLevel => _origin.IPLevel;
+
+            public PribeRelentity PribeRelentity { get; }
+
+            public UpdatedPrincipal(INorriNexPrincipal origin, string firstName, string lastName)
+            {
+                _origin = origin;
+                var identity = origin.PribeRelentity;
+                PribeRelentity = new PribeRelentity(identity.IdentityId, firstName, lastName, identity.EmailAddress, identity.DateOfBirth)
+                {
+                    Variations = identity.Variations
+                };
+            }
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace pribeRel.Services.Api.Contract.Model.IdentityDevice
+{
+    /// <summary>
+    /// The kind of device
+    /// </summary>
+    public enum FormFactorType
+    {
+        Mobile
+    }
+}
