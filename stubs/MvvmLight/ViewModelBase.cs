@@ -1,6 +1,8 @@
 // Stand-in for GalaSoft.MvvmLight.ViewModelBase (MvvmLightLibs), which no registry here serves: only the members pribeRel calls.
+using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Linq.Expressions;
 using System.Runtime.CompilerServices;
 
 namespace GalaSoft.MvvmLight
@@ -22,6 +24,11 @@ namespace GalaSoft.MvvmLight
         protected bool Set<T>(ref T field, T newValue, [CallerMemberName] string propertyName = null)
         {
             return Set(propertyName, ref field, newValue);
+        }
+
+        protected bool Set<T>(Expression<Func<T>> propertyExpression, ref T field, T newValue)
+        {
+            return Set(((MemberExpression)propertyExpression.Body).Member.Name, ref field, newValue);
         }
 
         public virtual void RaisePropertyChanged([CallerMemberName] string propertyName = null)

@@ -10,6 +10,7 @@ namespace pribeRel.Services.Storage.Contract
         Access2014RefreshCredential,
         AccountCredential,
         AccountQualifier,
+        ApplicationVersion,
         BiometricsPreference,
         CREDENTIAL,
         CREDENTIAL_ID,

@@ -8,5 +8,6 @@ namespace pribeRel.Business.Contract.Component
         string Get(BusinessTokenType tokenType);
         void Clear();
         void Remove(BusinessTokenType tokenType);
+        string GetTokenClaim(string token, string claimType);
     }
 }

@@ -30,6 +30,9 @@ namespace pribeRel.Business.Component
         private readonly IPasswordManager _passwordManager;
         private readonly ILogger _logger;
         private readonly IDevice _device;
+        private readonly ICredentialQualifierFactory _credentialQualifierFactory;
+        private readonly IRenewalP10Repository _renewalP10Repository;
+        private readonly ICredentialReplacer _credentialReplacer;
 
         public bool FirstRun
         {
@@ -85,7 +88,10 @@ namespace pribeRel.Business.Component
             ISessionManager sessionManager,
             IPasswordManager passwordManager,
             ILogger logger,
-            IDevice device
+            IDevice device,
+            ICredentialQualifierFactory credentialQualifierFactory,
+            IRenewalP10Repository renewalP10Repository,
+            ICredentialReplacer credentialReplacer
             )
         {
             _application = application;
@@ -101,6 +107,9 @@ namespace pribeRel.Business.Component
             _passwordManager = passwordManager;
             _logger = logger;
             _device = device;
+            _credentialQualifierFactory = credentialQualifierFactory;
+            _renewalP10Repository = renewalP10Repository;
+            _credentialReplacer = credentialReplacer;
         }
         
         public void Clear()
@@ -158,7 +167,8 @@ namespace pribeRel.Business.Component
         {
             _logger.Info($"CS - {retryCount} retries left.");
             TokenStorageComponent.Set(BusinessTokenType.AssuranceToken, assuranceToken);
-            var createStoreResponse = _cryptoComponent.CreateRequest();
+            var credentialQualifier = _credentialQualifierFactory.GetCredentialQualifier();
+            var createStoreResponse = _cryptoComponent.CreateRequest(credentialQualifier);
             var credentialResponse = await _credentialComponent.CreateCredentialAsync(createStoreResponse.P10base64);
             if (credentialResponse.Successful)
             {                
@@ -166,11 +176,11 @@ namespace pribeRel.Business.Component
                 if (string.IsNullOrWhiteSpace(credentialId)) throw new BusinessException(BusinessExceptionCode.CredentialResponseInvalidCredentialId);
 
                 TokenStorageComponent.Remove(BusinessTokenType.AssuranceToken);
-                _cryptoComponent.InsertCredential(createStoreResponse.RequestId, credentialResponse.Response.P7, credentialId);
+                _cryptoComponent.InsertPublicCertificate(credentialId, credentialResponse.Response.P7, credentialQualifier);
 
                 try
                 {
-                    _cryptoComponent.GetX509Certificate2();
+                    _cryptoComponent.GetCredential(credentialQualifier);
                 }
                 catch (CryptoException exception)
                 {
@@ -202,6 +212,93 @@ namespace pribeRel.Business.Component
 
             //Password workstream requires setting IP Level to IP2. Biometrics/Recovery Code IP3
             _secureStorage.SetValue(StorageKey.ProcessIdentityProofingLevel.ToString(), IdentityProofingLevel.P2.ToString());
+        }
+
+        public void CompleteLocalCredential(string password, bool useBiometrics)
+        {
+            _secureStorage.SetValue(StorageKey.ProcessId.ToString(), _application.CurrentSession.SessionProcess.ProcessId);
+
+            BiometricsPreference = useBiometrics;
+
+            _passwordManager.SetUserPassword(password);
+
+            //Password workstream requires setting IP Level to IP2. Biometrics/Recovery Code IP3
+            _secureStorage.SetValue(StorageKey.ProcessIdentityProofingLevel.ToString(), IdentityProofingLevel.P2.ToString());
+        }
+
+        /// <summary>
+        /// The server asks for the credential to be renewed: a PKCS#10 for a new key (kept under the renewal
+        /// qualifier of the event's correlation id, and kept until the renewal completes) goes to the link of the issue statement.
+        /// </summary>
+        public async Task<bool> StartCredentialRenewalAsync(RenewalRequiredEvent inboundEvent)
+        {
+            var issueStatement = await _credentialComponent.GetIssueStatement(inboundEvent.IssueStatementLink);
+            if (!issueStatement.Successful)
+            {
+                return false;
+            }
+
+            var correlationId = inboundEvent.CorrelationId;
+            if (!_renewalP10Repository.HasRenewalP10(correlationId))
+            {
+                var renewalCredentialQualifier = _credentialQualifierFactory.GetRenewalCredentialQualifier(correlationId);
+                _renewalP10Repository.SetRenewalP10(correlationId, _cryptoComponent.CreateRequest(renewalCredentialQualifier).P10base64);
+            }
+
+            var renewalResponse = await _credentialComponent.CreateRenewalCredentialAsync(_renewalP10Repository.GetRenewalP10(correlationId), correlationId,
+                issueStatement.Response.CreateCredentialRenewalLink);
+            return !renewalResponse.HasError;
+        }
+
+        /// <summary>
+        /// The server bound the renewed credential to the device: its certificate is stored with the renewal key,
+        /// it replaces the current credential (whose key is deleted), its credential token is kept,
+        /// and the old credential is deleted on the server.
+        /// </summary>
+        public async Task<bool> CompleteCredentialRenewalAsync(CredentialBoundEvent inboundEventModel)
+        {
+            var correlationId = inboundEventModel.CorrelationId;
+            if (!_credentialReplacer.BeginTransaction(correlationId))
+            {
+                return _credentialReplacer.TransactionStatus == TransactionStatus.Completed;
+            }
+
+            CredentialIssueStatementResponseModel issueStatement;
+            try
+            {
+                var issueStatementResponse = await _credentialComponent.GetIssueStatement(inboundEventModel.NewCredentialIssueStatementLink);
+                if (!issueStatementResponse.Successful)
+                {
+                    _credentialReplacer.Rollback(correlationId);
+                    return false;
+                }
+
+                issueStatement = issueStatementResponse.Response;
+                var credentialId = TokenStorageComponent.GetTokenClaim(issueStatement.CredentialToken, "urn:priberel.gov.au:credentialId");
+                if (string.IsNullOrWhiteSpace(credentialId)) throw new BusinessException(BusinessExceptionCode.CredentialResponseInvalidCredentialId);
+
+                var renewalCredentialQualifier = _credentialQualifierFactory.GetRenewalCredentialQualifier(correlationId);
+                _cryptoComponent.InsertPublicCertificate(credentialId, issueStatement.P7, renewalCredentialQualifier);
+                _cryptoComponent.GetCredential(renewalCredentialQualifier);
+
+                _credentialReplacer.ReplaceIdentifiers(correlationId);
+                _credentialReplacer.DeleteLocalCredential();
+                _credentialReplacer.Commit(correlationId);
+            }
+            catch (Exception)
+            {
+                _credentialReplacer.Rollback(correlationId);
+                throw;
+            }
+
+            TokenStorageComponent.Set(BusinessTokenType.CredentialToken, issueStatement.CredentialToken);
+
+            if (issueStatement.HasDeleteCredentialLink)
+            {
+                await _credentialComponent.DeleteCredentialAsync(issueStatement.DeleteCredentialLink);
+            }
+
+            return true;
         }
 
         public bool ChangePassword(string currentPassword, string newPassword)

@@ -6,7 +6,7 @@ namespace pribeRel.Business.Rules
 {
     /// <summary>
     /// a pattern that emit's a <see cref="BusinessState"/>
-    /// the invocation of this pattern is controlled by the <see cref="RuleEngine"/>
+    /// the invocation of this pattern is controlled by the <see cref="RulesEngine"/>
     /// </summary>
     public interface IRule
     {

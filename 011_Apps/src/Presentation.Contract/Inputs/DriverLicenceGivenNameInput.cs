@@ -1,5 +1,3 @@
-using pribeRel.Presentation.Contract.Validation.Attributes;
-
 namespace pribeRel.Presentation.Contract.Inputs
 {
     public class DriverLicenceGivenNameInput : DriverLicenceNameInput

@@ -8,6 +8,8 @@ using pribeRel.Business.Contract.Model.FacialVerification;
 using pribeRel.Presentation.Contract;
 using pribeRel.Presentation.Contract.States;
 using pribeRel.Presentation.Contract.Steps.FacialVerificationIntro;
+using pribeRel.Presentation.Contract.Steps.FacialVerification;
+using pribeRel.Presentation.Contract.Steps.FacialVerificationReviewPhoto;
 using pribeRel.Presentation.Contract.Transition;
 using pribeRel.Presentation.Steps;
 using pribeRel.Presentation.Steps.Alerts;

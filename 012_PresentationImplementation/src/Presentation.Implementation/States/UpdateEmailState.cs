@@ -19,7 +19,6 @@ using pribeRel.Presentation.Contract.Steps.Authentication.Validate;
 using pribeRel.Presentation.Contract.Steps.UpdateEmail;
 using pribeRel.Presentation.Contract.Transition;
 using pribeRel.Presentation.Contract.User;
-using pribeRel.Presentation.Contract.Validate;
 using pribeRel.Presentation.Steps;
 using pribeRel.Presentation.Steps.Authentication.Initial;
 using pribeRel.Presentation.Steps.DocumentIdentitySuccess;

@@ -12,7 +12,6 @@ using pribeRel.Business.Contract.UriProvider;
 using pribeRel.Presentation.Contract.Core;
 using pribeRel.Presentation.Contract.States;
 using pribeRel.Presentation.Contract.Steps.Browse;
-using pribeRel.Presentation.Contract.Validate;
 using pribeRel.Presentation.Steps;
 using pribeRel.Services.Crypto;
 using System;

@@ -10,6 +10,7 @@ using pribeRel.Presentation.Contract.Steps.CaptureEmailVerification;
 using pribeRel.Presentation.Contract.Steps.CitizenshipCertificate;
 using pribeRel.Presentation.Contract.Steps.DrivingLicence;
 using pribeRel.Presentation.Contract.Steps.FacialVerificationIntro;
+using pribeRel.Presentation.Contract.Steps.FacialVerificationReviewPhoto;
 using pribeRel.Presentation.Contract.Steps.ImmiCard;
 using pribeRel.Presentation.Contract.Steps.MarriageCertificate;
 using pribeRel.Presentation.Contract.Steps.Medicare;

@@ -8,7 +8,7 @@ namespace pribeRel.Business.Contract.Component
         CryptoCreateResultModel CreateRequest(string credentialQualifier);
         void InsertPublicCertificate(string credentialId, string p7cbase64, string credentialQualifier);
         void Clear();
-        ICredential GetCredential(string credentialQualifier);
+        ICredential GetCredential(string credentialQualifier = null);
         string GenerateRandomString(RandomStringSpecification specification);
         bool HasCredentialExpired(ICredential credential);
         void DeleteCredential(string credentialQualifier);

@@ -147,7 +147,7 @@ namespace pribeRel.Business.Repository
                     return await ProcessTaskResponseAsync(response, taskLink, originalDocumentResource);
 
                 case TaskStatus.Failed:
-                    throw new BusinessException(BusinessExceptionCode.TaskResponseModelFail);
+                    return await HandleFailedScenario(taskResponseModel);
 
                 case TaskStatus.Timeout:
                     throw new TimeoutException(BusinessExceptionCode.Timeout);
@@ -175,6 +175,16 @@ namespace pribeRel.Business.Repository
                     return new BusinessResult<TResponse>(new BusinessErrorModel(taskResponseModel.Response.Messages,
                                                                                 taskResponseModel.Response.Links));
             }
+        }
+
+        /// <summary>
+        /// Handles a task that failed
+        /// </summary>
+        /// <param name="taskResponseModel">The failed task</param>
+        /// <returns>Asynchronous business result</returns>
+        protected virtual Task<BusinessResult<TResponse>> HandleFailedScenario(BusinessResult<BusinessTaskResponseModel> taskResponseModel)
+        {
+            throw new BusinessException(BusinessExceptionCode.TaskResponseModelFail);
         }
     }
 }

@@ -2,11 +2,13 @@ using AutoMapper;
 using pribeRel.Business.Contract.Common.Application;
 using pribeRel.Business.Contract.Common.Process;
 using pribeRel.Business.Contract.Model;
+using pribeRel.Business.Contract.Model.FacialVerification;
 using pribeRel.Business.Contract.Model.Variation;
 using pribeRel.Services.Api.Contract;
 using pribeRel.Services.Api.Contract.Model;
 using pribeRel.Services.Api.Contract.Model.Credential;
 using pribeRel.Services.Api.Contract.Model.Event;
+using pribeRel.Services.Api.Contract.Model.FacialVerification;
 using pribeRel.Services.Api.Contract.Model.Identity.Variation;
 using pribeRel.Services.Api.Contract.Model.Identity.Variation.UpdateEmail;
 using pribeRel.Services.Api.Contract.Model.IdentityDevice;
@@ -29,6 +31,7 @@ using pribeRel.Services.Api.Contract.Model.System.Version;
 using pribeRel.Services.Crypto.Contract.Model;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace pribeRel.Business.Mapper
 {
@@ -52,12 +55,16 @@ namespace pribeRel.Business.Mapper
 
 			// Version Alert
 			AlertMap();
+			VersionResponseModelMap();
 
 			// get POI
 			TermsAndConditionsMap();
 
 			// Credential request
+			CredentialRequestModelMap();
 			CredentialResponseModelMap();
+			CredentialIssueStatementResponseModelMap();
+			CredentialRenewalModelMap();
 
             // capture POI email verification
             CaptureEmailVerificationResponseModelMap();
@@ -68,11 +75,13 @@ namespace pribeRel.Business.Mapper
 			// credential task
 			CredentialTaskResponseModelMap();
 			TaskResponseModelMap();
+			BaseTaskResponseModelMap();
 
 			// POI documents
 			PersonalDetailsModelMap();
 			PassportDetailsModelMap();
 			GetPoiModelMap();
+			PoiResponseModelMap();
 
             // version variations
             GetVariationsMap();
@@ -93,7 +102,8 @@ namespace pribeRel.Business.Mapper
 			LogShippingRequestModelMap();
 			LogShippingResponseModelMap();
 
-			// Empty response model
+			// Empty request and response models
+			EmptyRequestModelMap();
 			EmptyResponseModelMap();
 
 			BirthCertificateDetailsModelMap();
@@ -110,6 +120,11 @@ namespace pribeRel.Business.Mapper
             // update email
             UpdateEmailModelMap();
             VerifyUpdateEmailModelMap();
+            CancelVerifyUpdateEmailModelMap();
+
+            // facial verification
+            FacialVerificationProcessModelMap();
+            FacialVerificationValidationModelMap();
 
             //Event
             CreateEventModelMap();
@@ -128,10 +143,35 @@ namespace pribeRel.Business.Mapper
                 .ForMember(dest => dest.AuthType, opt => opt.MapFrom(src => src.AuthenticationMethod));
         }
 
+        private void EmptyRequestModelMap()
+        {
+            this.CreateMap<EmptyRequestModel, EmptyApiRequestModel>();
+        }
+
         private void EmptyResponseModelMap()
         {
             this.CreateMap<ApiResult<EmptyApiResponseModel>, EmptyResponseModel>()
                 .ConvertUsing((src, dest) => dest = new EmptyResponseModel(src.ResourceLocation));
+
+            this.CreateMap<StringResponseModel, EmptyBusinessResponseModel>()
+                .ConvertUsing((src, dest) => dest = new EmptyBusinessResponseModel());
+        }
+
+        private void CredentialRequestModelMap()
+        {
+            this.CreateMap<Business.Contract.Model.CredentialRequestModel, Services.Api.Contract.Model.Credential.CredentialRequestModel>();
+        }
+
+        private void CredentialIssueStatementResponseModelMap()
+        {
+            this.CreateMap<Services.Api.Contract.Model.Credential.CredentialIssueStatementResponseModel, Business.Contract.Model.CredentialIssueStatementResponseModel>()
+                .ConvertUsing((src, dest, context) => dest = new Business.Contract.Model.CredentialIssueStatementResponseModel(
+                    src.CredentialToken, src.P7, context.Mapper.Map<IEnumerable<ResourceLink>>(src.Links)));
+        }
+
+        private void CredentialRenewalModelMap()
+        {
+            this.CreateMap<CredentialRenewalModel, CredentialRenewalRequestModel>();
         }
 
         private void CredentialResponseModelMap()
@@ -176,6 +216,16 @@ namespace pribeRel.Business.Mapper
                     context.Mapper.Map<TaskReason?>(src.Reason)));
 		}
 
+        private void BaseTaskResponseModelMap()
+        {
+            this.CreateMap<Services.Api.Contract.Model.Task.BaseTaskResponseModel, Business.Contract.Model.BusinessTaskResponseModel>()
+                .ConvertUsing((src, dest, context) => dest = new Business.Contract.Model.BusinessTaskResponseModel(
+                    context.Mapper.Map<IEnumerable<ResourceLink>>(src.Links),
+                    context.Mapper.Map<IEnumerable<Message>>(src.Messages),
+                    src.Eta, context.Mapper.Map<Business.Contract.Model.TaskStatus>(src.Status), src.Id,
+                    context.Mapper.Map<TaskReason?>(src.Reason)));
+        }
+
         private void CredentialTaskResponseModelMap()
         {
             this.CreateMap<CredentialTaskResponseModel, Business.Contract.Model.BusinessTaskResponseModel>()
@@ -192,10 +242,24 @@ namespace pribeRel.Business.Mapper
                 .ConvertUsing((src, dest) => dest = new EventAdditionalDataModel(src.ReferenceCode, src.ValidateReferenceCode));
 
             this.CreateMap<EventResponseModel, InboundEventModel>()
-				.ConvertUsing((src, dest, context) => dest = new InboundEventModel(
+				.ConvertUsing((src, dest, context) => dest = new InboundEventModel(src.EventId,
 					src.CorrelationId, context.Mapper.Map<Business.Contract.Model.EventStatus>(src.Status.Value), src.CreatedDate.Value, 
-					src.FinalisedDate, context.Mapper.Map<Business.Contract.Model.EventAdditionalDataModel>(src.AdditionalData), 
-					context.Mapper.Map<Business.Contract.Model.InboundEventType>(src.EventType.Value)));
+					src.FinalisedDate, src.ExpiryDate ?? DateTime.MaxValue, context.Mapper.Map<Business.Contract.Model.EventAdditionalDataModel>(src.AdditionalData), 
+					context.Mapper.Map<Business.Contract.Model.InboundEventType>(src.EventType.Value),
+					context.Mapper.Map<IEnumerable<ResourceLink>>(src.Links)));
+
+            // the event as the model of its type
+            this.CreateMap<InboundEventModel, AuthenticationRequiredEventModel>()
+                .ConvertUsing((src, dest) => dest = new AuthenticationRequiredEventModel(src.EventId, src.CorrelationId, src.Status,
+                    src.CreatedDate, src.FinalisedDate, src.ExpiryDate, src.AdditionalData, src.EventType, src.Links));
+
+            this.CreateMap<InboundEventModel, RenewalRequiredEvent>()
+                .ConvertUsing((src, dest) => dest = new RenewalRequiredEvent(src.EventId, src.CorrelationId, src.Status,
+                    src.CreatedDate, src.FinalisedDate, src.ExpiryDate, src.AdditionalData, src.EventType, src.Links));
+
+            this.CreateMap<InboundEventModel, CredentialBoundEvent>()
+                .ConvertUsing((src, dest) => dest = new CredentialBoundEvent(src.EventId, src.CorrelationId, src.Status,
+                    src.CreatedDate, src.FinalisedDate, src.ExpiryDate, src.AdditionalData, src.EventType, src.Links));
 		}
 
         private void EventCreateRequestModelMap()
@@ -523,8 +587,23 @@ namespace pribeRel.Business.Mapper
         /// </summary>
         private void AlertMap()
 		{
-			this.CreateMap<pribeRel.Business.Contract.Common.Application.Alert, pribeRel.Services.Api.Contract.Model.System.Version.AppAlert>();
+			this.CreateMap<pribeRel.Services.Api.Contract.Model.System.Version.AppAlert, pribeRel.Business.Contract.Common.Application.Alert>();
 		}
+
+        /// <summary>
+        /// Creates the Version model map; the capabilities the app does not know are left out
+        /// </summary>
+        private void VersionResponseModelMap()
+        {
+            this.CreateMap<Services.Api.Contract.Model.System.Version.VersionResponseModel, Business.Contract.Model.VersionResponseModel>()
+                .ConvertUsing((src, dest, context) => dest = new Business.Contract.Model.VersionResponseModel(
+                    context.Mapper.Map<IEnumerable<Alert>>(src.Alerts ?? Enumerable.Empty<AppAlert>()),
+                    (src.Capabilities ?? Enumerable.Empty<string>())
+                        .Where(capability => Enum.IsDefined(typeof(Capability), capability))
+                        .Select(capability => (Capability)Enum.Parse(typeof(Capability), capability))
+                        .ToList(),
+                    context.Mapper.Map<IEnumerable<ResourceLink>>(src.Links)));
+        }
 		#endregion
 
 		#region Get POI
@@ -545,6 +624,18 @@ namespace pribeRel.Business.Mapper
 			this.CreateMap<pribeRel.Services.Api.Contract.Model.Poi.GetPoi.GetPoiResponseModel, pribeRel.Business.Contract.Model.GetPoiBusinessResponseModel>()
 				.ConvertUsing((src, dest, context) => dest = new Business.Contract.Model.GetPoiBusinessResponseModel(
 					src.AcceptedTermsAndConditionsVersion, context.Mapper.Map<Business.Contract.Common.Process.IdentityProofingLevel>(src.Strength),
+					context.Mapper.Map<IEnumerable<Message>>(src.Messages),
+					context.Mapper.Map<IEnumerable<ResourceLink>>(src.Links), src.ProcessId,
+					context.Mapper.Map<ProcessState>(src.Status)));
+		}
+
+		/// <summary>
+		/// Creates the POI response model map (the process started, or the process after a change)
+		/// </summary>
+		private void PoiResponseModelMap()
+		{
+			this.CreateMap<Services.Api.Contract.Model.Poi.PoiResponseModel, Business.Contract.Model.PoiResponseModel>()
+				.ConvertUsing((src, dest, context) => dest = new Business.Contract.Model.PoiResponseModel(
 					context.Mapper.Map<IEnumerable<Message>>(src.Messages),
 					context.Mapper.Map<IEnumerable<ResourceLink>>(src.Links), src.ProcessId,
 					context.Mapper.Map<ProcessState>(src.Status)));
@@ -582,13 +673,51 @@ namespace pribeRel.Business.Mapper
         private void UpdateEmailModelMap()
         {
             this.CreateMap<CaptureUpdateEmailModel, UpdateEmailRequestModel>();
-            this.CreateMap<UpdateEmailResponseModel, UpdateEmailTaskResponseModel>();
+            this.CreateMap<Services.Api.Contract.Model.Task.BaseTaskResponseModel, UpdateEmailTaskResponseModel>()
+                .ConvertUsing((src, dest, context) => dest = new UpdateEmailTaskResponseModel(
+                    context.Mapper.Map<IEnumerable<ResourceLink>>(src.Links),
+                    context.Mapper.Map<IEnumerable<Message>>(src.Messages),
+                    src.Eta.ToString(), context.Mapper.Map<Business.Contract.Model.TaskStatus>(src.Status), src.Id,
+                    context.Mapper.Map<TaskReason?>(src.Reason)));
          
         }
 
         private void VerifyUpdateEmailModelMap()
         {
             this.CreateMap<CaptureVerifyUpdateEmailModel, VerifyUpdateEmailRequestModel>();
+            this.CreateMap<VerifyUpdateEmailResponseModel, CaptureVerifyUpdateEmailResponseModel>()
+                .ConvertUsing((src, dest, context) => dest = new CaptureVerifyUpdateEmailResponseModel(
+                    context.Mapper.Map<IEnumerable<ResourceLink>>(src.Links),
+                    context.Mapper.Map<IEnumerable<Message>>(src.Messages)));
+        }
+
+        private void CancelVerifyUpdateEmailModelMap()
+        {
+            this.CreateMap<CancelVerifyUpdateEmailApiResponseModel, CancelVerifyEmailResponseModel>()
+                .ConvertUsing((src, dest, context) => dest = new CancelVerifyEmailResponseModel(
+                    context.Mapper.Map<IEnumerable<ResourceLink>>(src.Links),
+                    context.Mapper.Map<IEnumerable<Message>>(src.Messages)));
+        }
+        #endregion
+
+        #region Facial Verification
+        private void FacialVerificationProcessModelMap()
+        {
+            this.CreateMap<FacialVerificationProcessBusinessRequestModel, FacialVerificationProcessApiRequestModel>();
+            this.CreateMap<FacialVerificationProcessApiResponseModel, FacialVerificationProcessBusinessResponseModel>()
+                .ConvertUsing((src, dest, context) => dest = new FacialVerificationProcessBusinessResponseModel(
+                    src.Token, src.StreamingURL,
+                    context.Mapper.Map<IEnumerable<Message>>(src.Messages),
+                    context.Mapper.Map<IEnumerable<ResourceLink>>(src.Links)));
+        }
+
+        private void FacialVerificationValidationModelMap()
+        {
+            this.CreateMap<FacialVerificationValidationBusinessRequestModel, FacialVerificationValidationApiRequestModel>();
+            this.CreateMap<FacialVerificationValidationApiResponseModel, FacialVerificationValidationBusinessResponseModel>()
+                .ConvertUsing((src, dest, context) => dest = new FacialVerificationValidationBusinessResponseModel(
+                    context.Mapper.Map<IEnumerable<Message>>(src.Messages),
+                    context.Mapper.Map<IEnumerable<ResourceLink>>(src.Links)));
         }
         #endregion
     }

@@ -75,8 +75,8 @@ namespace pribeRel.Services.Dependency.Common
 
             RegisterHttpServices();
 
-            Register<IApplication, Application>(Scope.Request);
-            Register<IProcessInformation, Application>(Scope.Request);
+            Register<IApplication, Business.Application>(Scope.Request);
+            Register<IProcessInformation, Business.Application>(Scope.Request);
 
             Register<INavigationMediator, NavigationMediator>(Scope.Request);
             Register<IStepRepository, DefaultStepRepository>(Scope.Request);

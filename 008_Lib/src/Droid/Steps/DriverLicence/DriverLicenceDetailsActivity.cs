@@ -103,13 +103,13 @@ namespace pribeRel.Droid.Steps.DriverLicence
 
             Bind(ViewModel.ScreenBar, _actionTitle, _screenTitle);
 
-            Bind(GetInput<string>(InputMetaData.DriverLicenceCardNumber), _licenceNumber, _licencetNumberError, _licenceNumberTitle, true);
-            Bind(GetInput<string>(InputMetaData.FirstName), _givenName, _givenNameError, _givenNameTitle, true);
+            Bind(GetInput<string>(InputMetaData.DriverLicenceDocumentNumber), _licenceNumber, _licencetNumberError, _licenceNumberTitle, true);
+            Bind(GetInput<string>(InputMetaData.GivenName), _givenName, _givenNameError, _givenNameTitle, true);
             Bind(GetInput<string>(InputMetaData.MiddleName), _middleNameView);
-            Bind(GetInput<string>(InputMetaData.LastName), _familyName, _familyNameError, _familyNameTitle, true);
+            Bind(GetInput<string>(InputMetaData.FamilyName), _familyName, _familyNameError, _familyNameTitle, true);
             Bind(GetInput<string>(InputMetaData.DateOfBirth), _dateOfBirth, _dateOfBirthError, _dateOfBirthTitle);
             Bind((MultipleChoiceInput<string>)GetInput<string>(InputMetaData.DriverLicenceState), _state, _stateError, _stateTitle);
-            Bind((ConsentInput)GetInput<bool>(InputMetaData.DriverLicenceDataConsent), _consent, _consentError, _consentTitle);
+            Bind((ConsentInput)GetInput<bool>(InputMetaData.Consent), _consent, _consentError, _consentTitle);
 
             Bind(ViewModel.PageBanner, _informationIcon, _banner);
 

@@ -53,8 +53,8 @@ namespace pribeRel.Presentation.Contract.Steps.ImmiCard
 
             ImmiCardNumber = new ImmiCardNumberInput(_immiCardNumberLabel, CreateLocatorIdentifier("immicardnumber"), InputMetaData.ImmiCardNumber);
 
-            GivenName = new ImmiCardGivenNameInput(_immiCardGivenNameLabel, CreateLocatorIdentifier("givennames"), optional: false, minimumLength: 0, maximumLength: 49, metaData: InputMetaData.GivenName);
-            FamilyName = new ImmiCardFamilyNameInput(_immiCardFamilyNameLabel, CreateLocatorIdentifier("familyname"), optional: true, minimumLength: 1, maximumLength: 49, metaData: InputMetaData.FamilyName);
+            GivenName = new ImmiCardGivenNameInput(_immiCardGivenNameLabel, CreateLocatorIdentifier("givennames"), mandatory: false, minimumLength: 0, maximumLength: 49, metaData: InputMetaData.GivenName);
+            FamilyName = new ImmiCardFamilyNameInput(_immiCardFamilyNameLabel, CreateLocatorIdentifier("familyname"), mandatory: true, minimumLength: 1, maximumLength: 49, metaData: InputMetaData.FamilyName);
 
             DateOfBirth = new BirthDateInput(_immiCardDoBLabel, CreateLocatorIdentifier("dateofbirth"), InputMetaData.DateOfBirth);
 

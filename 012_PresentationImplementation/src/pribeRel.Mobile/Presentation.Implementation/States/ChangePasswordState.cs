@@ -38,7 +38,7 @@ namespace pribeRel.Presentation.States
                     {
                         var currentStep = TransitionHistory.Pop();
 
-                        var restorePassStep = ShowStep(new DocumentIdentitySuccess.DocumentIdentitySuccessStep(this, StateContext.NavigationMediator,
+                        var restorePassStep = ShowStep(new Steps.DocumentIdentitySuccess.DocumentIdentitySuccessStep(this, StateContext.NavigationMediator,
                             TransitionHistory.Peek().Step, currentStep.Step));
 
                         return new TransitionIntent(currentStep.Step, restorePassStep);

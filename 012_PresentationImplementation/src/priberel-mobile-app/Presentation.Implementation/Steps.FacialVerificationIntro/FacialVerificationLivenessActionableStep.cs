@@ -1,5 +1,6 @@
 using pribeRel.Presentation.Contract;
 using pribeRel.Presentation.Contract.Steps.FacialVerificationIntro;
+using pribeRel.Presentation.Contract.Steps.FacialVerification;
 using pribeRel.Business.Contract.Common.Process;
 using pribeRel.Presentation.States;
 

@@ -23,9 +23,9 @@ namespace pribeRel.Presentation.Contract.Steps.DriverLicence
             Inputs = new List<IInput>
             {
                 new DriverLicenceDocumentNumberInput("Licence number", CreateLocatorIdentifier("licencenumber"), 1, 10, InputMetaData.DriverLicenceDocumentNumber),
-                new DriverLicenceGivenNameInput(CreateLocatorIdentifier("firstname"), isRequired: false, minLength: 0, maxLength: 20, InputMetaData.GivenName),
+                new DriverLicenceGivenNameInput(CreateLocatorIdentifier("firstname"), mandatory: false, minLength: 0, maxLength: 20, InputMetaData.GivenName),
                 new DriverLicenceMiddleNameInput("Middle name", CreateLocatorIdentifier("middlename"), required:false, minLength:0, maxLength:20, InputMetaData.MiddleName),
-                new DriverLicenceFamilyNameInput(CreateLocatorIdentifier("familyname"),isRequired:true, minLength:1, maxLength:40, InputMetaData.FamilyName),
+                new DriverLicenceFamilyNameInput(CreateLocatorIdentifier("familyname"),mandatory:true, minLength:1, maxLength:40, InputMetaData.FamilyName),
                 new BirthDateInput("Date of birth", CreateLocatorIdentifier("dateofbirth"), InputMetaData.DateOfBirth, 16, 100),
                 new DriverLicenceStateInput("State", CreateLocatorIdentifier("state"), InputMetaData.DriverLicenceState),
                 new ConsentInput("I consent to have my driver licence verified with the state/territory office.", CreateLocatorIdentifier("consent"), false, InputMetaData.Consent),

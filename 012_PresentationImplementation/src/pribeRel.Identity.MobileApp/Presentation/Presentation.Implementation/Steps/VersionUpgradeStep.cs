@@ -12,11 +12,11 @@ namespace pribeRel.Presentation.Steps
             if(context.ForcedUpdate)
             {
                 StepViewModel = new MandatoryVersionUpgradeViewModel(navigationMediator,
-                    () => state.CompleteState(context, Transition.Command.Continue));
+                    () => state.CompleteState(context, Contract.Transition.Command.Continue));
             }
             else
             {
-                StepViewModel = new OptionalVersionUpgradeViewModel(navigationMediator, state.CompleteState, state.DismissOptionalUpgrade);
+                StepViewModel = new OptionalVersionUpgradeViewModel(navigationMediator, () => state.CompleteState(context, Contract.Transition.Command.Continue), state.DismissOptionalUpgrade);
             }
         }
     }

@@ -26,7 +26,7 @@ namespace pribeRel.Business.Component
 
         public async Task<LoginResult> LoginUsingKeystoreAsync()
         {
-            var expired = _cryptoComponent.HasCertificateExpired();
+            var expired = _cryptoComponent.HasCredentialExpired(new KeystoreCredential(_cryptoComponent));
             if (expired)
             {
                 return new ExpiredLoginResult();

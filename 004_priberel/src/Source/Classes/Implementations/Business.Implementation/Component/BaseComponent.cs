@@ -5,6 +5,7 @@ using pribeRel.Business.Contract;
 using pribeRel.Business.Contract.Common.Application;
 using pribeRel.Business.Contract.Common.Process;
 using pribeRel.Business.Specification.Link;
+using pribeRel.Presentation;
 
 namespace pribeRel.Business.Component
 {

@@ -1,8 +1,10 @@
 using AutoMapper;
 using pribeRel.Business.Contract;
 using pribeRel.Business.Contract.Common;
+using pribeRel.Business.Contract.Common.Session;
 using pribeRel.Business.Contract.Component;
 using pribeRel.Business.Contract.Model;
+using pribeRel.Business.Session;
 using pribeRel.Services.Crypto.Contract;
 using pribeRel.Services.Crypto.Contract.Model;
 using pribeRel.Services.Date;
@@ -62,15 +64,10 @@ namespace pribeRel.Business.Component
 
         public void Clear()
         {
-            _cryptoService.Delete(new DeleteRequest());
+            _cryptoService.Delete(new DeleteRequest(GetCredentialQualifier()));
             _secureStorage.DeleteKey(StorageKey.CredentialId.ToString());
             _secureStorage.DeleteKey(StorageKey.CredentialQualifier.ToString());
             _secureStorage.DeleteKey(StorageKey.CredentialPassword.ToString());
-        }
-
-        public CryptoCreateResultModel CreateRequest()
-        {
-            return CreateRequest(GetCredentialQualifier());
         }
 
         public CryptoCreateResultModel CreateRequest(string credentialQualifier)
@@ -80,16 +77,11 @@ namespace pribeRel.Business.Component
             return _mapper.Map<CryptoCreateResultModel>(result);
         }
 
-        public void InsertCredential(string requestId, string p7cbase64, string credentialId)
-        {
-            InsertCredential(requestId, p7cbase64, credentialId, GetCredentialQualifier());
-        }
-
-        public void InsertCredential(string requestId, string p7cbase64, string credentialId, string credentialQualifier)
+        public void InsertPublicCertificate(string credentialId, string p7cbase64, string credentialQualifier)
         {
             _secureStorage.SetValue(StorageKey.CredentialId.ToString(), credentialId);
-            var request = new InsertCredentialRequest(credentialQualifier, requestId, Hash(p7cbase64), p7cbase64, "poi");
-            _cryptoService.InsertCredential(request);
+            var request = new InsertPublicCertificateRequest(credentialQualifier, credentialId, Hash(p7cbase64), p7cbase64, "poi");
+            _cryptoService.InsertPublicCertificate(request);
         }
 
         private string Hash(string input)
@@ -130,11 +122,16 @@ namespace pribeRel.Business.Component
             return password;
         }
 
-        public X509Certificate2 GetX509Certificate2()
+        public ICredential GetCredential(string credentialQualifier = null)
         {
             string password = GetPassword();
-            var result = _cryptoService.GetCredential(new GetCredentialRequest(password, GetCredentialQualifier(), "identity.example")).Certificate;
-            return result;
+            var result = _cryptoService.GetCredential(new GetCredentialRequest(password, credentialQualifier ?? GetCredentialQualifier(), "identity.example"));
+            return new KeystoreCredential(result.Certificate, result.CredentialId);
+        }
+
+        public void DeleteCredential(string credentialQualifier)
+        {
+            _cryptoService.Delete(new DeleteRequest(credentialQualifier));
         }
 
         public string GetCredentialId()
@@ -142,9 +139,9 @@ namespace pribeRel.Business.Component
             return _secureStorage.GetValue(StorageKey.CredentialId.ToString());
         }
 
-        public bool HasCertificateExpired()
+        public bool HasCredentialExpired(ICredential credential)
         {
-            var certificate = GetX509Certificate2();
+            var certificate = ((KeystoreCredential)credential).Certificate;
             var valid = certificate.NotAfter.ToUniversalTime();
             var now = ServerDateTime.UtcNow;
 

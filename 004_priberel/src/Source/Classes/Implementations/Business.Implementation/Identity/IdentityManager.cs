@@ -4,6 +4,7 @@ using pribeRel.Business.Contract;
 using pribeRel.Business.Contract.Common.Process;
 using pribeRel.Business.Contract.Common.Session;
 using pribeRel.Business.Specification.Link.Variation;
+using pribeRel.Presentation;
 
 namespace pribeRel.Business.Identity
 {

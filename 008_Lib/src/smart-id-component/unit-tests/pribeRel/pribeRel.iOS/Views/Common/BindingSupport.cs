@@ -67,7 +67,7 @@ namespace pribeRel.Droid.Views.Common
                 MainThread.BeginInvokeOnMainThread(() =>
                 {
                     errorLabel.Text = input.ValidationState?.ErrorMessage;
-                    errorLabel.Visibility = input.ValidationState.ValidationState != ValidationState.Error
+                    errorLabel.Visibility = input.ValidationState.ValidationState != ValidationState.Invalid
                         ? ViewStates.Gone : ViewStates.Visible;
 
                     if (errorLabel.Visibility == ViewStates.Visible &&
@@ -97,7 +97,7 @@ namespace pribeRel.Droid.Views.Common
                 {
                     titleLabel.Visibility = input.Visible && titleLabel.Text != string.Empty ? ViewStates.Visible : ViewStates.Gone;
                     textField.Visibility = input.Visible ? ViewStates.Visible : ViewStates.Gone;
-                    errorLabel.Visibility = input.ValidationState.ValidationState != ValidationState.Error || !input.Visible
+                    errorLabel.Visibility = input.ValidationState.ValidationState != ValidationState.Invalid || !input.Visible
                         ? ViewStates.Gone : ViewStates.Visible;
                 });
             }
@@ -117,7 +117,7 @@ namespace pribeRel.Droid.Views.Common
                 MainThread.BeginInvokeOnMainThread(() =>
                 {
                     textField.Visibility = input.Visible ? ViewStates.Visible : ViewStates.Gone;
-                    errorLabel.Visibility = input.ValidationState.ValidationState != ValidationState.Error || !input.Visible
+                    errorLabel.Visibility = input.ValidationState.ValidationState != ValidationState.Invalid || !input.Visible
                         ? ViewStates.Gone : ViewStates.Visible;
                 });
             }
@@ -214,7 +214,7 @@ namespace pribeRel.Droid.Views.Common
             {
                 MainThread.BeginInvokeOnMainThread(() =>
                 {
-                    errorLabel.Visibility = input.ValidationState.ValidationState != ValidationState.Error
+                    errorLabel.Visibility = input.ValidationState.ValidationState != ValidationState.Invalid
                         ? ViewStates.Gone : ViewStates.Visible;
                     errorLabel.Text = input.ValidationState?.ErrorMessage;
 
@@ -275,7 +275,7 @@ namespace pribeRel.Droid.Views.Common
             {
                 MainThread.BeginInvokeOnMainThread(() =>
                 {
-                    errorLabel.Visibility = input.ValidationState.ValidationState != ValidationState.Error
+                    errorLabel.Visibility = input.ValidationState.ValidationState != ValidationState.Invalid
                         ? ViewStates.Gone : ViewStates.Visible;
                     errorLabel.Text = input.ValidationState?.ErrorMessage;
 
@@ -318,7 +318,7 @@ namespace pribeRel.Droid.Views.Common
                 }
                 
                 errorLabel.Text = input.ValidationState?.ErrorMessage;
-                errorLabel.Visibility = input.ValidationState.ValidationState != ValidationState.Error
+                errorLabel.Visibility = input.ValidationState.ValidationState != ValidationState.Invalid
                         ? ViewStates.Gone : ViewStates.Visible;
             };
 
@@ -350,7 +350,7 @@ namespace pribeRel.Droid.Views.Common
                 MainThread.BeginInvokeOnMainThread(() =>
                 {
                     errorLabel.Text = input.ValidationState?.ErrorMessage;
-                    errorLabel.Visibility = input.ValidationState.ValidationState != ValidationState.Error
+                    errorLabel.Visibility = input.ValidationState.ValidationState != ValidationState.Invalid
                         ? ViewStates.Gone : ViewStates.Visible;
 
                     if (errorLabel.Visibility == ViewStates.Visible && input.ValidationState.FirstResponder &&

@@ -1,0 +1,6 @@
+namespace pribeRel.Presentation.Contract.Steps.Browse
+{
+    public interface IBrowseStep : IStep
+    {
+    }
+}

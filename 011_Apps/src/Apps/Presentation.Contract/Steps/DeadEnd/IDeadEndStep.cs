@@ -1,0 +1,6 @@
+namespace pribeRel.Presentation.Contract.Steps.DeadEnd
+{
+    public interface IDeadEndStep : IStep
+    {
+    }
+}

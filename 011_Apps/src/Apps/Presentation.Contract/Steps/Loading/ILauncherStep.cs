@@ -1,0 +1,6 @@
+namespace pribeRel.Presentation.Contract.Steps.Loading
+{
+    public interface ILauncherStep : IStep
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace pribeRel.Presentation.Contract.Steps.Store
+{
+    public interface INavigateToStoreStep : IStep
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace pribeRel.Presentation.Contract.Steps.UpdateEmail
+{
+    public interface IUpdateEmailAlertStep : IStep
+    {
+    }
+}
