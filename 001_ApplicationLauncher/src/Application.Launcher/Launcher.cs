@@ -8,8 +8,6 @@ using pribeRel.Services.Dependency.Common;
 using pribeRel.Services.Dependency.Contract;
 using pribeRel.Services.Http.Contract;
 using pribeRel.Services.Log.Contract;
-using pribeRel.Business.Implementation;
-using pribeRel.Presentation.Implementation;
 
 namespace pribeRel.Application.Launcher
 {
@@ -37,6 +35,7 @@ namespace pribeRel.Application.Launcher
                                     {
                                         cfg.AddProfile<Presentation.Mapper.BusinessMapperProfile>();
                                         cfg.AddProfile<Business.Mapper.ServiceMapperProfile>();
+                                        cfg.CreateMap<IApplicationInfo, ApplicationMetaData>();
                                     })
                                     .CreateMapper()
                                     .Map<ApplicationMetaData>(configuration.ApplicationInfo);

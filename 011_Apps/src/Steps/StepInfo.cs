@@ -7,6 +7,10 @@ namespace pribeRel.Presentation.Contract.States
         public IStep Step { get; }
         public Command Command { get; }
       
+        public StepInfo(IStep step) : this(step, Command.Continue)
+        {
+        }
+
         public StepInfo(IStep step, Command command)
         {
             Step = step;

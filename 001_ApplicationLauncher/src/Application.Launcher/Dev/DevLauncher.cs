@@ -6,6 +6,7 @@ using pribeRel.Services.Dependency.Contract;
 using pribeRel.Services.Http.Contract;
 using pribeRel.Services.Http.Mock;
 using pribeRel.Services.Timer.Contract;
+using MockSetup = pribeRel.Services.Dependency.Common.Mock.MockSetup;
 
 namespace pribeRel.Application.Launcher.Dev
 {

@@ -5,12 +5,12 @@ namespace pribeRel.Application.Launcher.Contract
 {
     public enum EnvironmentType
     {
-        MOCK = 0,
+        Mock = 0,
         FTI = 1,
-        UCTD = 2,
-        EFIX = 3,
-        PEN = 4,
-        PROD = 5,
+        UCTC = 2,
+        Efix = 3,
+        Pentest = 4,
+        Production = 5,
     }
 
     public interface ILauncher

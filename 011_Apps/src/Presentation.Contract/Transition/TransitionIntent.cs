@@ -11,6 +11,25 @@ namespace pribeRel.Presentation.Contract.Transition
         DashboardToSettingsTab,
         DashboardToAccountDetailsTab,
         DocumentSuccessToDashboard,
-        FacialVerificationToDashboard
+        FacialVerificationToDashboard,
+        Continue,
+        Forward,
+        Backward,
+        Begin,
+        Action,
+        Entering,
+        Editing,
+        Edit,
+        Settings,
+        NotNow,
+        Finalise,
+        Replace,
+        ReplaceAll,
+        Reset,
+        Pop,
+        Tab,
+        ChildTab,
+        SiblingTab,
+        BackToRoot
     }
 }

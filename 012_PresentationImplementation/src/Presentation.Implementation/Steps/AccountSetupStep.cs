@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using pribeRel.Business.Contract.Common;
-using pribeRel.Business.Contract.Common.Audit;
-using pribeRel.Business.Contract.Common.Event;
 using pribeRel.Business.Contract.Common.Session;
 using pribeRel.Presentation.Contract.Steps;
 using pribeRel.Presentation.Contract.Steps.AccountSetup;

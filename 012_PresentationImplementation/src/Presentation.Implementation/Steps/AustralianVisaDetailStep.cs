@@ -1,5 +1,4 @@
 using pribeRel.Business.Contract.Common;
-using pribeRel.Business.Contract.Common.Audit;
 using pribeRel.Presentation.Contract;
 using pribeRel.Presentation.Contract.Steps.AustralianVisa;
 using pribeRel.Presentation.States;

@@ -5,7 +5,7 @@ using pribeRel.Presentation.States;
 
 namespace pribeRel.Presentation.Steps
 {
-    public class ForgottenPasswordStep : Contract.Steps.Alerts.AlertStep
+    public class ForgottenPasswordStep : Contract.Steps.Alerts.AlertStep, IForgottenPasswordStep
     {
         public BaseState State { get; }
 

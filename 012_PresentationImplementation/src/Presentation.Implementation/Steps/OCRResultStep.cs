@@ -1,8 +1,5 @@
 using System;
 using pribeRel.Business.Contract.Common;
-using pribeRel.Business.Contract.Common.Audit;
-using pribeRel.Business.Contract.Common.Device;
-using pribeRel.Business.Contract.Common.Event;
 using pribeRel.Presentation.Contract;
 using pribeRel.Presentation.Contract.Inputs;
 using pribeRel.Presentation.Contract.Steps;

@@ -1,10 +1,7 @@
 using pribeRel.Business.Contract.Common;
-using pribeRel.Business.Contract.Common.Audit;
-using pribeRel.Business.Contract.Common.Event;
 using pribeRel.Presentation.Contract.Steps.CapturePassword;
 using pribeRel.Presentation.States;
 using pribeRel.Presentation.Contract;
-using pribeRel.Business.Contract.Common.Device;
 
 namespace pribeRel.Presentation.Steps
 {

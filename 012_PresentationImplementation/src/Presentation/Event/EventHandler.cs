@@ -18,6 +18,9 @@ namespace pribeRel.Presentation.Event
 
         protected abstract bool ActionEvent(T inboundEvent);
         protected abstract void DeleteEvent(T inboundEvent);
+
+        protected override bool ActionEvent(InboundEventModel inboundEvent) => ActionEvent((T)inboundEvent);
+        protected override void DeleteEvent(InboundEventModel inboundEvent) => DeleteEvent((T)inboundEvent);
     }
 
     public abstract class EventHandler : IEventHandler

@@ -8,11 +8,9 @@ using pribeRel.Presentation.Contract.Steps.BirthCertificate;
 using pribeRel.Presentation.Contract.Steps.CaptureEmail;
 using pribeRel.Presentation.Contract.Steps.CaptureEmailVerification;
 using pribeRel.Presentation.Contract.Steps.CitizenshipCertificate;
-using pribeRel.Presentation.Contract.Steps.DrivingLicence;
 using pribeRel.Presentation.Contract.Steps.FacialVerificationIntro;
 using pribeRel.Presentation.Contract.Steps.FacialVerificationReviewPhoto;
 using pribeRel.Presentation.Contract.Steps.ImmiCard;
-using pribeRel.Presentation.Contract.Steps.MarriageCertificate;
 using pribeRel.Presentation.Contract.Steps.Medicare;
 using pribeRel.Presentation.Contract.Steps.Passport;
 using pribeRel.Presentation.Contract.Steps.TermsAndConditions;
@@ -43,6 +41,23 @@ namespace pribeRel.Presentation.Mapper
             CaptureUpdateEmailModelMap();
             CaptureFacialVerificationModelMap();
             CaptureFacialVerificationValidationModelMap();
+            PageMessageMap();
+            AlertTypeMap();
+        }
+
+        private void PageMessageMap()
+        {
+            CreateMap<Business.Contract.Common.Application.Message, Contract.PageMessage>();
+        }
+
+        private void AlertTypeMap()
+        {
+            CreateMap<string, Contract.Steps.AlertType>()
+                .ConvertUsing((src, result) =>
+                {
+                    result = Enum.TryParse(src, true, out Contract.Steps.AlertType type) ? type : Contract.Steps.AlertType.Information;
+                    return result;
+                });
         }
 
         private void CaptureEmailModelMap()

@@ -128,14 +128,14 @@ namespace pribeRel.Presentation
         {
             var deadEndState = _dependencyService.Resolve<DeadEndState>();
 
-            return deadEndState.BeginStateAsync(error: error).Result;
+            return deadEndState.BeginStateAsync(null, Command.Continue, error).Result;
         }
 
         public async Task<StepInfo> GetRecoverableDeadEndStepAsync(PresentationError error, StepInfo previousStep)
         {
             var deadEndState = _dependencyService.Resolve<RecoverableDeadEndState>();
 
-            var state = await deadEndState.BeginStateAsync(previousStep, viewModel: error);
+            var state = await deadEndState.BeginStateAsync(previousStep, Command.Continue, error);
             return state;
         }
 
@@ -174,7 +174,7 @@ namespace pribeRel.Presentation
 
             var state = _dependencyService.Resolve<VersionUpgradeState>();
 
-            return await state.BeginStateAsync(parentStep, viewModel: context);
+            return await state.BeginStateAsync(parentStep, Command.Continue, context);
 
         }
 

@@ -290,7 +290,7 @@ namespace pribeRel.Presentation.States
             }
             else if (viewModel.HasResultCode)
             {
-                if (viewModel.ResultCode.Value == OCRErrorCode.OcrNotEnabled)
+                if (viewModel.ResultCode.Value == OCRErrorCode.DocumentIsWrongTypeOrNotSupported)
                 {
                     return new OCRResultStep(this, StateContext.NavigationMediator,
                         viewModel.ResultCode.Value.ToString(), "medicare");

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using pribeRel.Business.Contract.Common;
-using pribeRel.Business.Contract.Common.Audit;
 using pribeRel.Presentation.Contract;
 using pribeRel.Presentation.Contract.Steps;
 using pribeRel.Presentation.Contract.Steps.Authenticate;

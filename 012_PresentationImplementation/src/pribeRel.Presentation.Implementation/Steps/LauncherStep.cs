@@ -1,6 +1,4 @@
 using pribeRel.Business.Contract.Common;
-using pribeRel.Business.Contract.Common.Audit;
-using pribeRel.Business.Contract.Common.Device;
 using pribeRel.Business.Contract.Common.Process;
 using pribeRel.Presentation.Contract;
 using pribeRel.Presentation.Contract.Steps;

@@ -1,5 +1,4 @@
 using pribeRel.Business.Contract.Common;
-using pribeRel.Business.Contract.Common.Audit;
 using pribeRel.Business.Contract.Common.Process;
 using pribeRel.Presentation.Contract.Steps;
 using pribeRel.Presentation.Contract.Steps.Store;

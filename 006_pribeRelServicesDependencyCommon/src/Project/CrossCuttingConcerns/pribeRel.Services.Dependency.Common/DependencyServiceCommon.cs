@@ -32,6 +32,8 @@ using pribeRel.Services.Cache.Contract;
 using pribeRel.Services.Cache.Implementation;
 using pribeRel.Services.Connectivity.Common;
 using pribeRel.Services.Connectivity.Contract;
+using pribeRel.Services.Crypto.Common;
+using pribeRel.Services.Crypto.Contract;
 using pribeRel.Services.Dependency.Contract;
 using pribeRel.Services.Dependency.SimpleInjector;
 using pribeRel.Services.Event.Contract;
@@ -136,6 +138,10 @@ namespace pribeRel.Services.Dependency.Common
             Register<IApplicationContextFactory, ApplicationContextFactory>(Scope.Request);
             Register<IMigrationStepsHandler, MigrationStepsHandler>(Scope.Request);
             Register<IDateTimeExpiryValidator, CertificateExpiryValidator>(Scope.Request);
+            Register<ICryptoService, NativeCryptoService>(Scope.Request);
+            Register<INativeCryptographyRepository, NativeCredentialRepository>(Scope.Request);
+            Register<ICertificateFactory, CertificateFactory>(Scope.Request);
+            Register<IDependencyService>(this);
         }
 
         protected virtual void RegisterEventHandlers()

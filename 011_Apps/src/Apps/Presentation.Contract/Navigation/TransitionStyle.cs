@@ -10,6 +10,7 @@ namespace pribeRel.Presentation.Contract.Navigation
         SlideLeftOut,
         FadeIn,
         FadeOut,
+        Gradient,
         None
     }
 }

@@ -1,6 +1,5 @@
 namespace pribeRel.Presentation.Contract.Steps.Dashboard
 {
-	using Business.Contract.Journey;
 
     public abstract class DashboardStep : StepBase<DashboardViewModel>
     {

@@ -1,5 +1,4 @@
 using pribeRel.Presentation.Contract.Controls;
-using pribeRel.Presentation.Contract.Resources;
 using pribeRel.Presentation.Contract.Steps.HelpOverlay;
 
 namespace pribeRel.Presentation.Contract.Steps.OnBoarding

@@ -299,7 +299,7 @@ namespace pribeRel.Presentation.States
 
             if (viewModel.HasResultCode)
             {
-                if (viewModel.ResultCode.Value == OCRErrorCode.CardNotSupported)
+                if (viewModel.ResultCode.Value == OCRErrorCode.DocumentIsWrongTypeOrNotSupported)
                 {
                     return new OCRResultStep(this, this.StateContext.NavigationMediator, viewModel.ResultCode.Value.ToString(), "driver licence"); ;
                 }

@@ -2,11 +2,9 @@ using System;
 using pribeRel.Business.Contract.Common.Process;
 using pribeRel.Business.Contract.Common.Rules;
 using pribeRel.Business.Contract.Component;
-using pribeRel.Business.Contract.ScreenModel.Link;
 using pribeRel.Presentation.Contract;
 using pribeRel.Presentation.Contract.Steps.Dashboard.Document;
 using pribeRel.Presentation.Contract.Steps.Linking;
-using pribeRel.Presentation.Contract.Steps.Linking.DocumentLinking;
 using pribeRel.Presentation.Contract.Transition;
 using pribeRel.Presentation.Steps.Linking;
 

@@ -80,7 +80,7 @@ namespace pribeRel.Presentation.States
                         return new TransitionIntent(currentStep, ShowStep(error.Step, error.Command));
                     }
 
-                    var successStepInfo = ShowStep(new DocumentIdentitySuccessStep(this, StateContext.NavigationMediator, previousStep: TransitionHistory.Peek().Step));
+                    var successStepInfo = ShowStep(new DocumentIdentitySuccessStep(this, StateContext.NavigationMediator, parentStep: TransitionHistory.Peek().Step));
                     return new TransitionIntent(currentStep, successStepInfo);
                 }
                 catch (Exception ex)

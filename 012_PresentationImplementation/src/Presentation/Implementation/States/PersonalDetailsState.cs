@@ -50,16 +50,16 @@ namespace pribeRel.Presentation.States
                 _emailAddress = (viewModel as CaptureEmailVerificationViewModel)?.EmailAddress;
                 var biometricType = _device.Capabilities.Contains(
                     DeviceCapability.TouchID)
-                    ? BiometricType.TouchIdSupported
+                    ? BiometricType.Touch
                     : _device.Capabilities.Contains(
                     DeviceCapability.FaceID)
-                    ? BiometricType.FaceIdSupported
+                    ? BiometricType.Face
                     : _device.Capabilities.Contains(
                     DeviceCapability.Fingerprint)
-                    ? BiometricType.FingerprintSupported
+                    ? BiometricType.FingerPrint
                     : _device.Capabilities.Contains(
                     DeviceCapability.FaceUnlock)
-                    ? BiometricType.FaceUnlockSupported
+                    ? BiometricType.Generic
                     : BiometricType.None;
 
                 return biometricType == BiometricType.None

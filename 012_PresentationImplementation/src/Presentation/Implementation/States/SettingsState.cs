@@ -152,13 +152,13 @@ namespace pribeRel.Presentation.States
         private BiometricType GetBiometricType()
         {
             return _device.Capabilities.Contains(DeviceCapability.TouchID)
-                ? BiometricType.TouchIdSupported
+                ? BiometricType.Touch
                 : _device.Capabilities.Contains(DeviceCapability.FaceID)
-                    ? BiometricType.FaceIdSupported
+                    ? BiometricType.Face
                     : _device.Capabilities.Contains(DeviceCapability.Fingerprint)
-                        ? BiometricType.FingerprintSupported
+                        ? BiometricType.FingerPrint
                         : _device.Capabilities.Contains(DeviceCapability.FaceUnlock)
-                            ? BiometricType.FaceUnlockSupported
+                            ? BiometricType.Generic
                             : BiometricType.None;
         }
     }

@@ -2,8 +2,6 @@ using System;
 using pribeRel.Presentation.Contract.Transition;
 using EnsureThat;
 using pribeRel.Business.Contract.Common;
-using pribeRel.Business.Contract.Common.Audit;
-using pribeRel.Business.Contract.Common.Device;
 using pribeRel.Business.Contract.Common.Process;
 
 namespace pribeRel.Presentation

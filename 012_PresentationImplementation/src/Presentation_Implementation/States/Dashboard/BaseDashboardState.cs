@@ -113,7 +113,7 @@ namespace pribeRel.Presentation.States.Dashboard
                     var step = ShowStep(new AboutStep(
                         state: this,
                         navigationMediator: StateContext.NavigationMediator,
-                        appVersion: StateContext.Application.ApplicationMetaData.Version
+                        currentVersion: StateContext.Application.ApplicationMetaData.Version
                     ));
 
                     return new TransitionIntent(originalStep, step);
@@ -137,8 +137,8 @@ namespace pribeRel.Presentation.States.Dashboard
                     var step = ShowStep(new AccountDetailsStep(
                             state: this,
                             navigationMediator: StateContext.NavigationMediator,
-                            currentSession: StateContext.Application.CurrentSession,
-                            showExpandedView: command == Command.Action,
+                            session: StateContext.Application.CurrentSession,
+                            showCrossForBack: command == Command.Action,
                             application: StateContext.Application),
                         command);
 

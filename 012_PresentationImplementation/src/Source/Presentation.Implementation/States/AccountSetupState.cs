@@ -75,6 +75,11 @@ namespace pribeRel.Presentation.States
             );
         }
 
+        public void OnRecover()
+        {
+            ResetApplication();
+        }
+
         public void OnExistingAccount()
         {
             StateContext.NavigationMediator.TryNavigationAction(

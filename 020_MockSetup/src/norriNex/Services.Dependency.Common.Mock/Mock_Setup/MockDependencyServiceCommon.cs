@@ -9,9 +9,9 @@ namespace pribeRel.Services.Dependency.Common.Mock
     using pribeRel.Services.Http.Contract.Behaviours;
     using pribeRel.Services.Http.Mock;
     using pribeRel.Services.Http.Mock.Behaviours;
-    using pribeRel.Services.Http.Mock.Processors;
     using pribeRel.Services.Migration;
     using pribeRel.Services.Migration.Contract;
+    using pribeRel.Services.Storage.Contract;
     using pribeRel.Services.Timer.Contract;
     using global::Services.Dependency.Common.Mock.MockSetup;
 
@@ -21,7 +21,7 @@ namespace pribeRel.Services.Dependency.Common.Mock
         protected override void RegisterHttpServices()
         {
             Register<MockProcessor, MockProcessor>(Scope.Transient);
-            RegisterCollection<PostResponseBehaviour>(typeof(MockDateTimeSynchronisationBehaviour));
+            RegisterCollection<PostResponseBehaviour>(new[] { typeof(MockDateTimeSynchronisationBehaviour) });
             Register<IHttpService, MockHttpService>(Scope.Transient);
         }
 
@@ -36,6 +36,11 @@ namespace pribeRel.Services.Dependency.Common.Mock
             Register<IMigrationHandler, MigrationHandler>(Scope.Transient);
             Register<ICredentialReplacer, CredentialReplacer>(Scope.Transient);
             Register<IDeviceActivityTimer, MockDeviceActivityTimer>(Scope.Transient);
+            RegisterConditional<IStorage, MockSecureStorage>("secureStorage", Scope.Transient);
+            RegisterConditional<IStorage, MockFileStorage>("fileStorage", Scope.Transient);
+            RegisterConditional<IStorage, MockMemoryStorage>("memoryStorage", Scope.Transient);
+            RegisterConditional<IStorage, MockLegacySecureStorage>("legacySecureStorage", Scope.Transient);
+            Register<ISecureStorage, MockSecureStorage>(Scope.Transient);
         }
 
     }

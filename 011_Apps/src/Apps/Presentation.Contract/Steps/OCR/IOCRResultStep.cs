@@ -16,5 +16,12 @@ namespace pribeRel.Presentation.Contract.Steps.OCR
         OCR000006,
         OCR000007,
         OCR000008,
+        CryptoException,
+        EmptyResults,
+        DocumentIsWrongTypeOrNotSupported,
+        CameraAccessError,
+        BadResolutionError,
+        UnexpectedError,
+        FailedToScanError,
     }
 }

@@ -48,12 +48,12 @@ namespace pribeRel.Business.Component
             switch (tokenType)
             {
                 case BusinessTokenType.AccessToken:
-                    var response = await _openIdComponent.AuthenticateAsync(new KeystoreCredential(_cryptoComponent), GetUserIdentity());
+                    var response = await _openIdComponent.AuthenticateAsync(GetCredential(), GetUserIdentity());
                     token = response?.AccessToken;
                     break;
                 case BusinessTokenType.Assertion:
                 case BusinessTokenType.VerificationCommand:
-                    token = CreateAssertion(new KeystoreCredential(_cryptoComponent));
+                    token = CreateAssertion(GetCredential());
                     break;
                 default:
                     return token;
@@ -78,6 +78,14 @@ namespace pribeRel.Business.Component
             _tokenStorageComponent.Remove(BusinessTokenType.AccessToken);
             _tokenStorageComponent.Remove(BusinessTokenType.Assertion);
             _tokenStorageComponent.Remove(BusinessTokenType.VerificationCommand);
+        }
+
+        /// <summary>
+        /// The credential the tokens are made with: the one the keystore holds
+        /// </summary>
+        protected virtual KeystoreCredential GetCredential()
+        {
+            return new KeystoreCredential(_cryptoComponent);
         }
 
         private string GetUserIdentity()

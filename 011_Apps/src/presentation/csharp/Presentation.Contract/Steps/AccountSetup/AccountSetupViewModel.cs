@@ -1,5 +1,4 @@
 using System;
-using pribeRel.Business.Contract.DataObjects;
 using pribeRel.Presentation.Contract.Controls;
 using pribeRel.Presentation.Contract.Inputs;
 using pribeRel.Presentation.Contract.Steps.Alerts;

@@ -1,5 +1,4 @@
 using System.Collections.ObjectModel;
-using pribeRel.Business.Contract.DataObjects;
 using pribeRel.Presentation.Contract.Controls;
 using pribeRel.Presentation.Contract.Inputs;
 

@@ -19,7 +19,7 @@ namespace pribeRel.Presentation.Steps.Linking
                 case TriggerDocument.Passport:
                     return new PassportLinkingDocumentIntroViewModel(navigationMediator, step, documents, nameChangeContext);
 
-                case TriggerDocument.DrivingLicence:
+                case TriggerDocument.DriverLicence:
                     return new DriverLicenceLinkingDocumentIntroViewModel(navigationMediator, step, documents, nameChangeContext);
 
                 case TriggerDocument.Medicare:

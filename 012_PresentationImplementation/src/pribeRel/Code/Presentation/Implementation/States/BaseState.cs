@@ -9,10 +9,8 @@ using pribeRel.Presentation.Contract.Transition;
 using pribeRel.Presentation.Contract.Steps.DeadEnd;
 using pribeRel.Presentation.Steps;
 using pribeRel.Presentation.Steps.Alerts;
-using pribeRel.Presentation.Steps.DeadEnd;
 using pribeRel.Services.Crypto.Contract;
 using pribeRel.Services.Storage.Contract;
-using pribeRel.Presentation.Steps.DocumentIdentity;
 using pribeRel.Presentation.Steps.OpenIdError;
 using pribeRel.Presentation.Contract.Steps.Browse;
 using System.Linq;
@@ -20,11 +18,6 @@ using System;
 using AutoMapper;
 using System.Threading.Tasks;
 using System.Collections.Generic;
-using pribeRel.Presentation.Steps.Disclaimer;
-using pribeRel.Presentation.Steps.PoI;
-using pribeRel.Presentation.Steps.PasswordReset;
-using pribeRel.Presentation.Steps.PasswordReset.PhoneChallenge;
-using pribeRel.Presentation.Steps.AccountAccessStep;
 
 namespace pribeRel.Presentation.States
 {
@@ -197,7 +190,7 @@ namespace pribeRel.Presentation.States
             }
             else
             {
-                var deadEndStepInfo = await StateContext.StepRepository.GetNextStepAsync(currentStepInfo: null, steModel: null);
+                var deadEndStepInfo = await StateContext.StepRepository.GetNextStepAsync(currentStep: null, viewModel: null);
                 deadEndStepInfo.Step.ViewModel.Messages.Clear();
 
                 foreach (var msg in messages)
@@ -389,7 +382,7 @@ namespace pribeRel.Presentation.States
 		        catch (Exception ex)
 		        {
 		            var errorStep = await OnExceptionAsync(ex);
-					return new TransitionIntent(currentStep: null, destinationStep: errorStep);
+					return new TransitionIntent(fromStep: null, toStepInfo: errorStep);
 				}
             });
 		}
@@ -429,7 +422,7 @@ namespace pribeRel.Presentation.States
 		        catch (Exception ex)
 		        {
 		            var errorStep = await OnExceptionAsync(ex);
-					return new TransitionIntent(currentStep: null, destinationStep: errorStep);
+					return new TransitionIntent(fromStep: null, toStepInfo: errorStep);
 				}
             });
         }
