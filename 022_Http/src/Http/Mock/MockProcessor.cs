@@ -40,7 +40,7 @@ namespace pribeRel.Services.Http.Mock
             var testCaseResource = _testCaseName + "." + resource;
             if (_fileManager.IsFilePresent(testCaseResource))
                 return _fileManager.GetFileContents(testCaseResource);
-            if (_defaultContent.TryGetValue(resource ?? "", out var content))
+            if (_defaultContent.TryGetValue(resource?.Replace('/', '.').Replace('\\', '.') ?? "", out var content))
                 return content;
             return string.Empty;
         }
@@ -131,7 +131,7 @@ namespace pribeRel.Services.Http.Mock
                 if (match.Match)
                 {
                     var method = request.Method.ToString();
-                    scenariosLocation = _requests[requestedUrl].First(it => it.Key.Equals(method)).Value;
+                    scenariosLocation = _requests[requestedUrl].FirstOrDefault(it => it.Key.Equals(method)).Value;
                     if (scenariosLocation != null)
                     {
                         uriVariables = match.BoundVariables;
@@ -332,7 +332,7 @@ namespace pribeRel.Services.Http.Mock
                     return false;
                 var value = expectedCriteria.Value?.ToString();
                 if (value == null || value == any)
-                    return true;
+                    continue;
                 var actual = GetValueFromJson(expectedCriteria.Field, body);
                 if (actual?.ToString() != value)
                     return false;
@@ -351,8 +351,8 @@ namespace pribeRel.Services.Http.Mock
                 value = GetValueForFieldPathComponent(jsonPath, currentJson);
                 if (value == null)
                     return null;
-                if (value is IDictionary<string, object>)
-                    currentJson = (IDictionary<string, object>)value;
+                if (value is Newtonsoft.Json.Linq.JObject nested)
+                    currentJson = nested.ToObject<IDictionary<string, object>>();
             }
 
             return value;

@@ -118,17 +118,18 @@ namespace pribeRel.Services.Dependency.Common.Mock.MockSetup
         {
             if (!string.IsNullOrWhiteSpace(p12))
             {
-                _secureStorage.SetValue($"{StorageKey.KeystoreCredential}{credentialQualifier}", p12);
+                _secureStorage.SetValue($"{StorageKey.CREDENTIAL}{credentialQualifier}", p12);
             }
 
             if(!string.IsNullOrWhiteSpace(p12Password))
             {
-                _secureStorage.SetValue($"{StorageKey.KeystorePassword}{credentialQualifier}", p12Password);
+                _secureStorage.SetValue($"{StorageKey.PASSWORD}{credentialQualifier}", p12Password);
             }
 
             if(!string.IsNullOrWhiteSpace(credentialId))
             {
-                _secureStorage.SetValue($"{StorageKey.CredentialId}{credentialQualifier}", credentialId);
+                _secureStorage.SetValue($"{StorageKey.CREDENTIAL_ID}{credentialQualifier}", credentialId);
+                _secureStorage.SetValue(StorageKey.CredentialId.ToString(), credentialId);
             }
 
             if(!string.IsNullOrWhiteSpace(credentialQualifier))
