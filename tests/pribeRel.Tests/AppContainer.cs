@@ -96,7 +96,7 @@ namespace pribeRel.Tests
             {
                 var response = new HttpResponseMessage(status) { Content = new StringContent(json, Encoding.UTF8, "application/json") };
                 if (location != null)
-                    response.Headers.Location = new Uri("https://efix.identity.example" + location);
+                    response.Headers.Location = new Uri(location, UriKind.Relative);
                 return response;
             }
         }

@@ -30,7 +30,7 @@ namespace pribeRel.Tests
         private static CreateRequest Request(string qualifier) => new CreateRequest(qualifier, "secret-password", "poi", "id", "identity.example", "U");
 
         /// <summary>What the identity server does with the app's PKCS#10: issue an X.509 certificate for its key, signed by the server's CA.</summary>
-        private static string Issue(string p10base64)
+        internal static string Issue(string p10base64)
         {
             var csr = new Pkcs10CertificationRequest(Convert.FromBase64String(p10base64));
             var generator = new RsaKeyPairGenerator();
