@@ -8,6 +8,8 @@ using System.Text;
 using System.Threading.Tasks;
 using pribeRel.Application.Launcher;
 using pribeRel.Application.Launcher.Contract;
+using pribeRel.Application.Launcher.Contract.Dev;
+using pribeRel.Application.Launcher.Dev;
 using pribeRel.Presentation.Contract;
 using pribeRel.Presentation.Contract.Transition;
 using pribeRel.Services.Connectivity.Contract;
@@ -121,17 +123,34 @@ namespace pribeRel.Tests
             var launcher = withServer ? new ServerLauncher() : new Launcher();
             var configuration = new LaunchConfiguration { ApplicationInfo = new AppInfo(), DeviceInfo = new DeviceInfo() };
             var container = launcher.Configure(configuration, new LogConfig(), EnvironmentFactory.GetEnvironmentDetails(EnvironmentType.Efix));
-            container.Register<ILogger, TestLogger>(Scope.Singleton);
             container.RegisterConditional<IStorage, SecureStorage>("secureStorage", Scope.Singleton);
             container.RegisterConditional<IStorage, FileStorage>("fileStorage", Scope.Singleton);
             container.RegisterConditional<IStorage, MemoryOnlyStorage>("memoryStorage", Scope.Singleton);
             container.RegisterConditional<IStorage, LegacySecureStorage>("legacySecureStorage", Scope.Singleton);
             container.Register<ISecureStorage, SecureStorage>(Scope.Singleton);
+            RegisterPlatform(container);
+            return container;
+        }
+
+        /// <summary>The Mock environment's container as DevLauncher builds it, set up for the test case (the mock set-up brings its own storages).</summary>
+        public static IDependencyService CreateMock(string testcase)
+        {
+            var configuration = new MockLaunchConfiguration.Builder().SetApplicationInfo(new AppInfo())
+                .SetDeviceInfo(new MockDeviceInfoWrapper(new DeviceInfo())).SetTestcaseId(testcase).SetUseBiometrics(false).Build();
+            var launcher = new DevLauncher();
+            var container = launcher.Configure(configuration, new LogConfig(), EnvironmentFactory.GetEnvironmentDetails(EnvironmentType.Mock, testcase));
+            RegisterPlatform(container);
+            launcher.SetupForMock(container, configuration);
+            return container;
+        }
+
+        private static void RegisterPlatform(IDependencyService container)
+        {
+            container.Register<ILogger, TestLogger>(Scope.Singleton);
             container.Register<IUriService, UriService>(Scope.Singleton);
             container.Register<ITokenProviderService, PushTokens>(Scope.Singleton);
             container.Register<IConnectionMonitor, ConnectionMonitor>(Scope.Singleton);
             container.Register<INavigationOrchestrator, NavigationOrchestrator>(Scope.Singleton);
-            return container;
         }
 
         public static SimpleInjector.Container Inner(IDependencyService container) =>

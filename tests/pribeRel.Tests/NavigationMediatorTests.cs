@@ -77,6 +77,16 @@ namespace pribeRel.Tests
             Assert.Equal(new[] { first, second }, _platform.Transitions);
         }
 
+        [Fact]
+        public void AFailingNavigationAction_OpensTheGateAgain()
+        {
+            Assert.ThrowsAny<Exception>(() => _mediator.TryNavigationAction(() => throw new InvalidOperationException()));
+
+            Assert.True(_mediator.CanNavigate.Value);
+            Navigate(Intent());
+            Assert.Single(_platform.Transitions);
+        }
+
         [Theory]
         [InlineData(EventKey.TransitionRequested, AuthenticationState.SessionAvailable)]
         [InlineData(EventKey.AccessTokenRefreshFailed, AuthenticationState.TokenExpired)]

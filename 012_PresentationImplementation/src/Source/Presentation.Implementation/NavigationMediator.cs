@@ -187,7 +187,7 @@ namespace pribeRel.Presentation
                 return;
             }
 
-            _activeScope = null;
+            ReleaseScope();
         }
 
         internal void CompleteNavigation(NavigationScope navigationScope, TransitionIntent resultingStep)
