@@ -682,6 +682,9 @@ namespace pribeRel.Droid
 			// aapt resource value: 0x7F0A0059
 			public const int _3_tutorial_viewPager = 2131361881;
 			
+			// aapt resource value: 0x7F0A0400
+			public const int acceptButton = 2131362816;
+			
 			// aapt resource value: 0x7F0A005A
 			public const int accordion_header_alert_icon = 2131361882;
 			
@@ -805,6 +808,12 @@ namespace pribeRel.Droid
 			// aapt resource value: 0x7F0A0082
 			public const int capturePasswordImage = 2131361922;
 			
+			// aapt resource value: 0x7F0A0401
+			public const int changePasswordDescriptionLabel = 2131362817;
+			
+			// aapt resource value: 0x7F0A0402
+			public const int changePasswordHeadingLabel = 2131362818;
+			
 			// aapt resource value: 0x7F0A0083
 			public const int chevron_image = 2131361923;
 			
@@ -844,6 +853,15 @@ namespace pribeRel.Droid
 			// aapt resource value: 0x7F0A008F
 			public const int consent_title = 2131361935;
 			
+			// aapt resource value: 0x7F0A0403
+			public const int currentPasswordET = 2131362819;
+			
+			// aapt resource value: 0x7F0A0404
+			public const int currentPasswordError = 2131362820;
+			
+			// aapt resource value: 0x7F0A0405
+			public const int currentPasswordTitle = 2131362821;
+			
 			// aapt resource value: 0x7F0A0090
 			public const int dashboardContent = 2131361936;
 			
@@ -873,6 +891,9 @@ namespace pribeRel.Droid
 			
 			// aapt resource value: 0x7F0A0099
 			public const int deadEndErrorIcon = 2131361945;
+			
+			// aapt resource value: 0x7F0A0406
+			public const int declineButton = 2131362822;
 			
 			// aapt resource value: 0x7F0A009A
 			public const int description = 2131361946;
@@ -1302,6 +1323,9 @@ namespace pribeRel.Droid
 			
 			// aapt resource value: 0x7F0A0128
 			public const int recoverButton = 2131362088;
+			
+			// aapt resource value: 0x7F0A0407
+			public const int referenceCodeLabel = 2131362823;
 			
 			// aapt resource value: 0x7F0A0129
 			public const int registerButton = 2131362089;
@@ -1859,6 +1883,12 @@ namespace pribeRel.Droid
 			// aapt resource value: 0x7F0D0059
 			public const int actionbarempty = 2131558489;
 			
+			// aapt resource value: 0x7F0D0400
+			public const int activity_account_details = 2131559424;
+			
+			// aapt resource value: 0x7F0D0401
+			public const int activity_auth_request = 2131559425;
+			
 			// aapt resource value: 0x7F0D005A
 			public const int activity_capture_australian_visa_details_manually = 2131558490;
 			
@@ -1876,6 +1906,9 @@ namespace pribeRel.Droid
 			
 			// aapt resource value: 0x7F0D005F
 			public const int activity_capture_visa_details_manually = 2131558495;
+			
+			// aapt resource value: 0x7F0D0402
+			public const int activity_change_password = 2131559426;
 			
 			// aapt resource value: 0x7F0D0060
 			public const int activity_dashboard = 2131558496;

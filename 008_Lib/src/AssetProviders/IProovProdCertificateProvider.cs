@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using pribeRel.Constants;
 
 namespace pribeRel.Droid.AssetProviders
 {

@@ -148,7 +148,7 @@ namespace pribeRel.Droid.Navigation
                 if (CurrentActivity is IStepActivity)
                 {
                     var stepId = CurrentActivity.Intent.GetStringExtra(_stepId);
-                    if (_stepDictionary.TryRemove(stepId, out var transitionHolder))
+                    if (stepId != null && _stepDictionary.TryRemove(stepId, out var transitionHolder))
                     {
                         _logger.Verbose($"Removed step ({transitionHolder.Intent.ToStep.GetType().Name}) for activity {CurrentActivity.GetType().Name}", category: "Transition");
                     }
@@ -169,7 +169,7 @@ namespace pribeRel.Droid.Navigation
             {
                 var stepId = activity.Intent.GetStringExtra(_stepId);
                 // In case there is an exception created while creating the previous activity.
-                if (stepActivity.Step is null && _stepDictionary.TryGetValue(stepId, out var transitionHolder))
+                if (stepActivity.Step is null && stepId != null && _stepDictionary.TryGetValue(stepId, out var transitionHolder))
                 {
                     stepActivity.AssignStep(transitionHolder.Intent.ToStep);
                 }

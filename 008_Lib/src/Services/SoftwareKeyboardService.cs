@@ -1,7 +1,6 @@
 using System;
 using Android.App;
 using pribeRel.Droid.Services;
-using pribeRel.Services.SoftwareKeyboard;
 
 namespace pribeRel.Droid.Events.Keyboard
 {

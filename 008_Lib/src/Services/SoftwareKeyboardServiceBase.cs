@@ -1,5 +1,3 @@
-using pribeRel.Services.SoftwareKeyboard;
-using pribeRel.Events.Keyboard;
 
 namespace pribeRel.Droid.Events.Keyboard
 {

@@ -10,10 +10,10 @@ namespace pribeRel.Services.Notifications.Droid
 {
     public class TokenProviderService : ITokenProviderService
     {
-        private readonly Application _application;
+        private readonly Android.App.Application _application;
         private readonly ILogger _logger;
 
-        public TokenProviderService(Application application, ILogger logger)
+        public TokenProviderService(Android.App.Application application, ILogger logger)
         {
             _application = application;
             _logger = logger;

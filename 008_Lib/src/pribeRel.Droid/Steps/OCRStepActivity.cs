@@ -9,8 +9,6 @@ using Android.Runtime;
 using AndroidX.Core.App;
 using Android.Views;
 using Android.Widget;
-using GalaSoft.MvvmLight.Ioc;
-using pribeRel.Droid.Services.Accessibility;
 using pribeRel.Droid.Steps.HelpOverlay;
 using pribeRel.Presentation.Contract;
 using pribeRel.Services.Log.Contract;
@@ -365,7 +363,7 @@ namespace pribeRel.Droid.Steps
                         break;
                     case "230":
                         logger.Info($"OCR incorrect document supplied: {ocrObject.StatusCode}");
-                        NavigateToErrorPage(OCRErrorCode.IncorrectDocumentError);
+                        NavigateToErrorPage(OCRErrorCode.DocumentIsWrongTypeOrNotSupported);
                         return true;
                     default:
                         logger.Info($"Failed to scan: {ocrObject.StatusCode}");

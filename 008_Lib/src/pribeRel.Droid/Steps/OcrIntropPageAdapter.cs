@@ -8,7 +8,6 @@ using pribeRel.Droid.Views;
 using pribeRel.Presentation.Contract.Controls;
 using PageControl = pribeRel.Presentation.Contract.Controls.PageControl;
 using Object = Java.Lang.Object;
-using pribeRel.Droid.Settings;
 using Android.Views;
 using Android.Views.Accessibility;
 

@@ -5,7 +5,6 @@ using Android.Views;
 using Android.Widget;
 using AndroidX.ViewPager.Widget;
 using Java.Lang;
-using pribeRel.Droid.Extensions;
 using pribeRel.Presentation.Contract.Steps.HelpOverlay;
 using Math = System.Math;
 using Object = Java.Lang.Object;

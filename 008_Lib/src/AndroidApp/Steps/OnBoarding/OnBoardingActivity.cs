@@ -56,7 +56,7 @@ namespace pribeRel.Droid.Steps.OnBoarding
             base.AttachBindings();
 
             Bind(ViewModel.PageIndicator, _onboardingPageIndicator, _viewPager);
-            Bind(ViewModel.StartButton, _nextButton, showCommandError: false);
+            Bind(ViewModel.StartButton, _nextButton, claimSpaceOnInvisible: false);
             Bind(ViewModel.CloseButton, _closeButton);
         }
 

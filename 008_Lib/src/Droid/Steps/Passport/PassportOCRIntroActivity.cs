@@ -4,7 +4,6 @@ using Android.App;
 using Android.Content;
 using Android.Views;
 using AndroidX.Lifecycle;
-using pribeRel.Droid.Platform;
 using pribeRel.Presentation.Contract;
 using pribeRel.Presentation.Contract.Steps.OCR;
 using pribeRel.Presentation.Contract.Steps.Passport;

@@ -13,9 +13,9 @@ namespace pribeRel.Droid.Configuration
     public class DeviceInfo : IDeviceInfo
     {
         public string PlatformType { get; } = "Android";
-        public string RuntimeType { get; } = Presentation.Contract.RuntimeType.Xamarin.ToString();
+        public string RuntimeType { get; } = pribeRel.Services.Api.Contract.Model.IdentityDevice.RuntimeType.Xamarin.ToString();
         public string RuntimeVersion { get; }
-        public string FormFactorType => FormFactor.Mobile.ToString();
+        public string FormFactorType => pribeRel.Services.Api.Contract.Model.IdentityDevice.FormFactorType.Mobile.ToString();
         public string Name { get; }
         public IEnumerable<DeviceCapabilityInfo> Capabilities { get; }
         public string Manufacturer { get; }
@@ -29,7 +29,7 @@ namespace pribeRel.Droid.Configuration
             Model = Xamarin.Essentials.DeviceInfo.Model;
 
             var capabilities = new List<DeviceCapabilityInfo>();
-            if (HasBiometric(context)) capabilities.Add(DeviceCapabilityInfo.BiometricId);
+            if (HasBiometric(context)) capabilities.Add(DeviceCapabilityInfo.BiometricGeneric);
             if (HasCamera(context)) capabilities.Add(DeviceCapabilityInfo.Camera);
             Capabilities = capabilities;
         }

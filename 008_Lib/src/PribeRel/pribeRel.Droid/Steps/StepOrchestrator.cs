@@ -65,6 +65,8 @@ using pribeRel.Droid.Steps.CaptureUpdateEmail;
 using pribeRel.Droid.Steps.LinkingDocument;
 using pribeRel.Presentation.Contract.Steps.AustralianVisa;
 using pribeRel.Presentation.Contract.Steps.FacialVerificationIntro;
+using pribeRel.Presentation.Contract.Steps.FacialVerification;
+using pribeRel.Presentation.Contract.Steps.FacialVerificationReviewPhoto;
 using pribeRel.Droid.Steps.FacialVerificationIntro;
 using Android.OS;
 using iProov;
@@ -137,7 +139,7 @@ namespace pribeRel.Droid.Steps
             else if (step is DashboardStep)
                 return typeof(DashboardActivity);
             else if (step is IPassportOCRIntroStep)
-                if (this._deviceInfo.IsVirtualDevice)
+                if ((this._deviceInfo as Configuration.DeviceInfo)?.IsVirtualDevice == true)
                     return typeof(MockPassportOCRIntroActivity);
                 else
                     return typeof(PassportOCRIntroActivity);
@@ -148,7 +150,7 @@ namespace pribeRel.Droid.Steps
             else if (step is PassportDocumentReviewStep)
                 return typeof(OCRReviewPassportActivity);
             else if (step is IDriverLicenceOCRIntroStep)
-                if (this._deviceInfo.IsVirtualDevice)
+                if ((this._deviceInfo as Configuration.DeviceInfo)?.IsVirtualDevice == true)
                     return typeof(MockDriverLicenceIntroActivity);
                 else
                     return typeof(DriverLicenceIntroActivity);
@@ -159,7 +161,7 @@ namespace pribeRel.Droid.Steps
             else if (step is DriverLicenceDocumentReviewStep)
                 return typeof(OCRReviewDriverLicenceActivity);
             else if (step is IMedicareOcrIntroStep)
-                if (this._deviceInfo.IsVirtualDevice)
+                if ((this._deviceInfo as Configuration.DeviceInfo)?.IsVirtualDevice == true)
                     return typeof(MockMedicareOCRIntroActivity);
                 else
                     return typeof(MedicareOCRIntroActivity);

@@ -64,7 +64,7 @@ namespace pribeRel.Droid.Steps
             Android.Content.Context context;
             if (config.FontScale > MaxFontScale)
             {
-                var configuration = new Configuration(config) { FontScale = ThemedActivity.MaxFontScale };
+                var configuration = new Android.Content.Res.Configuration(config) { FontScale = ThemedActivity.MaxFontScale };
                 context = @base.CreateConfigurationContext(configuration);
             }
             else

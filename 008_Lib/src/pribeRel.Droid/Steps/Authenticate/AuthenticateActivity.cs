@@ -4,7 +4,6 @@ using GalaSoft.MvvmLight.Helpers;
 using Android.Content.PM;
 using Android.Widget;
 using pribeRel.Presentation.Contract.Steps.Authenticate;
-using GalaSoft.MvvmLight.Ioc;
 using pribeRel.Presentation.Contract;
 using pribeRel.Services.LocalAuthentication.Droid;
 using pribeRel.Services.LocalAuthentication;

@@ -3,7 +3,6 @@ using GalaSoft.MvvmLight.Helpers;
 using Android.Content.PM;
 using Android.Widget;
 using pribeRel.Presentation.Contract.Steps.Authenticate;
-using GalaSoft.MvvmLight.Ioc;
 using pribeRel.Presentation.Contract;
 using Android.Views;
 using pribeRel.Droid.Events.Keyboard;

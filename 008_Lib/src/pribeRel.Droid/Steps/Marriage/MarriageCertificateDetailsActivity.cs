@@ -1,12 +1,12 @@
 using Android.Runtime;
 using Android.Views;
+using Android.Views.InputMethods;
 using Android.Widget;
 using GalaSoft.MvvmLight.Helpers;
 using pribeRel.Droid.Events.Keyboard;
 using pribeRel.Droid.Views.DropDownView;
 using pribeRel.Presentation.Contract;
 using pribeRel.Presentation.Contract.Controls;
-using pribeRel.Presentation.Contract.DateWheel;
 using pribeRel.Presentation.Contract.Steps.Linking.Document;
 using System;
 

@@ -50,8 +50,8 @@ namespace pribeRel.Services.Log.Droid
         {
             return level switch
             {
-                LogLevel.None => Serilog.Events.LogEventLevel.Fatal,
-                LogLevel.Trace => Serilog.Events.LogEventLevel.Verbose,
+                LogLevel.Fatal => Serilog.Events.LogEventLevel.Fatal,
+                LogLevel.Verbose => Serilog.Events.LogEventLevel.Verbose,
                 LogLevel.Debug => Serilog.Events.LogEventLevel.Debug,
                 LogLevel.Information => Serilog.Events.LogEventLevel.Information,
                 LogLevel.Error => Serilog.Events.LogEventLevel.Error,

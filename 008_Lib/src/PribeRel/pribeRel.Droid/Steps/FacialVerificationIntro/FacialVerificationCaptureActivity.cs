@@ -1,4 +1,4 @@
-using pribeRel.Presentation.Contract.Steps.FacialVerificationIntro;
+using pribeRel.Presentation.Contract.Steps.FacialVerification;
 
 namespace pribeRel.Droid.Steps.FacialVerificationIntro
 {

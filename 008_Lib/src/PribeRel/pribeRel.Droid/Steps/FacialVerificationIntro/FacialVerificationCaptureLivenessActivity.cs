@@ -6,7 +6,7 @@ using iProov.Android;
 using pribeRel.Droid.AssetProviders;
 using pribeRel.Droid.Steps.FacialVerification;
 using pribeRel.Services.Dependency.Contract;
-using pribeRel.Presentation.Contract.Steps.FacialVerificationIntro;
+using pribeRel.Presentation.Contract.Steps.FacialVerification;
 using System;
 using System.Linq;
 

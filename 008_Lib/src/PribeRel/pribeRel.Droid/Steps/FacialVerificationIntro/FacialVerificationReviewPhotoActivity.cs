@@ -5,7 +5,7 @@ using Android.Widget;
 using pribeRel.Droid.Events.Keyboard;
 using pribeRel.Droid.Views;
 using pribeRel.Presentation.Contract.Controls;
-using pribeRel.Presentation.Contract.Steps.FacialVerificationIntro;
+using pribeRel.Presentation.Contract.Steps.FacialVerificationReviewPhoto;
 
 namespace pribeRel.Droid.Steps.FacialVerificationIntro
 {

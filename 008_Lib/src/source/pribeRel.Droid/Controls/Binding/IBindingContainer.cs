@@ -1,7 +1,6 @@
 using Android.Runtime;
 using Android.Widget;
 using pribeRel.Droid.Constants;
-using pribeRel.Droid.Handlers;
 using pribeRel.Droid.Steps;
 using pribeRel.Droid.Views;
 using pribeRel.Presentation.Contract.Controls;

@@ -49,13 +49,13 @@ namespace pribeRel.Droid.Views.Alert
         {
             switch (ViewModel.IconType)
             {
-                case AlertIconType.Oops:
+                case AlertIconType.Information:
                     _icon.SetImageResource(Resource.Drawable.alert_image_oops);
                     break;
-                case AlertIconType.Error:
+                case AlertIconType.Warning:
                     _icon.SetImageResource(Resource.Drawable.alert_warning_image);
                     break;
-                case AlertIconType.Security:
+                case AlertIconType.Success:
                     _icon.SetImageResource(Resource.Drawable.alert_secure_hand_image);
                     break;
                 default:

@@ -57,7 +57,7 @@ namespace pribeRel.Droid.Steps.OCRReview
 
         private void Bind(FormInput<string> input, EditText textField, TextView errorLabel, TextView titleLabel)
         {
-            _context.Bind(input, textField, errorLabel, titleLabel, enableDirectionHackVerticalTextFields: true);
+            _context.Bind(input, textField, errorLabel, titleLabel);
         }
     }
 }

@@ -572,20 +572,20 @@ namespace pribeRel.Droid.Views.Common
         {
             void ImageButtonControlText()
             {
-                if (buttonControl.IconType == ButtonIconType.Remove)
+                if (buttonControl.IconType == ButtonIconType.RemoveIcon)
                     button.SetImageResource(Resource.Drawable.remove);
                 
-                else if (buttonControl.IconType == ButtonIconType.Add)
+                else if (buttonControl.IconType == ButtonIconType.AddIcon)
                     button.SetImageResource(Resource.Drawable.add);
                 
-                else if (buttonControl.IconType == ButtonIconType.ArrowDown)
-                    button.SetImageResource(Resource.Drawable.arrow_down);
+                else if (buttonControl.IconType == ButtonIconType.BackIcon)
+                    button.SetImageResource(Resource.Drawable.ic_arrow);
                 
-                else if (buttonControl.IconType == ButtonIconType.ArrowUp)
-                    button.SetImageResource(Resource.Drawable.arrow_up);
+                else if (buttonControl.IconType == ButtonIconType.DismissIcon)
+                    button.SetImageResource(Resource.Drawable.close_button);
                 
-                else if (buttonControl.IconType == ButtonIconType.Camera)
-                    button.SetImageResource(Resource.Drawable.cameraicon);
+                else if (buttonControl.IconType == ButtonIconType.CloseIcon)
+                    button.SetImageResource(Resource.Drawable.close_button);
             }
 
             var bind = new Binding<ButtonIconType, ButtonIconType>(() => buttonControl.IconType).WhenSourceChanges(() => ImageButtonControlText());
