@@ -76,7 +76,8 @@ namespace pribeRel.Tests
             // the device trusts the server's TLS certificate (the app pins it as well)
             var trust = Path.Combine(Path.GetTempPath(), $"pribeRel-trust-{port}.pem");
             var certificate = Convert.ToBase64String(File.ReadAllBytes(Path.Combine(Repository, "001_ApplicationLauncher/src/Application.Launcher/Certificates/cert_efix.crt")), Base64FormattingOptions.InsertLineBreaks);
-            File.WriteAllText(trust, File.ReadAllText("/etc/ssl/certs/ca-certificates.crt") + "\n-----BEGIN CERTIFICATE-----\n" + certificate + "\n-----END CERTIFICATE-----\n");
+            var system = File.Exists("/etc/ssl/certs/ca-certificates.crt") ? File.ReadAllText("/etc/ssl/certs/ca-certificates.crt") : "";
+            File.WriteAllText(trust, system + "\n-----BEGIN CERTIFICATE-----\n" + certificate + "\n-----END CERTIFICATE-----\n");
 
             var screens = new StringBuilder();
             using var app = Run(Path.Combine(Output, "pribeRel.Host.dll"), start =>

@@ -8,7 +8,7 @@ namespace pribeRel.Application.Launcher
 	public class LogConfig : ILogConfig
 	{
 		public LogLevel Level => LogLevel.Debug;
-		public bool LogSensitive => true;
+		public bool LogSensitive => false;
 		public long MaxSizePerFile => (uint) 3.0 * 1000 * 1000; // Approximately 3MB
 	}
 }

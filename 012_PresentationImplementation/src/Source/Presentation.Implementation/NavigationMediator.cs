@@ -58,7 +58,8 @@ namespace pribeRel.Presentation
                     {
                         _queuedTransitions.Add(new QueuedTransition(intent, TransitionPriority.Security,
                             () => 
-                                _session.AuthenticatedContext.AuthenticatedState == AuthenticationState.SessionAvailable));
+                                _session.AuthenticatedContext.AuthenticatedState is AuthenticationState.SessionAvailable
+                                    or AuthenticationState.AuthenticatedPasswordOnly or AuthenticationState.AuthenticatedPasswordAndKeystore));
                         _queueSignal.Set();
                     }
                 });
