@@ -264,7 +264,7 @@ namespace IdentityServer
                     if (!state.RecordAnswer(found.Id, body.CorrelationId, body.EventType))
                     {
                         return Api.Error(StatusCodes.Status422UnprocessableEntity, null,
-                            Api.Message("60001 (422)", "No such request", "The request was not found or has expired."));
+                            Api.Message("60001 (422)", "Request not found", "The log-in request was not found, is answered already or has expired."));
                     }
                 }
                 else

@@ -98,6 +98,9 @@ namespace IdentityServer
         /// <summary>Whether the person must type the code (the service showed it) rather than match it.</summary>
         public bool MustTypeCode { get; set; }
 
+        /// <summary>When the request lapses: an answer after it is refused.</summary>
+        public DateTime Expires { get; set; }
+
         /// <summary>Null while waiting; then AuthenticationAccepted or AuthenticationRejected.</summary>
         public string Answer { get; set; }
     }
@@ -236,7 +239,8 @@ namespace IdentityServer
                 IdentityId = identityId,
                 ServiceName = serviceName,
                 ReferenceCode = referenceCode ?? RandomNumberGenerator.GetInt32(0, 10000).ToString("D4"),
-                MustTypeCode = referenceCode != null
+                MustTypeCode = referenceCode != null,
+                Expires = DateTime.UtcNow.Add(LoginRequestLifetime)
             };
             var devices = QueueDeviceEvent(identityId, null, "AuthenticationRequired", request.CorrelationId, null,
                 LoginRequestLifetime, request.ReferenceCode, request.MustTypeCode, serviceName);
@@ -255,7 +259,8 @@ namespace IdentityServer
 
         /// <summary>
         /// Records the answer the identity sent (outbound event): for a log-in request, it is accepted or rejected and the
-        /// copies still queued on its other devices are dropped. False when the identity has no request with that id.
+        /// copies still waiting on its other devices are dropped. False when the identity has no request with that id waiting
+        /// for its answer (none, answered, expired).
         /// </summary>
         public bool RecordAnswer(string identityId, string correlationId, string eventType)
         {
@@ -268,10 +273,18 @@ namespace IdentityServer
                     return false;
                 }
 
+                if (request.Answer != null || request.Expires <= DateTime.UtcNow)
+                {
+                    Output.WriteLine($"identity {identityId} sent {eventType} for {correlationId}, which is "
+                        + (request.Answer != null ? "answered already" : "expired"));
+                    return false;
+                }
+
                 request.Answer = eventType;
                 foreach (var device in _devices.Values.Where(d => d.IdentityId == identityId))
                 {
-                    device.Queue.RemoveAll(e => e.CorrelationId == correlationId);
+                    // the copies not given to a device yet; a device removes the one it was given
+                    device.Queue.RemoveAll(e => e.CorrelationId == correlationId && e.ReservedUntil == null);
                 }
             }
 

@@ -297,7 +297,7 @@ namespace IdentityServer
             lock (_coreLock)
             {
                 var identity = FindIdentity(process.IdentityId);
-                if (identity == null || (process.Stage != ProcessStage.PersonalDetails && process.Stage != ProcessStage.Documents))
+                if (identity == null || process.Stage != ProcessStage.PersonalDetails)
                 {
                     return false;
                 }

@@ -98,7 +98,18 @@ namespace Android.Views
 
         public event PropertyChangedEventHandler PropertyChanged;
 
-        public event EventHandler Click;
+        /// <summary>Adding a click handler makes the view clickable, as setOnClickListener does.</summary>
+        public event EventHandler Click
+        {
+            add
+            {
+                _click += value;
+                Clickable = true;
+            }
+            remove => _click -= value;
+        }
+
+        private EventHandler _click;
         public event EventHandler<LongClickEventArgs> LongClick;
         public event EventHandler<TouchEventArgs> Touch;
         public event EventHandler<FocusChangeEventArgs> FocusChange;
@@ -383,9 +394,9 @@ namespace Android.Views
                 _onClickListener.OnClick(this);
                 handled = true;
             }
-            if (Click != null)
+            if (_click != null)
             {
-                Click(this, EventArgs.Empty);
+                _click(this, EventArgs.Empty);
                 handled = true;
             }
             if (handled)
