@@ -5,6 +5,7 @@
 //   type ID TEXT        type TEXT into the text field with that id
 //   check ID            tick or untick the check box or switch with that id
 //   date ID 1990-01-31  open the date field with that id and pick the date
+//   choose ID TEXT      open the drop-down list with that id and pick the item that reads TEXT
 //   swipe ID            swipe the pages with that id on to the next page
 //   back                the back key
 //   dialog TEXT         press the button labelled TEXT on the dialog on screen
@@ -110,6 +111,13 @@ namespace pribeRel.Host
                     picker.PressButton(DialogButtonType.Positive);
                     InputMethodManager.DismissSoftInput(); // a date field takes its date from the picker, not the keyboard
                     break;
+                case "choose":
+                    var spinner = Find<Spinner>(argument);
+                    spinner.PerformClick();
+                    var items = spinner.GetDropDownViews().Select(v => string.Join(" ", Texts(v))).ToList();
+                    if (!spinner.ChooseItem(items.FindIndex(t => string.Equals(t.Trim(), rest?.Trim(), StringComparison.OrdinalIgnoreCase))))
+                        throw new InvalidOperationException($"{argument} has no item {rest} to pick: {string.Join(" | ", items)}");
+                    break;
                 case "swipe":
                     var pager = Find<ViewPager>(argument);
                     pager.SetCurrentItem(pager.CurrentItem + 1, true);
@@ -158,6 +166,9 @@ namespace pribeRel.Host
             }
             throw new InvalidOperationException($"no {typeof(T).Name} {name} on the screen");
         }
+
+        private static IEnumerable<string> Texts(View view) => view is TextView text ? new[] { text.DisplayedText }
+            : view is ViewGroup group ? group.Children.SelectMany(Texts) : Enumerable.Empty<string>();
 
         private static IEnumerable<View> Shown(View view)
         {
