@@ -1,5 +1,7 @@
 // Stand-in for Xamarin.Essentials, which no registry here serves: only the members pribeRel calls.
-// SecureStorage keeps its values in a file of the user's local application data, as the device keeps them across starts;
+// SecureStorage keeps its values in a file of the user's device folder (pribeRel-device in the user's local application
+// data, which also holds the app's data directory, see the Android stand-in's StandInStorage), as the device keeps them
+// across starts; FileSystem.AppDataDirectory is the app's files folder in it (Context.FilesDir on a phone);
 // MainThread posts to the main loop that the device sets, and runs the work at once while there is none;
 // Connectivity reports the host's network, which is always on here.
 using System;
@@ -11,13 +13,21 @@ using Newtonsoft.Json;
 
 namespace Xamarin.Essentials
 {
+    public static class FileSystem
+    {
+        /// <summary>The user's device folder, one per user (HOME).</summary>
+        internal static string DeviceFolder => Path.Combine(
+            Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create),
+            "pribeRel-device");
+
+        public static string AppDataDirectory => Path.Combine(DeviceFolder, "data", "files");
+    }
+
     public static class SecureStorage
     {
         private static readonly object Lock = new object();
 
-        private static string FilePath => Path.Combine(
-            Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create),
-            "pribeRel", "secure-storage.json");
+        private static string FilePath => Path.Combine(FileSystem.DeviceFolder, "secure-storage.json");
 
         public static Task SetAsync(string key, string value)
         {

@@ -91,7 +91,7 @@ namespace Android.Content
             lock (Preferences)
             {
                 if (!Preferences.TryGetValue(name ?? string.Empty, out var preferences))
-                    Preferences[name ?? string.Empty] = preferences = new SharedPreferences();
+                    Preferences[name ?? string.Empty] = preferences = new SharedPreferences(Path.Combine(StandInStorage.Root, "shared_prefs", name + ".xml"));
                 return preferences;
             }
         }
@@ -108,14 +108,20 @@ namespace Android.Content
         public override Permission CheckSelfPermission(string permission) => PermissionState.Check(permission);
     }
 
-    /// <summary>Where the device keeps the app's files: a folder of this host (StandInDevice.DataDirectory sets it).</summary>
+    /// <summary>
+    /// Where the device keeps the app's files (shared_prefs, files, cache), as /data/data/PACKAGE on a phone: the folder data of
+    /// the user's device folder, pribeRel-device in the user's local application data (~/.local/share), so that each user
+    /// (HOME) has a device of its own; the Xamarin.Essentials stand-in keeps the secure storage in the same device folder.
+    /// StandInDevice.DataDirectory sets another.
+    /// </summary>
     internal static class StandInStorage
     {
         private static string _root;
 
         public static string Root
         {
-            get => _root ??= Path.Combine(Path.GetTempPath(), "pribeRel-device", AppPackage.PackageName);
+            get => _root ??= Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.LocalApplicationData,
+                System.Environment.SpecialFolderOption.Create), "pribeRel-device", "data");
             set => _root = value;
         }
     }

@@ -1,6 +1,11 @@
 // Stand-in for Android.Content.ISharedPreferences, ISharedPreferencesEditor and FileCreationMode (Mono.Android): small
-// key/value stores, kept in memory for as long as the device runs.
+// key/value stores, each kept as a device keeps it: a file shared_prefs/NAME.xml of the app's data directory, in Android's
+// own format, read at the first use after a start and written at each commit.
 using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Xml.Linq;
 
 namespace Android.Content
 {
@@ -41,6 +46,43 @@ namespace Android.Content
     internal sealed class SharedPreferences : Java.Lang.Object, ISharedPreferences
     {
         private readonly Dictionary<string, object> _values = new Dictionary<string, object>();
+        private readonly string _file;
+
+        /// <summary>The preferences kept in the file given (read now if it is there).</summary>
+        public SharedPreferences(string file)
+        {
+            _file = file;
+            if (!File.Exists(file))
+                return;
+            foreach (var element in XDocument.Load(file).Root?.Elements() ?? Enumerable.Empty<XElement>())
+            {
+                var name = (string)element.Attribute("name");
+                var value = (string)element.Attribute("value");
+                switch (element.Name.LocalName)
+                {
+                    case "string": _values[name] = element.Value; break;
+                    case "boolean": _values[name] = bool.Parse(value); break;
+                    case "int": _values[name] = int.Parse(value, CultureInfo.InvariantCulture); break;
+                    case "long": _values[name] = long.Parse(value, CultureInfo.InvariantCulture); break;
+                    case "float": _values[name] = float.Parse(value, CultureInfo.InvariantCulture); break;
+                }
+            }
+        }
+
+        // Called with _values locked.
+        private void Write()
+        {
+            var map = new XElement("map", _values.Select(pair => pair.Value switch
+            {
+                string text => new XElement("string", new XAttribute("name", pair.Key), text),
+                bool flag => new XElement("boolean", new XAttribute("name", pair.Key), new XAttribute("value", flag ? "true" : "false")),
+                _ => new XElement(pair.Value is int ? "int" : pair.Value is long ? "long" : "float",
+                    new XAttribute("name", pair.Key), new XAttribute("value", System.Convert.ToString(pair.Value, CultureInfo.InvariantCulture))),
+            }));
+            Directory.CreateDirectory(Path.GetDirectoryName(_file));
+            using (var writer = new StreamWriter(_file, false, new System.Text.UTF8Encoding(false)))
+                new XDocument(new XDeclaration("1.0", "utf-8", "yes"), map).Save(writer);
+        }
 
         public IDictionary<string, object> All
         {
@@ -118,6 +160,7 @@ namespace Android.Content
                         _owner._values.Remove(key);
                     foreach (var change in _changes)
                         _owner._values[change.Key] = change.Value;
+                    _owner.Write();
                 }
                 _clear = false;
                 _removals.Clear();

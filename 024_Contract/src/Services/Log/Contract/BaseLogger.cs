@@ -132,7 +132,7 @@ namespace pribeRel.Services.Log.Contract
 
         public virtual string GetLogsDirectory()
         {
-            string logsDirectory = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments), "Logs");
+            string logsDirectory = Path.Combine(Xamarin.Essentials.FileSystem.AppDataDirectory, "Logs");
             if (!Directory.Exists(logsDirectory))
             {
                 Directory.CreateDirectory(logsDirectory);
