@@ -41,6 +41,7 @@ namespace pribeRel.Application.Launcher.Dev
                 {
                     local.Setup(testcase.CredentialToken, testcase.PoiId, testcase.EmailAddress, testcase.UserPassword, testcase.UseBiometrics, testcase.FirstName, testcase.LastName, testcase.DateOfBirth, testcase.DeviceAddress, testcase.IdentityId, testcase.P10, testcase.CorrelationId);
                 }
+                local.SetupEarlierVersion(testcase.ApplicationVersion, testcase.Access2014Credential, testcase.Access2014CredentialExpiry, testcase.Access2014RefreshCredential);
             }
         }
     }

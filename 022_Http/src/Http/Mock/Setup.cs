@@ -113,5 +113,22 @@ namespace pribeRel.Services.Http.Mock
         [JsonProperty("sessionTimeoutSeconds")]
         public long SessionTimeoutSeconds { get; set; }
         #endregion
+
+        #region An earlier version's data
+        /// <summary>
+        /// The version of the app that kept the data (none: data kept before versions were recorded)
+        /// </summary>
+        [JsonProperty("applicationVersion")]
+        public string ApplicationVersion { get; set; }
+
+        [JsonProperty("access2014Credential")]
+        public string Access2014Credential { get; set; }
+
+        [JsonProperty("access2014CredentialExpiry")]
+        public string Access2014CredentialExpiry { get; set; }
+
+        [JsonProperty("access2014RefreshCredential")]
+        public string Access2014RefreshCredential { get; set; }
+        #endregion
     }
 }

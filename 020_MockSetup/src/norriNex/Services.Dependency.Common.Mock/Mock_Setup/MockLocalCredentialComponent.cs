@@ -11,17 +11,20 @@ namespace pribeRel.Services.Dependency.Common.Mock.MockSetup
     {
         private readonly IApplication _application;
         private readonly IStorage _secureStorage;
+        private readonly IStorage _fileStorage;
         private readonly ILocalCredentialComponent _localCredentialComponent;
         private readonly IIdentityComponent _identityComponent;
 
         public MockLocalCredentialComponent(
             IApplication application, 
             IStorage secureStorage,
+            IStorage fileStorage,
             LocalCredentialComponent localCredentialComponent, 
             IIdentityComponent identityComponent
         ){
             _application = application;
             _secureStorage = secureStorage;
+            _fileStorage = fileStorage;
             _identityComponent = identityComponent;
             _localCredentialComponent = localCredentialComponent;
         }
@@ -136,6 +139,24 @@ namespace pribeRel.Services.Dependency.Common.Mock.MockSetup
             {
                 _secureStorage.SetValue(StorageKey.CredentialQualifier.ToString(), credentialQualifier);
                 _secureStorage.SetValue(StorageKey.AccountQualifier.ToString(), credentialQualifier);
+            }
+        }
+
+        /// <summary>
+        /// Puts in place what an earlier version of the app kept: the version it recorded and its credential under the keys without a qualifier
+        /// </summary>
+        public void SetupEarlierVersion(string applicationVersion, string access2014Credential, string access2014CredentialExpiry, string access2014RefreshCredential)
+        {
+            if (!string.IsNullOrWhiteSpace(applicationVersion))
+            {
+                _fileStorage.SetValue(StorageKey.ApplicationVersion.ToString(), applicationVersion);
+            }
+
+            if (!string.IsNullOrWhiteSpace(access2014Credential))
+            {
+                _secureStorage.SetValue(StorageKey.Access2014Credential.ToString(), access2014Credential);
+                _secureStorage.SetValue(StorageKey.Access2014CredentialExpiry.ToString(), access2014CredentialExpiry);
+                _secureStorage.SetValue(StorageKey.Access2014RefreshCredential.ToString(), access2014RefreshCredential);
             }
         }
 
