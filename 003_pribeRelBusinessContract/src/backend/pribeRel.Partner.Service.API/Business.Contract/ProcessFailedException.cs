@@ -3,7 +3,7 @@ using pribeRel.Core.Exceptions;
 namespace pribeRel.Business.Contract
 {
     /// <summary>
-    /// The server reports that the process has failed; <see cref="ErrorCode"/> is the server's own code, when it gave one.
+    /// The server reports that the process has failed; <see cref="ErrorCode"/> is the server's own code, when it gave one, else <see cref="CodedException.Code"/>.
     /// </summary>
     public class ProcessFailedException : CodedException
     {
@@ -17,7 +17,7 @@ namespace pribeRel.Business.Contract
         public ProcessFailedException(string code, string errorCode, string title, string description)
             : base(code, title, description)
         {
-            ErrorCode = errorCode;
+            ErrorCode = errorCode ?? code;
         }
     }
 }
