@@ -75,7 +75,8 @@ namespace pribeRel.Business.Component
                     throw new RecoverableAuthenticationException(BusinessExceptionCode.OpenIdNotAuthorised);
                 }
 
-                throw;
+                _logger.Error($"OpenId response invalid: {openIdException.Description}", openIdException, openIdException.Code);
+                throw new RecoverableAuthenticationException(BusinessExceptionCode.OpenIdResponseInvalid);
             }
         }
 
