@@ -77,7 +77,7 @@ namespace Android.App
         internal int RequestCode { get; private set; } = -1;
         internal int ThemeResId { get; private set; }
 
-        public Window Window => _window ??= new Window(this);
+        public Window Window => _window ??= new Window(this) { DispatchTouch = DispatchTouchEvent };
 
         public LayoutInflater LayoutInflater => (LayoutInflater)GetSystemService(LayoutInflaterService);
 
@@ -195,6 +195,25 @@ namespace Android.App
         public virtual void OnBackPressed() => Finish();
 
         public virtual void OnWindowFocusChanged(bool hasFocus) { }
+
+        /// <summary>Called for each touch down and key press that reaches the activity, before the views have it.</summary>
+        public virtual void OnUserInteraction() { }
+
+        /// <summary>A touch on the activity's window: the person interacted, then the views have it.</summary>
+        public virtual bool DispatchTouchEvent(MotionEvent ev)
+        {
+            if (ev.Action == MotionEventActions.Down)
+                OnUserInteraction();
+            return Window.DecorView.DispatchTouchEvent(ev);
+        }
+
+        /// <summary>A key on the activity's window: the person interacted, then the views have it.</summary>
+        public virtual bool DispatchKeyEvent(KeyEvent e)
+        {
+            if (e.Action == KeyEventActions.Down)
+                OnUserInteraction();
+            return Window.DecorView.DispatchKeyEvent(e);
+        }
 
         internal void CallOnCreate(Bundle state) => PerformCallingBase(nameof(OnCreate), () => OnCreate(state));
         internal void CallOnPostCreate(Bundle state) => OnPostCreate(state);

@@ -55,7 +55,10 @@ namespace Android.App
         /// <summary>Stand-in: the theme (style) the dialog was made with.</summary>
         public int ThemeResId { get; }
 
-        public Window Window => _window ??= new Window(Context);
+        public Window Window => _window ??= new Window(Context) { DispatchTouch = DispatchTouchEvent };
+
+        /// <summary>A touch on the dialog's window: its views have it.</summary>
+        public virtual bool DispatchTouchEvent(MotionEvent ev) => Window.DecorView.DispatchTouchEvent(ev);
 
         public bool IsShowing { get; private set; }
 

@@ -11,6 +11,12 @@ namespace Android.Views
         {
         }
 
+        /// <summary>
+        /// Stand-in: the view under the finger. Nothing is laid out, so a tap names its view and the view groups pass the event
+        /// down toward it (where Android hit-tests the coordinates); GetX/GetY are in that view's own coordinates.
+        /// </summary>
+        internal View Target { get; set; }
+
         public MotionEventActions Action { get; private set; }
         public MotionEventActions ActionMasked => Action;
         public long DownTime { get; private set; }
@@ -32,7 +38,7 @@ namespace Android.Views
             new MotionEvent { DownTime = downTime, EventTime = eventTime, Action = action, _x = x, _y = y, MetaState = metaState };
 
         public static MotionEvent Obtain(MotionEvent other) =>
-            Obtain(other.DownTime, other.EventTime, other.Action, other._x, other._y, other.MetaState);
+            new MotionEvent { DownTime = other.DownTime, EventTime = other.EventTime, Action = other.Action, _x = other._x, _y = other._y, MetaState = other.MetaState, Target = other.Target };
 
         public void Recycle()
         {

@@ -4,7 +4,8 @@
 //   * State: Id, Visibility (and IsShown, which also looks at the parents), Enabled, Clickable, Focusable, IsFocused,
 //     ContentDescription, Tag, Parent, LayoutParameters, Background, Alpha; TextView.Text/Hint/Error,
 //     CompoundButton.Checked, ImageView.ImageResourceId... Every state change raises PropertyChanged with the C# property name.
-//   * Acting: Tap() is what a finger does (Touch event, then OnTouchEvent: focus and PerformClick when enabled and clickable);
+//   * Acting: Tap() / Tap(x, y) is what a finger does (through the window's activity or dialog and the view groups down to the view:
+//     Touch event, then OnTouchEvent: focus and PerformClick when enabled and clickable; unhandled, the parents have it);
 //     PerformClick() is the real API and calls the Click handlers as they are; setting TextView.Text types text
 //     (BeforeTextChanged, TextChanged, AfterTextChanged follow); TextView.OnEditorAction(ImeAction) presses the keyboard's
 //     action key; CompoundButton.Checked = ... ticks a box (CheckedChange follows); RequestFocus() moves the focus.
@@ -414,14 +415,22 @@ namespace Android.Views
             return args.Handled;
         }
 
-        /// <summary>Stand-in: what a person's tap does — a down and an up touch event through DispatchTouchEvent.</summary>
-        public bool Tap()
+        /// <summary>Stand-in: what a person's tap does in the middle of the view (see Tap(x, y)).</summary>
+        public bool Tap() => Tap(Width / 2f, Height / 2f);
+
+        /// <summary>
+        /// Stand-in: what a person's tap at (x, y) of the view does — a down and an up touch event, handed to the activity or
+        /// dialog that owns the view's window (its DispatchTouchEvent), which passes them down the views to this one.
+        /// </summary>
+        public bool Tap(float x, float y)
         {
             var downTime = Looper.UptimeMillis;
-            var down = MotionEvent.Obtain(downTime, downTime, MotionEventActions.Down, Width / 2f, Height / 2f, 0);
-            var up = MotionEvent.Obtain(downTime, downTime + 50, MotionEventActions.Up, Width / 2f, Height / 2f, 0);
-            var handled = DispatchTouchEvent(down);
-            handled |= DispatchTouchEvent(up);
+            var down = MotionEvent.Obtain(downTime, downTime, MotionEventActions.Down, x, y, 0);
+            var up = MotionEvent.Obtain(downTime, downTime + 50, MotionEventActions.Up, x, y, 0);
+            down.Target = up.Target = this;
+            var dispatch = AttachedWindow?.DispatchTouch ?? DispatchTouchEvent;
+            var handled = dispatch(down);
+            handled |= dispatch(up);
             return handled;
         }
 

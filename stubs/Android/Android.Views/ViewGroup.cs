@@ -48,6 +48,20 @@ namespace Android.Views
         /// <summary>Stand-in: the children in order, for a host that lists the screen.</summary>
         public IReadOnlyList<View> Children => _children.AsReadOnly();
 
+        /// <summary>
+        /// The child under the finger (the one on the way to the event's target) has the event first; if it does not handle it,
+        /// this group's own touch handling has it, as Android's dispatchTouchEvent does.
+        /// </summary>
+        public override bool DispatchTouchEvent(MotionEvent e)
+        {
+            var child = e.Target;
+            while (child != null && child.Parent != this)
+                child = child.Parent as View;
+            if (child != null && child.Visibility == ViewStates.Visible && child.DispatchTouchEvent(e))
+                return true;
+            return base.DispatchTouchEvent(e);
+        }
+
         public virtual void AddView(View child) => AddView(child, -1);
 
         public virtual void AddView(View child, int index)

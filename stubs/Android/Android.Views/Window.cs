@@ -41,6 +41,12 @@ namespace Android.Views
 
         public Context Context { get; }
 
+        /// <summary>
+        /// Stand-in for the window callback's dispatchTouchEvent: the activity or dialog that owns the window, which a touch on
+        /// the window reaches first (null: straight to the views).
+        /// </summary>
+        internal Func<MotionEvent, bool> DispatchTouch { get; set; }
+
         public View DecorView => _decor;
 
         /// <summary>Stand-in: the content frame (android.R.id.content) that holds what SetContentView put in.</summary>

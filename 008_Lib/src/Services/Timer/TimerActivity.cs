@@ -15,19 +15,19 @@ namespace pribeRel.Services.Timer.Droid
         public IDeviceActivityTimer DeviceActivityTimer { protected get; set; }
 
         /// <summary>The person touched the screen or pressed a key.</summary>
-        public virtual void OnUserInteraction()
+        public override void OnUserInteraction()
         {
             DeviceActivityTimer?.OnUserInteraction();
         }
 
-        public virtual bool DispatchTouchEvent(MotionEvent ev)
+        public override bool DispatchTouchEvent(MotionEvent ev)
         {
             if (ev.Action == MotionEventActions.Down)
                 OnUserInteraction();
             return Window.DecorView.DispatchTouchEvent(ev);
         }
 
-        public virtual bool DispatchKeyEvent(KeyEvent e)
+        public override bool DispatchKeyEvent(KeyEvent e)
         {
             if (e.Action == KeyEventActions.Down)
                 OnUserInteraction();
