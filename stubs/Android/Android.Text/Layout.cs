@@ -32,6 +32,21 @@ namespace Android.Text
 
         public int GetLineEnd(int line) => GetLineStart(line) + (line < _lines.Length ? _lines[line].Length : 0);
 
+        public int GetLineForOffset(int offset)
+        {
+            var line = 0;
+            while (line < _lines.Length - 1 && offset > GetLineEnd(line))
+                line++;
+            return line;
+        }
+
+        public int GetLineTop(int line) => (int)(Math.Max(0, line) * _lineHeight);
+
+        public int GetLineBottom(int line) => (int)((Math.Max(0, line) + 1) * _lineHeight);
+
+        /// <summary>Where the character at the offset starts, from the left of the text.</summary>
+        public float GetPrimaryHorizontal(int offset) => (offset - GetLineStart(GetLineForOffset(offset))) * _charWidth;
+
         public int GetOffsetForHorizontal(int line, float horiz)
         {
             line = Math.Max(0, Math.Min(_lines.Length - 1, line));

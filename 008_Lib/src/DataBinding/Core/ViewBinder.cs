@@ -197,9 +197,9 @@ namespace pribeRel.Droid.DataBinding.Core
 
         public void Bind(HtmlLabelLinkActionControl input, TextViewHTML textViewHtml)
         {
-            Bind((HTMLLabelControl)input, textViewHtml);
             LinkClickEventHandler clicked = (s, e) => input.HandleLink(e.Url);
             AddHandler(() => textViewHtml.LinkClicked += clicked, () => textViewHtml.LinkClicked -= clicked);
+            Bind((HTMLLabelControl)input, textViewHtml);
         }
 
         public void Bind(MessageBoxControl input, ImageView imageView, TextView textView)
