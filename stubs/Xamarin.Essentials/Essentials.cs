@@ -1,7 +1,7 @@
 // Stand-in for Xamarin.Essentials, which no registry here serves: only the members pribeRel calls.
 // SecureStorage keeps its values in a file of the user's local application data, as the device keeps them across starts;
 // MainThread posts to the main loop that the device sets, and runs the work at once while there is none;
-// Connectivity reports the host's network, which is always on here.
+// Connectivity reports the device's network: on (Internet) until the host takes it away with SetNetworkAccess.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -85,9 +85,23 @@ namespace Xamarin.Essentials
 
     public static class Connectivity
     {
-        public static NetworkAccess NetworkAccess => NetworkAccess.Internet;
+        private static volatile NetworkAccess _networkAccess = NetworkAccess.Internet;
+
+        public static NetworkAccess NetworkAccess => _networkAccess;
 
         public static event EventHandler<ConnectivityChangedEventArgs> ConnectivityChanged;
+
+        /// <summary>
+        /// Stand-in, the device side: the network goes (None) or comes back (Internet). As on a phone, NetworkAccess reports it at
+        /// once and ConnectivityChanged is raised on the main thread when the access changes.
+        /// </summary>
+        public static void SetNetworkAccess(NetworkAccess access)
+        {
+            if (_networkAccess == access)
+                return;
+            _networkAccess = access;
+            MainThread.BeginInvokeOnMainThread(() => ConnectivityChanged?.Invoke(null, new ConnectivityChangedEventArgs(access)));
+        }
     }
 
     public enum DeviceType
