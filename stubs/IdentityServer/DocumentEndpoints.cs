@@ -237,7 +237,7 @@ namespace IdentityServer
                         }, location: face.Path + "/validation");
                     }
 
-                    return Failed(state, process, task, face.FailedMatches >= ServerState.MaxFailedFaceMatches
+                    return Failed(state, process, task, !state.OffersFacialVerification(process)
                         ? Api.Message("45049 (422)", "Too many attempts", "Your face could not be matched to your passport photo. Verify another document instead.")
                         : Api.Message("77002 (422)", "We couldn't match your face", "Your face did not match your passport photo. Try again in good light, without glasses or a hat."));
             }

@@ -1,7 +1,8 @@
 // Stand-in for the iProov Android SDK binding (iProov.Android: IProov with Launch, the listener, Options, the results, the exceptions): a face-liveness capture
 // whose outcome the person at the device enters. IProov.Launch opens the capture screen (iProov.Android.IProovCaptureActivity); callbacks run on the main looper.
-// DEVICE INPUT (the host sets it, e.g. for its command `liveness pass|fail|error`): iProov.Android.IProovDevice.Outcome (string):
+// DEVICE INPUT (the host sets it, e.g. for its command `liveness pass|other|fail|error`): iProov.Android.IProovDevice.Outcome (string):
 //     pass                  -> OnProcessing(0.5), OnProcessing(1.0), then OnSuccess(SuccessResult: Token = the launch token, Frame = a captured frame bitmap)
+//     other                 -> the same, a live face but another person's: Token = the token of that face's capture (not the launch token), Frame its frame
 //     fail[:FEEDBACK_CODE]  -> OnFailure(FailureResult: FeedbackCode, default "ambiguous_outcome"; e.g. fail:lighting_too_dark, fail:motion_too_much_movement)
 //     error[:KIND]          -> OnError(IProovException), KIND = unexpected (default) | camera | camera_permission | network | server | unsupported_device | capture_already_active
 //     cancel                -> OnCancelled() (as does the back key on the capture screen)

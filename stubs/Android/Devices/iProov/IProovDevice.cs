@@ -1,5 +1,7 @@
 // Stand-in for the iProov SDK's capture screen (the camera activity IProov.Launch opens) and for the face in front of it: the person at the device enters the outcome.
-// DEVICE INPUT: iProov.Android.IProovDevice.Outcome (string) = pass | fail[:FEEDBACK_CODE] | error[:KIND] | cancel (see IProov.cs). Read once, then cleared.
+// DEVICE INPUT: iProov.Android.IProovDevice.Outcome (string) = pass | other | fail[:FEEDBACK_CODE] | error[:KIND] | cancel (see IProov.cs). Read once, then cleared.
+// The face in front of the camera is the identity's own for pass, another person's for other: a capture of another face gets a token
+// of its own (not the launch token the server handed out for the identity), so the server can't match it.
 using System;
 using Android.App;
 using Android.Graphics;
@@ -13,7 +15,7 @@ namespace iProov.Android
         private static readonly object Gate = new object();
         private static string _outcome;
 
-        /// <summary>DEVICE INPUT: the outcome of the next (or the running) capture: pass | fail[:code] | error[:kind] | cancel.</summary>
+        /// <summary>DEVICE INPUT: the outcome of the next (or the running) capture: pass | other | fail[:code] | error[:kind] | cancel.</summary>
         public static string Outcome
         {
             get { lock (Gate) return _outcome; }
@@ -70,7 +72,7 @@ namespace iProov.Android
         private bool _done;
 
         /// <summary>What the screen asks of the person.</summary>
-        public string Prompt => "iProov face capture: look at the camera (liveness pass | fail[:feedback_code] | error[:kind] | cancel)";
+        public string Prompt => "iProov face capture: look at the camera (liveness pass | other | fail[:feedback_code] | error[:kind] | cancel)";
 
         protected override void OnCreate(Bundle savedInstanceState)
         {
@@ -148,7 +150,9 @@ namespace iProov.Android
             switch (word)
             {
                 case "pass":
-                    var result = new IProov.SuccessResult(token, CaptureFrame());
+                case "other":
+                    var result = word == "pass" ? new IProov.SuccessResult(token, CaptureFrame(Color.Gray))
+                        : new IProov.SuccessResult(OtherFaceToken(token), CaptureFrame(Color.DarkGray));
                     Notify(listener => listener.OnProcessing(0.5, "Processing..."));
                     Notify(listener => listener.OnProcessing(1.0, "Processing..."));
                     callback = listener => listener.OnSuccess(result);
@@ -167,7 +171,7 @@ namespace iProov.Android
                     callback = listener => listener.OnCancelled();
                     break;
                 default:
-                    IProovDevice.LastMessage = $"unknown liveness outcome '{outcome}' (pass | fail[:code] | error[:kind] | cancel)";
+                    IProovDevice.LastMessage = $"unknown liveness outcome '{outcome}' (pass | other | fail[:code] | error[:kind] | cancel)";
                     return;
             }
 
@@ -199,12 +203,19 @@ namespace iProov.Android
             }
         }
 
-        /// <summary>The frame the camera captured: a small grey image.</summary>
-        private static Bitmap CaptureFrame()
+        /// <summary>The frame the camera captured: a small image of the face's shade.</summary>
+        private static Bitmap CaptureFrame(Color face)
         {
             var frame = Bitmap.CreateBitmap(48, 64, Bitmap.Config.Argb8888);
-            frame.EraseColor(Color.Gray);
+            frame.EraseColor(face);
             return frame;
+        }
+
+        /// <summary>The token of a capture of another person's face: its own, made from the launch token and that face.</summary>
+        private static string OtherFaceToken(string launchToken)
+        {
+            using (var sha = System.Security.Cryptography.SHA256.Create())
+                return Convert.ToHexString(sha.ComputeHash(System.Text.Encoding.UTF8.GetBytes(launchToken + "|another face"))).ToLowerInvariant();
         }
 
         /// <summary>Runs a callback for each registered listener on the main looper, in order.</summary>
