@@ -215,6 +215,7 @@ namespace IdentityServer
 
                 device.CredentialId = CredentialIdOf(Api.Token(context)) ?? device.CredentialId;
                 Describe(device, await Api.ReadBody<DeviceBody>(context));
+                state.Output.WriteLine($"device {device.Id} of identity {found.Id} updated: push token {device.NotificationToken}");
                 context.Response.Headers.Location = device.Path;
                 return Results.Ok();
             });
