@@ -1,7 +1,9 @@
 // The host example: it does the Android device's part for pribeRel and no more. It starts the app as Android would
 // (PribeRelApplication, then the activity the manifest marks MAIN/LAUNCHER), runs the main loop, prints the screen after
-// each change and takes the person's input, one command a line, until the input ends:
-//   tap ID              tap the view with that id (ID#2 names the second on the screen where several share an id)
+// each change (the title and error lines of an input with directions under the input's id: "ID title", "ID error") and takes the person's input, one command a line, until the input ends:
+//   tap ID              tap the view with that id (ID#2 names the second on the screen where several share an id); a tap
+//                       reaches the view through the activity (or dialog) on screen, as a touch does
+//   link ID TEXT        tap the link that reads TEXT inside the text with that id
 //   type ID TEXT        type TEXT into the text field with that id
 //   check ID            tick or untick the check box or switch with that id
 //   date ID 1990-01-31  open the date field with that id and pick the date
@@ -10,8 +12,10 @@
 //   back                the back key
 //   dialog TEXT         press the button labelled TEXT on the dialog on screen
 //   scan TEXT           what the camera reads for the OCR scanner (MRZ lines, or Key=Value; pairs)
-//   liveness pass|fail|error   the outcome of the face capture
+//   liveness pass|other|fail|error   the outcome of the face capture (other: a live face, but not the identity's)
 //   finger yes|no       the fingerprint the person gives
+//   network off|on      the device's network goes / comes back
+//   token               Firebase issues the device a new push token
 // The app's settings come from the environment, as a device passes them: PRIBEREL_ENVIRONMENT (Mock by default),
 // PRIBEREL_TESTCASE (the Mock test case, "default" by default), PRIBEREL_SERVER_URL (where a named environment's server is).
 using System;
@@ -23,6 +27,8 @@ using Android.App;
 using Android.Content;
 using Android.OS;
 using Android.Views;
+using Android.Text;
+using Android.Text.Style;
 using Android.Views.InputMethods;
 using Android.Widget;
 using AndroidX.RecyclerView.Widget;
@@ -118,6 +124,19 @@ namespace pribeRel.Host
                     if (!spinner.ChooseItem(items.FindIndex(t => string.Equals(t.Trim(), rest?.Trim(), StringComparison.OrdinalIgnoreCase))))
                         throw new InvalidOperationException($"{argument} has no item {rest} to pick: {string.Join(" | ", items)}");
                     break;
+                case "link":
+                    var label = Find<TextView>(argument);
+                    var spanned = label.TextFormatted as ISpanned;
+                    var link = spanned?.GetSpans(0, spanned.Length(), Java.Lang.Class.FromType(typeof(ClickableSpan)))
+                        .FirstOrDefault(s => string.Equals(label.Text.Substring(spanned.GetSpanStart(s), spanned.GetSpanEnd(s) - spanned.GetSpanStart(s)).Trim(), rest?.Trim(), StringComparison.OrdinalIgnoreCase))
+                        ?? throw new InvalidOperationException($"{argument} has no link {rest}: {string.Join(" | ", label.Links.Select(l => l.Text))}");
+                    // the finger on the link's first character
+                    var layout = label.Layout;
+                    var start = spanned.GetSpanStart(link);
+                    var row = layout.GetLineForOffset(start);
+                    label.Tap(layout.GetPrimaryHorizontal(start) + label.TextSize / 4 + label.TotalPaddingLeft - label.ScrollX,
+                        (layout.GetLineTop(row) + layout.GetLineBottom(row)) / 2f + label.TotalPaddingTop - label.ScrollY);
+                    break;
                 case "swipe":
                     var pager = Find<ViewPager>(argument);
                     pager.SetCurrentItem(pager.CurrentItem + 1, true);
@@ -145,6 +164,13 @@ namespace pribeRel.Host
                     break;
                 case "finger":
                     AndroidX.Biometric.BiometricDevice.Fingerprint = argument;
+                    break;
+                case "network":
+                    Xamarin.Essentials.Connectivity.SetNetworkAccess(argument == "off" ? Xamarin.Essentials.NetworkAccess.None
+                        : argument == "on" ? Xamarin.Essentials.NetworkAccess.Internet : throw new InvalidOperationException("network off|on"));
+                    break;
+                case "token":
+                    Firebase.Iid.FirebaseDevice.RefreshToken();
                     break;
                 default:
                     throw new InvalidOperationException("unknown command " + parts[0]);
@@ -221,7 +247,7 @@ namespace pribeRel.Host
         {
             if (!view.IsShown)
                 return;
-            var name = Name(view);
+            var name = Name(view) ?? LabelName(view);
             var state = Describe(view);
             if (name != null && state != null)
                 screen.AppendLine(indent + name + " " + state);
@@ -245,6 +271,12 @@ namespace pribeRel.Host
                 foreach (var child in group.Children)
                     PrintTree(screen, child, indent);
         }
+
+        /// <summary>The title and error lines of an input with directions have no id of their own: they go under the input's.</summary>
+        private static string LabelName(View view) =>
+            view.Parent is Droid.Views.DirectionalView input && Name(input) is string owner
+                ? view == input.TitleLabel ? owner + " title" : view == input.ErrorLabel ? owner + " error" : null
+                : null;
 
         private static string Describe(View view)
         {
