@@ -3,7 +3,7 @@
 // data, which also holds the app's data directory, see the Android stand-in's StandInStorage), as the device keeps them
 // across starts; FileSystem.AppDataDirectory is the app's files folder in it (Context.FilesDir on a phone);
 // MainThread posts to the main loop that the device sets, and runs the work at once while there is none;
-// Connectivity reports the host's network, which is always on here.
+// Connectivity reports the device's network: on (Internet) until the host takes it away with SetNetworkAccess.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -95,9 +95,23 @@ namespace Xamarin.Essentials
 
     public static class Connectivity
     {
-        public static NetworkAccess NetworkAccess => NetworkAccess.Internet;
+        private static volatile NetworkAccess _networkAccess = NetworkAccess.Internet;
+
+        public static NetworkAccess NetworkAccess => _networkAccess;
 
         public static event EventHandler<ConnectivityChangedEventArgs> ConnectivityChanged;
+
+        /// <summary>
+        /// Stand-in, the device side: the network goes (None) or comes back (Internet). As on a phone, NetworkAccess reports it at
+        /// once and ConnectivityChanged is raised on the main thread when the access changes.
+        /// </summary>
+        public static void SetNetworkAccess(NetworkAccess access)
+        {
+            if (_networkAccess == access)
+                return;
+            _networkAccess = access;
+            MainThread.BeginInvokeOnMainThread(() => ConnectivityChanged?.Invoke(null, new ConnectivityChangedEventArgs(access)));
+        }
     }
 
     public enum DeviceType
