@@ -5,11 +5,10 @@ namespace pribeRel.Tests
 {
     /// <summary>
     /// Jobs that rest on what the person does to the device rather than on the screen: follow a link in a text (J14), lose
-    /// the network (J34), get a new push token (J36), show another face (J30).
+    /// the network (J34), get a new push token (J36).
     /// </summary>
     public class DeviceJobTests
     {
-        private const string Passport = "P<AUSCITIZEN<<ALEX<<<<<<<<<<<<<<<<<<<<<<<<<<|PA12345673AUS9001011M3001019<<<<<<<<<<<<<<00";
 
         [Fact]
         public void IdentityStrengthLink_OpensTheIdentityStrengthPopup()
@@ -59,34 +58,6 @@ namespace pribeRel.Tests
             var token = server.WaitFor($@"device {registered} of identity \w+ updated: push token (\S+)");
 
             Assert.Matches(new Regex(@"^[\w-]+:APA91b[\w-]+$"), token);
-        }
-
-        [Fact]
-        public void AnotherFace_IsNotMatched_UntilTheMaximumAttempts()
-        {
-            using var server = new HostRun.ServerRun();
-            using var device = new HostRun(server: server);
-            device.Register(server, "j30@example.com");
-            device.Send("tap DashboardDocumentLayout", "tap startButton", "scan " + Passport, "check ConsentCheckbox", "tap button_submit");
-            server.WaitFor("passport \\w+ verified");
-            device.WaitFor("DashboardBannerView");
-            device.Send("tap DashboardBannerView");
-
-            var codes = new string[3];
-            for (var attempt = 0; attempt < 3; attempt++)
-            {
-                if (attempt > 0)
-                    device.Send("tap AlertComponentActivity_Next");
-                device.Send("check ConsentCheckbox", "tap Start_Button");
-                device.WaitFor("== IProovCaptureActivity");
-                device.Send("liveness other");
-                device.WaitFor("== FacialVerificationReviewPhotoActivity");
-                device.Send("tap Submit_Button");
-                codes[attempt] = Regex.Match(device.WaitFor("AlertComponentActivity_Next"), "AlertComponentActivity_Code \"([^\"]+)\"").Groups[1].Value;
-            }
-
-            Assert.Equal(new[] { "77002 (422)", "77002 (422)", "45049 (422)" }, codes);
-            Assert.Contains("Too many attempts", HostRun.Last(device.Finish()));
         }
     }
 }

@@ -44,7 +44,7 @@ namespace pribeRel.Tests
             Assert.DoesNotContain("Verify your photo", dashboard);
         }
 
-        [Fact(Skip = "waits for the host command `liveness other` (a face that isn't the identity's), added with issue \"The host example: ...\"")]
+        [Fact]
         public void FaceOfAnother_IsNotMatched_ThenTheThirdTimeTooManyAttempts()
         {
             using var server = new HostRun.ServerRun();
