@@ -9,7 +9,6 @@ namespace pribeRel.Tests
     /// </summary>
     public class DeviceJobTests
     {
-
         [Fact]
         public void IdentityStrengthLink_OpensTheIdentityStrengthPopup()
         {
