@@ -37,7 +37,7 @@ namespace pribeRel.Tests
             var screens = Run("registered", "tap AboutTabButton",
                 "tap ActionTableBaseViewCell_Root#2", "tap ActionTableBaseViewCell_Root#6", "tap ActionTableBaseViewCell_Root#8", "tap ActionTableBaseViewCell_Root#10");
 
-            Assert.Contains("ActionTableBaseViewCell_Title \"Version\"\n      action_table_cell_description \"1.0\"", screens[3]);
+            Assert.Contains("ActionTableBaseViewCell_Title \"Version\"\n      action_table_cell_description \"1.8.0\"", screens[3]);
             Assert.Contains("android.intent.action.VIEW https://www.identity-portal.example/\n", screens[4]);
             Assert.Contains("android.intent.action.VIEW https://www.identity-portal.example/supportedservices", screens[5]);
             Assert.Contains("android.intent.action.VIEW https://www.identity-portal.example/feedback", screens[6]);
