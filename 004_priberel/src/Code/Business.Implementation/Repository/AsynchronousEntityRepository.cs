@@ -86,8 +86,7 @@ namespace pribeRel.Business.Repository
         {
             if (taskResponseModel.HasError)
             {
-                return new BusinessResult<TResponse>(new BusinessErrorModel(taskResponseModel.Response.Messages,
-                                                                            taskResponseModel.Response.Links));
+                return new BusinessResult<TResponse>(taskResponseModel.Error);
             }
 
             switch (taskResponseModel.Response.Status)

@@ -1,4 +1,5 @@
 using AutoMapper;
+using pribeRel.Business.Contract;
 using pribeRel.Business.Contract.Common.Application;
 using pribeRel.Business.Contract.Model;
 using pribeRel.Business.Contract.Model.Variation;
@@ -7,6 +8,7 @@ using pribeRel.Business.Specification.Link.Variation;
 using pribeRel.Services.Api.Contract;
 using pribeRel.Services.Api.Contract.Model.Task;
 using pribeRel.Services.Log.Contract;
+using System.Threading.Tasks;
 
 namespace pribeRel.Business.Repository
 {
@@ -32,6 +34,17 @@ namespace pribeRel.Business.Repository
                                            IIdentityManager identityManager)
             : base(mapper, logger, apiGateway, application, variationProcessSpecification, variationOptionsRepository, identityManager)
         {
+        }
+
+        /// <summary>
+        /// A document the server did not verify: an error result with the server's messages, which the state shows on the form
+        /// </summary>
+        /// <param name="taskResponseModel">The failed task</param>
+        /// <returns>Asynchronous business result</returns>
+        protected override Task<BusinessResult<TResponse>> HandleFailedScenario(BusinessResult<BusinessTaskResponseModel> taskResponseModel)
+        {
+            return Task.FromResult(new BusinessResult<TResponse>(new BusinessErrorModel(taskResponseModel.Response.Messages,
+                                                                                        taskResponseModel.Response.Links)));
         }
     }
 }

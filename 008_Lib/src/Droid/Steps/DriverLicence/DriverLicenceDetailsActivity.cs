@@ -39,12 +39,12 @@ namespace pribeRel.Droid.Steps.DriverLicence
 
         protected override void OnViewModelLoaded()
         {
+            SetContentView(Resource.Layout._5_driverlicencedetails_activity);
+
             SetActionBar(Resource.Id.stepActivityToolbar, ViewModel.Title);
 
             _actionTitle = FindViewById<TextView>(Resource.Id.actionTitle);
             _screenTitle = FindViewById<RelativeLayout>(Resource.Id.screenBarTitle);
-
-            SetContentView(Resource.Layout._5_driverlicencedetails_activity);
 
             BackButton = FindViewById<ImageButton>(Resource.Id.backButton);
             HelpButton = FindViewById<Button>(Resource.Id.moreHelp);
