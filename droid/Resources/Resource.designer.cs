@@ -1186,6 +1186,9 @@ namespace pribeRel.Droid
 			// aapt resource value: 0x7F0A00FA
 			public const int irn = 2131362042;
 			
+			// aapt resource value: 0x7F0A0480
+			public const int irnSpinner = 2131362944;
+			
 			// aapt resource value: 0x7F0A00FB
 			public const int ivAccordionArrow = 2131362043;
 			

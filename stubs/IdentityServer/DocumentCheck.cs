@@ -246,7 +246,8 @@ namespace IdentityServer
             if (kind == DocumentKind.BirthCertificate)
             {
                 return Require(d.GivenNames, "given names") ?? Require(d.FamilyName, "family name") ?? RequireDate(d.DateOfBirth, "date of birth")
-                    ?? RequireState(d.State) ?? Match(d.RegistrationNumber, "^[A-Za-z0-9/-]{1,20}$", "registration number");
+                    ?? RequireState(d.State) ?? Match(d.RegistrationNumber, "^[A-Za-z0-9/-]{1,20}$", "registration number")
+                    ?? (new[] { "QLD", "TAS" }.Contains(d.State?.ToUpperInvariant()) ? RequireDate(d.RegistrationDate, "registration date") : null);
             }
 
             if (kind == DocumentKind.Visa)

@@ -40,6 +40,7 @@ namespace pribeRel.Presentation.Contract
         {
             NavigationMediator = navigationMediator;
             NavigationMediator.CanNavigate.PropertyChanged += OnCanNavigateChanged;
+            Messages.CollectionChanged += (sender, args) => RaisePropertyChanged(nameof(ErrorMessage));
             ScreenName = string.Empty;
         }
 
