@@ -14,7 +14,8 @@
 //                                                      ("45049 (422)" the last time)
 //   POST   /api/v1/poi/{id}/facialVerification         {consentProvided} -> 202 a task
 //   POST   /api/v1/poi/{id}/facialVerification/{fvId}  {validationToken} (the liveness token back from the device) -> 202 a task
-//   GET    {document}/nameLinkingProcess/{lpId}        the linking process: the two names, links to the linking documents
+//   GET    {document}/nameLinkingProcess/{lpId}        the linking process: the two names, links to the linking documents and
+//                                                      (target TriggerDocument) to the document whose name is to be linked
 //   DELETE {document}/nameLinkingProcess/{lpId}        cancels it -> 200, status Cancelled and the process's links
 //   POST   {document}/nameLinkingProcess/{lpId}/marriageCertificateDocuments, .../changeOfNameCertificateDocuments
 //                                                      -> 202 a task; a verified certificate verifies the document
@@ -104,6 +105,7 @@ namespace IdentityServer
                 if (linking.Status == "Pending")
                 {
                     links.Add(Api.Link(linking.Path, "get", "Bearer", "Api"));
+                    links.Add(Api.Link(state.FindDocument(process, linking.TriggerDocumentId).Path, "get", "Bearer", "TriggerDocument"));
                     foreach (var kind in DocumentKind.All.Where(k => k.LinksNames && state.Capabilities.Contains(k.Capability)))
                     {
                         links.Add(Api.Link(linking.Path + "/" + kind.Collection, "post", "Bearer", "Api"));

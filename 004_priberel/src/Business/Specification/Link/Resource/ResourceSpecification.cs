@@ -24,7 +24,7 @@ namespace pribeRel.Business.Specification.Link.Resource
         {
             var resource = candidate.CurrentProcess.CurrentResource;
 
-            return resource != null && _uriService.Match(_template, resource, LinkTemplates.BaseUri).Match;
+            return !string.IsNullOrEmpty(resource) && _uriService.Match(_template, resource, LinkTemplates.BaseUri).Match;
         }
     }
 }
