@@ -51,13 +51,15 @@ namespace pribeRel.Tests
         }
 
         [Fact]
-        public void FailedTask_FailsTheSubmission()
+        public void FailedTask_IsAnErrorResultWithTheServersMessage()
         {
-            var (server, submit) = Passport(TaskJson("Failed"), Task);
+            var failed = TaskJson("Failed").Replace("\"Eta\":0,", "\"Eta\":0,\"Messages\":[{\"Code\":\"40001 (422)\",\"Type\":\"Error\",\"Title\":\"We couldn't verify your passport\",\"Description\":\"Check the details\"}],");
+            var (server, submit) = Passport(failed, Task);
 
-            var error = Assert.Throws<BusinessException>(() => submit());
+            var result = submit();
 
-            Assert.Equal(BusinessExceptionCode.TaskResponseModelFail.ToString(), error.Code);
+            Assert.True(result.HasError);
+            Assert.Equal("We couldn't verify your passport", result.Error.ErrorMessage.Title);
         }
     }
 }
