@@ -97,8 +97,14 @@ namespace pribeRel.Droid.DataBinding.Core
         }
 
         // The error label shows the input's validation error; the field is focused when the input is the first invalid one.
-        private void BindError(IInput input, View field, TextView errorLabel, bool showKeyboard)
+        private void BindError<T>(FormInput<T> input, View field, TextView errorLabel, bool showKeyboard)
         {
+            // a corrected value clears the error line: an invalid input is checked again when its value changes
+            WhenChanges(() => input.Value, () =>
+            {
+                if (input.ValidationState.ValidationState == ValidationState.Invalid)
+                    input.IsValid();
+            });
             WhenChanges(() => input.ValidationState.ValidationState, () => OnMain(() =>
             {
                 var invalid = input.ValidationState.ValidationState == ValidationState.Invalid && input.Visible;

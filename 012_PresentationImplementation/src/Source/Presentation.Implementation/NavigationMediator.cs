@@ -56,10 +56,13 @@ namespace pribeRel.Presentation
                 {
                     lock (_processLock)
                     {
+                        // a log-in request (from the step it came to) waits for a logged-in session; the session's
+                        // expiry (DefaultStepRepository, from no step) goes while the session is expired
                         _queuedTransitions.Add(new QueuedTransition(intent, TransitionPriority.Security,
                             () => 
                                 _session.AuthenticatedContext.AuthenticatedState is AuthenticationState.SessionAvailable
-                                    or AuthenticationState.AuthenticatedPasswordOnly or AuthenticationState.AuthenticatedPasswordAndKeystore));
+                                    or AuthenticationState.AuthenticatedPasswordOnly or AuthenticationState.AuthenticatedPasswordAndKeystore
+                                || intent.FromStep == null && _session.AuthenticatedContext.AuthenticatedState == AuthenticationState.Expired));
                         _queueSignal.Set();
                     }
                 });

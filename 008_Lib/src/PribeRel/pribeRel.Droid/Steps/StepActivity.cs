@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Collections.Specialized;
 using System.Globalization;
 using System.Linq;
 using System.Linq.Expressions;
@@ -123,6 +124,9 @@ namespace pribeRel.Droid.Steps
             {
                 var viewModel = Step.ViewModel;
                 _binder.WhenChanges(() => viewModel.ErrorMessage, () => RunOnUiThread(UpdatePageError));
+                // ErrorMessage is computed from Messages: the page error follows the messages
+                NotifyCollectionChangedEventHandler messagesChanged = (s, e) => RunOnUiThread(UpdatePageError);
+                _binder.AddHandler(() => viewModel.Messages.CollectionChanged += messagesChanged, () => viewModel.Messages.CollectionChanged -= messagesChanged);
             }
         }
 
