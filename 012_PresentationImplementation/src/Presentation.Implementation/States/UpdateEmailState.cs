@@ -21,10 +21,12 @@ namespace pribeRel.Presentation.States
     public class UpdateEmailState : BaseState
     {
         private readonly IUpdateEmailComponent _updateEmailComponent;
+        private readonly IIdentityComponent _identityComponent;
         
-        public UpdateEmailState(IStateContext stateContext, IDeviceRegistrationComponent deviceRegistrationComponent, ILocalCredentialComponent localCredentialComponent, ILogShipperComponent logShipperComponent, IUpdateEmailComponent updateEmail) : base(stateContext, localCredentialComponent, deviceRegistrationComponent , logShipperComponent)
+        public UpdateEmailState(IStateContext stateContext, IDeviceRegistrationComponent deviceRegistrationComponent, ILocalCredentialComponent localCredentialComponent, ILogShipperComponent logShipperComponent, IUpdateEmailComponent updateEmail, IIdentityComponent identityComponent) : base(stateContext, localCredentialComponent, deviceRegistrationComponent , logShipperComponent)
         {
             _updateEmailComponent = updateEmail;
+            _identityComponent = identityComponent;
         }
 
         protected override IStep CreateInitialStep(IViewModel viewModel)
@@ -213,6 +215,7 @@ namespace pribeRel.Presentation.States
                         return new TransitionIntent(GetCurrentStep(), newStepInfo);
                     }
 
+                    _identityComponent.UpdateEmail(verifyEmailContext.EmailAddress);
                     var stepInfo = ShowStep(new DocumentIdentitySuccessStep(this, StateContext.NavigationMediator, GetEntryStep().Step, verifyStep));
 
                     return new TransitionIntent(verifyStep, stepInfo);

@@ -1,3 +1,4 @@
+using System;
 using System.Threading.Tasks;
 using pribeRel.Business.Contract.Model;
 
@@ -10,6 +11,8 @@ namespace pribeRel.Business.Contract.Common.Session
         Task<LoginResult> LoginUsingBiometricAsync();
 
         Task<LoginResult> LoginUsingKeystoreAsync();
+
+        void UpdateIdentityDetails(string firstName, string lastName, string emailAddress = null, DateTime? dateOfBirth = null);
 
         void Logout(LogoutReason sessionExpiryReason);
 

@@ -1,9 +1,11 @@
+using System;
 using pribeRel.Business.Contract.Common.Process;
 
 namespace pribeRel.Business.Contract.Common.Session
 {
     /// <summary>
-    /// An authentication context whose identity carries new first and last names.
+    /// An authentication context whose identity carries new first and last names (and, when given, a new email address
+    /// and date of birth).
     /// </summary>
     public class UpdatedAuthenticationContext : IAuthenticationContext
     {
@@ -17,10 +19,11 @@ namespace pribeRel.Business.Contract.Common.Session
 
         public ICredential CurrentCredential => _origin.CurrentCredential;
 
-        public UpdatedAuthenticationContext(IAuthenticationContext origin, string firstName, string lastName)
+        public UpdatedAuthenticationContext(IAuthenticationContext origin, string firstName, string lastName,
+            string emailAddress = null, DateTime? dateOfBirth = null)
         {
             _origin = origin;
-            Current = new UpdatedPrincipal(origin.Current, firstName, lastName);
+            Current = new UpdatedPrincipal(origin.Current, firstName, lastName, emailAddress, dateOfBirth);
         }
 
         private class UpdatedPrincipal : INorriNexPrincipal
@@ -33,11 +36,12 @@ namespace pribeRel.Business.Contract.Common.Session
 
             public PribeRelentity PribeRelentity { get; }
 
-            public UpdatedPrincipal(INorriNexPrincipal origin, string firstName, string lastName)
+            public UpdatedPrincipal(INorriNexPrincipal origin, string firstName, string lastName, string emailAddress, DateTime? dateOfBirth)
             {
                 _origin = origin;
                 var identity = origin.PribeRelentity;
-                PribeRelentity = new PribeRelentity(identity.IdentityId, firstName, lastName, identity.EmailAddress, identity.DateOfBirth)
+                PribeRelentity = new PribeRelentity(identity.IdentityId, firstName, lastName, emailAddress ?? identity.EmailAddress,
+                    dateOfBirth ?? identity.DateOfBirth)
                 {
                     Variations = identity.Variations
                 };

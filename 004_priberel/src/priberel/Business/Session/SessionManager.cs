@@ -1,3 +1,4 @@
+using System;
 using System.Threading.Tasks;
 using pribeRel.Business.Contract;
 using pribeRel.Business.Contract.Common.Process;
@@ -92,11 +93,11 @@ namespace pribeRel.Business.Session
             return loginResult;
         }
 
-        public void UpdateIdentityDetails(string firstName, string lastName)
+        public void UpdateIdentityDetails(string firstName, string lastName, string emailAddress = null, DateTime? dateOfBirth = null)
         {
             var authenticationContext = AuthenticatedContext;
 
-            AuthenticatedContext = new UpdatedAuthenticationContext(authenticationContext, firstName, lastName);
+            AuthenticatedContext = new UpdatedAuthenticationContext(authenticationContext, firstName, lastName, emailAddress, dateOfBirth);
         }
 
         public virtual void Logout(LogoutReason sessionExpiryReason)

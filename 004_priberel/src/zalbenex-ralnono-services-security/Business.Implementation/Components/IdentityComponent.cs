@@ -1,3 +1,4 @@
+using System;
 using pribeRel.Business.Contract;
 using pribeRel.Business.Contract.Common.Application;
 using pribeRel.Business.Contract.Component;
@@ -5,6 +6,7 @@ using pribeRel.Business.Contract.Model;
 using pribeRel.Services.Storage.Contract;
 using EnsureThat;
 using pribeRel.Business.Contract.Common.Process;
+using pribeRel.Business.Contract.Common.Session;
 
 namespace pribeRel.Business.Component
 {
@@ -16,10 +18,12 @@ namespace pribeRel.Business.Component
         protected readonly ITokenStorageComponent TokenStorageComponent;
         private readonly IStorage _secureStorage;
         private readonly IApplication _application;
+        private readonly ISessionManager _sessionManager;
 
-        public IdentityComponent(IApplication application, ITokenStorageComponent tokenStorageComponent, IStorage secureStorage)
+        public IdentityComponent(IApplication application, ITokenStorageComponent tokenStorageComponent, IStorage secureStorage, ISessionManager sessionManager)
         {
             _application = application;
+            _sessionManager = sessionManager;
             TokenStorageComponent = tokenStorageComponent;
             _secureStorage = secureStorage;
         }
@@ -50,6 +54,9 @@ namespace pribeRel.Business.Component
             _secureStorage.SetValue(StorageKey.CeremonyFirstName.ToString(), firstName ?? "");
             _secureStorage.SetValue(StorageKey.CeremonyLastName.ToString(), lastName);
             _secureStorage.SetValue(StorageKey.CeremonyDateOfBirth.ToString(), dateOfBirth);
+            DateTime.TryParse(dateOfBirth, out var birthDate);
+            if (SessionIdentity != null)
+                _sessionManager.UpdateIdentityDetails(firstName, lastName, dateOfBirth: birthDate);
         }
 
         /// <summary>
@@ -60,6 +67,11 @@ namespace pribeRel.Business.Component
         {
             EnsureArg.IsNotNullOrWhiteSpace(emailAddress);
             _secureStorage.SetValue(StorageKey.CeremonyEmail.ToString(), emailAddress);
+            if (SessionIdentity != null)
+                _sessionManager.UpdateIdentityDetails(SessionIdentity.FirstName, SessionIdentity.LastName, emailAddress);
         }
+
+        // The logged-in person's identity in the session (none before a log-in): it follows what is stored.
+        private PribeRelentity SessionIdentity => _application.CurrentSession.AuthenticatedContext?.Current?.PribeRelentity;
     }
 }

@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
 
 using pribeRel.Business.Contract.Common.Application;
 using pribeRel.Business.Contract.Common.Process;
@@ -113,7 +115,7 @@ namespace pribeRel.Presentation.Contract.Steps.AccountDetails
                                                                          StepSectionLabelLayout.Vertical,
                                                                          CreateLocatorIdentifier("identitydetails.identitystrength"));
             AuthStrengthType = authStrengthType;
-            Documents = documents;
+            Documents = InitialiseDocumentSteps(step, documents);
 
             emailSection = new ChangeEmailStepSectionHeader
             {
@@ -136,6 +138,7 @@ namespace pribeRel.Presentation.Contract.Steps.AccountDetails
         {
             ScreenBar = copy.ScreenBar;
             BackButton = copy.BackButton;
+            Documents = copy.Documents;
 
 
             var capabilities = application.Capabilities;
@@ -198,6 +201,34 @@ namespace pribeRel.Presentation.Contract.Steps.AccountDetails
             EmailLabel.LabelValue.Value = email;
             AuthStrengthType = authStrengthType;
             AuthStrengthLabel.LabelValue.Value = GetIdentityStrengthHeader(authStrengthType, processState);
+        }
+
+        // Each document opens its flow as on the dashboard, where the facial verification is offered apart from the documents.
+        private static IEnumerable<IDocument> InitialiseDocumentSteps(IAccountDetailsStep step, IEnumerable<IDocument> documents)
+        {
+            var listed = documents.Where(doc => !(doc is FacialVerificationOption)).ToList();
+            foreach (var document in listed)
+            {
+                document.StartDocument = document switch
+                {
+                    BirthCertificateDocument _ => CreateDocumentHandler(step.OnBirthCertificate),
+                    DriverLicenceDocument _ => CreateDocumentHandler(step.OnDriverLicence),
+                    MedicareDocument _ => CreateDocumentHandler(step.OnMedicare),
+                    LinkingProcessDocument _ => CreateDocumentHandler(step.OnLinking),
+                    AustralianVisaDocument _ => CreateDocumentHandler(step.OnAustralianVisa),
+                    ImmiCardDocument _ => CreateDocumentHandler(step.OnImmiCard),
+                    CitizenshipCertificateDocument _ => CreateDocumentHandler(step.OnCitizenshipCertificate),
+                    PassportDocument _ => CreateDocumentHandler(step.OnPassport),
+                    _ => null
+                };
+            }
+
+            return listed;
+        }
+
+        private static Action CreateDocumentHandler(Action startDocument)
+        {
+            return () => Task.Factory.StartNew(startDocument, CancellationToken.None, TaskCreationOptions.None, TaskScheduler.Default);
         }
 
         private static string GetFullName(string firstName, string familyName)

@@ -77,6 +77,11 @@ namespace pribeRel.Presentation.Steps.Dashboard
             State.OnCitizenshipCertificate();
         }
         
+        public void OnLinking()
+        {
+            State.OnLinking();
+        }
+
         public void OnDashboard()
         {
             State.NavigateBack();

@@ -13,6 +13,7 @@ namespace pribeRel.Presentation.Contract.Steps.AccountDetails
         void OnAustralianVisa();
         void OnImmiCard();
         void OnCitizenshipCertificate();
+        void OnLinking();
         void OnUpdateEmail();
     }
 }
