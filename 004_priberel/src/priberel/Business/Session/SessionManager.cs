@@ -97,7 +97,9 @@ namespace pribeRel.Business.Session
         {
             var authenticationContext = AuthenticatedContext;
 
-            AuthenticatedContext = new UpdatedAuthenticationContext(authenticationContext, firstName, lastName, emailAddress, dateOfBirth);
+            // the session sets the process's level from the principal's: the process keeps the level it has reached
+            AuthenticatedContext = new UpdatedAuthenticationContext(authenticationContext, firstName, lastName, emailAddress, dateOfBirth,
+                _session.SessionProcess.ProcessIPLevel);
         }
 
         public virtual void Logout(LogoutReason sessionExpiryReason)
