@@ -1,6 +1,8 @@
 // The host example: it does the Android device's part for pribeRel and no more. It starts the app as Android would
 // (PribeRelApplication, then the activity the manifest marks MAIN/LAUNCHER), runs the main loop, prints the screen after
-// each change (the title and error lines of an input with directions under the input's id: "ID title", "ID error") and takes the person's input, one command a line, until the input ends:
+// each change (the title and error lines of an input with directions under the input's id: "ID title", "ID error"; a
+// change that the app makes by itself while nobody types too) and takes the person's input, one command a line, until
+// the input ends:
 //   tap ID              tap the view with that id (ID#2 names the second on the screen where several share an id); a tap
 //                       reaches the view through the activity (or dialog) on screen, as a touch does
 //   link ID TEXT        tap the link that reads TEXT inside the text with that id
@@ -19,6 +21,7 @@
 // The app's settings come from the environment, as a device passes them: PRIBEREL_ENVIRONMENT (Mock by default),
 // PRIBEREL_TESTCASE (the Mock test case, "default" by default), PRIBEREL_SERVER_URL (where a named environment's server is).
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
@@ -42,10 +45,30 @@ namespace pribeRel.Host
         public static int Main()
         {
             Start();
-            Console.Write(Screen());
-            string line;
-            while ((line = Console.ReadLine()) != null)
+            var shown = Screen();
+            Console.Write(shown);
+            // the person's lines arrive on a thread of their own: the device goes on while nobody types, as a phone does
+            var input = new BlockingCollection<string>();
+            new Thread(() =>
             {
+                string read;
+                while ((read = Console.ReadLine()) != null)
+                    input.Add(read);
+                input.CompleteAdding();
+            }) { IsBackground = true }.Start();
+            while (!input.IsCompleted)
+            {
+                if (!input.TryTake(out var line))
+                {
+                    // nothing typed: the app's own work (timers, server events) runs, and what it changes is shown
+                    if (Looper.MainLooper.WaitForWork(TimeSpan.FromMilliseconds(200)))
+                    {
+                        Settle();
+                        if (Screen() != shown)
+                            Console.Write(shown = Screen());
+                    }
+                    continue;
+                }
                 if (string.IsNullOrWhiteSpace(line) || line.TrimStart().StartsWith("#"))
                     continue;
                 Console.WriteLine("> " + line);
@@ -58,7 +81,7 @@ namespace pribeRel.Host
                     Console.WriteLine("! " + e.Message);
                 }
                 Settle();
-                Console.Write(Screen());
+                Console.Write(shown = Screen());
             }
             return 0;
         }

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Collections.Specialized;
 using System.Globalization;
 using System.Linq;
 using System.Linq.Expressions;
@@ -124,9 +123,6 @@ namespace pribeRel.Droid.Steps
             {
                 var viewModel = Step.ViewModel;
                 _binder.WhenChanges(() => viewModel.ErrorMessage, () => RunOnUiThread(UpdatePageError));
-                // ErrorMessage is computed from Messages: the page error follows the messages
-                NotifyCollectionChangedEventHandler messagesChanged = (s, e) => RunOnUiThread(UpdatePageError);
-                _binder.AddHandler(() => viewModel.Messages.CollectionChanged += messagesChanged, () => viewModel.Messages.CollectionChanged -= messagesChanged);
             }
         }
 
