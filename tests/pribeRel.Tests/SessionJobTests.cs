@@ -54,7 +54,7 @@ namespace pribeRel.Tests
             device.Send("type passwordTextField MockPassw0rd!", "tap loginButton");
             device.WaitFor("== DashboardActivity");
 
-            Assert.Contains("Your session has expired due to inactivity.", Idle(device, "== AlertComponentActivity"));
+            Assert.Contains("Your session has expired due to inactivity.", device.WaitFor("== AlertComponentActivity"));
             device.Send("tap AlertComponentActivity_Next");
             Assert.Contains("welcomeMessage \"Welcome back\"", device.WaitFor("== LoginActivity"));
         }
@@ -73,7 +73,7 @@ namespace pribeRel.Tests
 
             for (var attempt = 2; attempt <= 5; attempt++)
                 device.Send("type passwordTextField wrong" + attempt, "tap loginButton");
-            var locked = Idle(device, "secondsLabel"); // the lock-out shows once its countdown runs
+            var locked = device.WaitFor("secondsLabel"); // the lock-out shows once its countdown runs
             Assert.Contains("Your account is currently locked because of too many failed attempts.", locked);
             Assert.Contains("minutesValue \"04\"", locked);
         }
@@ -139,7 +139,7 @@ namespace pribeRel.Tests
             var identity = server.WaitFor(@"identity (\w+): ann@example\.com");
 
             server.Command($"login {identity} MyTax 4321");
-            Idle(device, "== AuthRequestActivity");
+            device.WaitFor("== AuthRequestActivity");
             device.Send("type verificationCode 1111", "tap acceptButton");
             Assert.Contains("pageErrorLabel \"Something is wrong with the code. Try again.\"", device.WaitFor("pageErrorLabel"));
             device.Send("type verificationCode 4321", "tap acceptButton");
@@ -147,23 +147,9 @@ namespace pribeRel.Tests
             device.WaitFor("== DashboardActivity");
 
             server.Command($"login {identity} MyGov");
-            Idle(device, "== AuthRequestActivity");
+            device.WaitFor("== AuthRequestActivity");
             device.Send("tap declineButton");
             server.WaitFor(@"rejected the log-in to MyGov");
-        }
-
-        // The host runs the app's queued work only after an input line: while the person waits, lines that change nothing
-        // (the fingerprint, with no prompt up) let it show what came meanwhile.
-        private static string Idle(HostRun device, string text, int seconds = 90)
-        {
-            var from = device.Screens.Length;
-            var deadline = DateTime.UtcNow.AddSeconds(seconds);
-            while (device.Screens.IndexOf(text, from, StringComparison.Ordinal) < 0 && DateTime.UtcNow < deadline)
-            {
-                device.Send("finger no");
-                Thread.Sleep(1000);
-            }
-            return device.WaitFor(text, 1);
         }
 
         private static void LogOutAndIn(HostRun device, string password)
