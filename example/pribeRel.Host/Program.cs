@@ -8,6 +8,7 @@
 //   link ID TEXT        tap the link that reads TEXT inside the text with that id
 //   type ID TEXT        type TEXT into the text field with that id
 //   check ID            tick or untick the check box or switch with that id
+//   check ID TEXT       pick the option that reads TEXT of the choice (radio buttons) with that id
 //   date ID 1990-01-31  open the date field with that id and pick the date
 //   choose ID TEXT      open the drop-down list with that id and pick the item that reads TEXT
 //   swipe ID            swipe the pages with that id on to the next page
@@ -125,6 +126,11 @@ namespace pribeRel.Host
                     break;
                 case "type":
                     Find<EditText>(argument).Text = rest ?? "";
+                    break;
+                case "check" when rest != null:
+                    var option = ((ViewGroup)Find<View>(argument)).Children.OfType<CompoundButton>().FirstOrDefault(b => b.Text == rest)
+                        ?? throw new InvalidOperationException($"{argument} has no option {rest}");
+                    option.Tap();
                     break;
                 case "check":
                     var box = Find<CompoundButton>(argument);
@@ -308,6 +314,8 @@ namespace pribeRel.Host
             {
                 case CompoundButton box:
                     return $"[{(box.Checked ? "x" : " ")}] \"{box.Text}\"{disabled}";
+                case RadioGroup options:
+                    return string.Join(" ", options.Children.OfType<CompoundButton>().Select(b => $"[{(b.Checked ? "x" : " ")}] \"{b.Text}\"")) + disabled;
                 case EditText edit:
                     return $"[field] \"{edit.DisplayedText}\"" + (string.IsNullOrEmpty(edit.Hint) ? "" : $" hint \"{edit.Hint}\"") + (edit.Error == null ? "" : $" error \"{edit.Error}\"") + disabled;
                 case Button button:

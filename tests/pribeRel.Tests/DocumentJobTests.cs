@@ -38,17 +38,17 @@ namespace pribeRel.Tests
         }
 
         [Fact]
-        public void J21_APassportEnteredOnTheManualForm_AfterAScan_IsVerified()
+        public void J21_APassportEnteredByHand_IsVerified()
         {
             using var server = new HostRun.ServerRun();
             using var device = DocumentJobs.Registered(server, "passport.manual@example.com");
 
-            device.Send("tap DashboardDocumentLayout", "tap startButton", "scan " + DocumentJobs.PassportMrz, "tap button_help");
-            var form = device.WaitFor("== OCRPassportDetailsActivity");
-            device.Send("type documentNumber PA7654321", "type givenName Alex", "type familyName Citizen",
-                "date dateOfBirth 1990-01-01", "check consent", "tap next_button");
+            device.Send("tap DashboardDocumentLayout", "tap enterManuallyButton", "type documentNumber PA7654321", "type givenName Alex",
+                "type familyName Citizen", "date dateOfBirth 1990-01-01", "check gender Male");
+            var form = device.WaitFor("gender [x] \"Male\"");
+            device.Send("check consent", "tap next_button");
 
-            Assert.Contains("documentNumber [field] \"PA1234567\"", form);
+            Assert.Contains("== CapturePassportDetailsActivity", form);
             server.WaitFor(@"passport \w+ verified");
             Assert.Contains("Your identity strength is Standard", device.WaitFor("== DashboardActivity"));
         }
