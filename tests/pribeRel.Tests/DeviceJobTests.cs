@@ -49,8 +49,7 @@ namespace pribeRel.Tests
             using var server = new HostRun.ServerRun();
             using var device = new HostRun(server: server);
             device.Register(server, "j36@example.com");
-            device.Send("tap SettingsTabButton", "tap ActionTableBaseViewCell_Root#16", "tap AlertComponentActivity_Next",
-                "tap AlertComponentActivity_Next", "tap loginButton", "type passwordTextField Secret#12345", "tap loginButton");
+            device.LogOutAndIn();
             var registered = server.WaitFor(@"device (\w+) \(.*\) registered for identity \w+");
 
             device.Send("token");

@@ -173,13 +173,15 @@ namespace pribeRel.Tests
             server.WaitFor(@"linking process \w+ cancelled");
             Assert.DoesNotContain("Pending, confirm your name", device.WaitFor("== DashboardActivity"));
 
-            // saved for later, then resumed from the dashboard
+            // saved for later, then resumed from the dashboard after a log-in
             SubmitLicenceInTheName(device, "Smith");
             device.WaitFor("\"Pending, confirm your name\"");
             device.Send("tap DashboardDocumentLayout");
             var intro = device.WaitFor("btnCancel");
             Assert.Contains("description \"Alex Smith\"", intro);
             device.Send("tap btnSaveForLater", "tap AlertComponentActivity_Next");
+            device.WaitFor("\"Pending, confirm your name\"");
+            device.LogOutAndIn();
             device.WaitFor("\"Pending, confirm your name\"");
             device.Send("tap DashboardDocumentLayout", "tap DashboardDocumentLayout");
             device.WaitFor("== CaptureMarriageCertificateDetailsActivity");

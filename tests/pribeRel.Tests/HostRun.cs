@@ -115,6 +115,17 @@ namespace pribeRel.Tests
             WaitFor("== DashboardActivity");
         }
 
+        /// <summary>Logs out in the settings and logs in again with the password, up to the dashboard.</summary>
+        public void LogOutAndIn(string password = "Secret#12345")
+        {
+            Send("tap SettingsTabButton", "tap ActionTableBaseViewCell_Root#16");
+            WaitFor("Are you sure you want to logout?");
+            Send("tap AlertComponentActivity_Next");
+            WaitFor("AlertComponentActivity_Title \"Session expired\"");
+            Send("tap AlertComponentActivity_Next", "tap loginButton", "type passwordTextField " + password, "tap loginButton");
+            WaitFor("== DashboardActivity");
+        }
+
         /// <summary>The identity-server stand-in in a process of its own on a free port, and a trust bundle for its certificate.</summary>
         public sealed class ServerRun : IDisposable
         {

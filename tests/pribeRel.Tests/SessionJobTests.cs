@@ -109,7 +109,7 @@ namespace pribeRel.Tests
             device.Send("type currentPasswordET " + Password, "tap nextButton");
             device.WaitFor("== SettingsActivity");
 
-            LogOutAndIn(device, "Newpass#12345");
+            device.LogOutAndIn("Newpass#12345");
         }
 
         [Fact]
@@ -134,7 +134,7 @@ namespace pribeRel.Tests
             using var server = new HostRun.ServerRun();
             using var device = new HostRun(server: server);
             device.Register(server, "ann@example.com");
-            LogOutAndIn(device, Password); // the device is registered for the identity's events at this log-in
+            device.LogOutAndIn(Password); // the device is registered for the identity's events at this log-in
             server.Command("identities");
             var identity = server.WaitFor(@"identity (\w+): ann@example\.com");
 
@@ -150,16 +150,6 @@ namespace pribeRel.Tests
             device.WaitFor("== AuthRequestActivity");
             device.Send("tap declineButton");
             server.WaitFor(@"rejected the log-in to MyGov");
-        }
-
-        private static void LogOutAndIn(HostRun device, string password)
-        {
-            device.Send("tap SettingsTabButton", "tap ActionTableBaseViewCell_Root#16");
-            device.WaitFor("Are you sure you want to logout?");
-            device.Send("tap AlertComponentActivity_Next");
-            device.WaitFor("AlertComponentActivity_Title \"Session expired\"");
-            device.Send("tap AlertComponentActivity_Next", "tap loginButton", "type passwordTextField " + password, "tap loginButton");
-            device.WaitFor("== DashboardActivity");
         }
     }
 
