@@ -1,4 +1,6 @@
+using System.IO;
 using System.Linq;
+using System.Threading;
 using Xunit;
 
 namespace pribeRel.Tests
@@ -94,6 +96,22 @@ namespace pribeRel.Tests
             Assert.Contains("-> sent to another app: android.intent.action.VIEW https://www.help-portal.example/help", screens[6]);
             Assert.StartsWith("== DashboardActivity", screens[7]);
             Assert.Contains("android.intent.action.VIEW https://www.priberel.gov.au/supportedservices", screens[8]);
+        }
+
+        [Fact]
+        public void J38_ADeadEndShipsTheLogToTheServer()
+        {
+            using var device = new HostRun("connection_lost");
+            device.WaitFor("== AuthenticateActivity");
+            device.Send(LogIn);
+
+            Assert.Contains("\n== DeadEndActivity", HostRun.Last(device.WaitFor("errorCode \"Error code: NWK000003\"")));
+            // the dead end registered this session as crashed; once its log is shipped (and the mock answered) it no longer is
+            var logs = Path.Combine(device.Home, ".local/share/pribeRel-device/data/files/Logs");
+            for (var wait = 0; wait < 150 && File.ReadAllText(Path.Combine(logs, "crashed-sessions.txt")) != ""; wait++)
+                Thread.Sleep(200);
+            Assert.Equal("", File.ReadAllText(Path.Combine(logs, "crashed-sessions.txt")));
+            Assert.Contains("API request post /api/v1/logs", string.Concat(Directory.GetFiles(logs, "log-*.txt").Select(File.ReadAllText)));
         }
 
         /// <summary>Logs in, then runs the input lines; the screens as <see cref="JobTests.Run"/> gives them ([2]: the dashboard).</summary>

@@ -27,26 +27,6 @@ namespace pribeRel.Tests
             Assert.Equal(renewed, server.WaitFor(@"identity \w+ logged in with credential (\w+)"));
         }
 
-        [Fact]
-        public void J38_ADeadEndShipsTheLogToTheServer()
-        {
-            using var server = new HostRun.ServerRun();
-            using var device = new HostRun(server: server);
-            device.Register(server, "ship@example.com");
-            var identity = server.WaitFor(@"verified: identity (\w+)");
-            LogOutAndIn(device);
-
-            // a birth certificate that is not the identity's: its check fails, which the app can't go on from
-            device.Send("tap DashboardDocumentLayout#3", "choose state NSW", "type TextField 1234567", "type GivenNameTextField Alex",
-                "type FamilyNameTextField Citizen", "date DOBTextField 1980-05-05", "check ConsentCheckbox", "tap button_action");
-
-            Assert.Contains("\n== DeadEndActivity", HostRun.Last(device.WaitFor("errorCode \"Error code: TaskResponseModelFail\"")));
-            // the logs of earlier crashes go first; this session's log is the one that holds its dead end
-            string file;
-            do file = server.WaitFor(@"log of identity " + identity + @" \(Application, ship@example\.com\) written to (\S+)");
-            while (!System.IO.File.ReadAllText(file).Contains("TaskResponseModelFail"));
-        }
-
         /// <summary>Logs out in the settings and logs in again with the password, up to the dashboard.</summary>
         private static void LogOutAndIn(HostRun device, string password = "Secret#12345")
         {
