@@ -15,7 +15,7 @@ namespace pribeRel.Tests
             using var device = new HostRun(server: server);
             device.Register(server, "renew@example.com");
             var identity = server.WaitFor(@"verified: identity (\w+)");
-            LogOutAndIn(device);
+            device.LogOutAndIn();
             var old = server.WaitFor(@"identity \w+ logged in with credential (\w+)");
             server.WaitFor("device .* registered for identity " + identity);
 
@@ -23,17 +23,8 @@ namespace pribeRel.Tests
 
             var renewed = server.WaitFor(@"credential (\w+) issued to identity \w+, renewing " + old);
             server.WaitFor($"credential {old} revoked");
-            LogOutAndIn(device);
+            device.LogOutAndIn();
             Assert.Equal(renewed, server.WaitFor(@"identity \w+ logged in with credential (\w+)"));
-        }
-
-        /// <summary>Logs out in the settings and logs in again with the password, up to the dashboard.</summary>
-        private static void LogOutAndIn(HostRun device, string password = "Secret#12345")
-        {
-            device.Send("tap SettingsTabButton", "tap ActionTableBaseViewCell_Root#16", "tap AlertComponentActivity_Next",
-                "tap AlertComponentActivity_Next", "tap loginButton", "type passwordTextField " + password, "tap loginButton");
-            device.WaitFor("> tap loginButton\n== AuthenticateActivity");
-            device.WaitFor("== DashboardActivity");
         }
     }
 }
