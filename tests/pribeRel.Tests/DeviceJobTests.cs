@@ -27,11 +27,12 @@ namespace pribeRel.Tests
         }
 
         [Fact]
-        public void NetworkGoes_TheNoticeShows_AndIsDismissed()
+        public void NetworkGoes_AfterALogOutAndIn_OneNoticeShows_AndIsDismissed()
         {
             using var device = new HostRun("registered");
             device.Send("type passwordTextField MockPassw0rd!", "tap loginButton");
             device.WaitFor("== DashboardActivity");
+            device.LogOutAndIn("MockPassw0rd!");
 
             device.Send("network off");
             var notice = device.WaitFor("-- dialog: No internet connection");

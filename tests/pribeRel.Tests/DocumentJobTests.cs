@@ -161,7 +161,7 @@ namespace pribeRel.Tests
         }
 
         [Fact]
-        public void J28_ALicenceInAMarriedName_Cancelled_ThenSavedForLater_IsLinkedWithAMarriageCertificate()
+        public void J28_ALicenceInAMarriedName_Cancelled_ThenSavedForLater_IsLinkedWithAMarriageCertificateOnceCorrected()
         {
             using var server = new HostRun.ServerRun();
             using var device = DocumentJobs.Registered(server, "linking@example.com");
@@ -185,10 +185,17 @@ namespace pribeRel.Tests
             device.WaitFor("\"Pending, confirm your name\"");
             device.Send("tap DashboardDocumentLayout", "tap DashboardDocumentLayout");
             device.WaitFor("== CaptureMarriageCertificateDetailsActivity");
-            device.Send("choose drpState NSW", "type txtGivenName Alex", "type txtFamilyName Citizen", "type txtGivenName2 Jordan",
+            device.Send("choose drpState NSW", "type txtGivenName Alex", "type txtFamilyName Nobody", "type txtGivenName2 Jordan",
                 "type txtFamilyName2 Smith", "choose rbgNameSelector First person listed", "type txtRegistrationNumber 1234/2015",
                 "date etDateOfEvent 2015-06-01", "check RelationshipRecordCertificateConsent", "tap btnNextSave");
 
+            // refused: the previous name isn't the identity's; the form stays, with the server's message
+            server.WaitFor(@"marriage certificate \w+ not verified");
+            var refused = HostRun.Last(device.WaitFor("pageErrorLabel"));
+            Assert.StartsWith("tap btnNextSave\n== CaptureMarriageCertificateDetailsActivity", refused);
+            Assert.Contains("the certificate does not link the two names", refused);
+
+            device.Send("type txtFamilyName Citizen", "check RelationshipRecordCertificateConsent", "tap btnNextSave");
             server.WaitFor(@"marriage certificate \w+ links Alex Citizen and Alex Smith: driver licence \w+ verified");
             var dashboard = device.WaitFor("Your identity strength is Standard");
             Assert.DoesNotContain("Pending, confirm your name", HostRun.Last(dashboard));

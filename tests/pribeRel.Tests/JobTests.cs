@@ -102,6 +102,7 @@ namespace pribeRel.Tests
             Assert.Contains("passwordError \"Password must contain at least 10 characters\"", screens[17]);
             Assert.StartsWith("== CapturePersonalDetailsActivity", screens[20]);
             Assert.StartsWith("== DashboardActivity", screens[24]);
+            Assert.Contains("IdentityStrengthTitle \"Your identity strength is Basic\"", screens[24]);
             Assert.Contains("ActionTableBaseViewCell_Title \"Biometric\"\n      ActionTableSwitchViewCell_Switch [x]", screens[25]);
         }
 

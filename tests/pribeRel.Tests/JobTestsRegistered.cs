@@ -91,8 +91,10 @@ namespace pribeRel.Tests
                 "tap moreHelp", "tap nextButton", "tap ActionTableBaseViewCell_Root#3");
 
             Assert.Contains("titleLabel \"Choose pribeRel\"", screens[3]);
+            Assert.DoesNotContain("nextButton", screens[3]);
             Assert.Contains("titleLabel \"Open the app\"", screens[4]);
             Assert.Contains("titleLabel \"Accept the request\"", screens[5]);
+            Assert.Contains("nextButton [button] \"Done\"", screens[5]);
             Assert.Contains("-> sent to another app: android.intent.action.VIEW https://www.help-portal.example/help", screens[6]);
             Assert.StartsWith("== DashboardActivity", screens[7]);
             Assert.Contains("android.intent.action.VIEW https://www.priberel.gov.au/supportedservices", screens[8]);

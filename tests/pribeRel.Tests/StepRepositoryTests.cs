@@ -37,7 +37,7 @@ namespace pribeRel.Tests
         [InlineData(BusinessState.Medicare, typeof(MedicareState))]
         [InlineData(BusinessState.DriverLicence, typeof(DriverLicenceState))]
         [InlineData(BusinessState.BindingFailed, typeof(BindingFailedState))]
-        [InlineData(BusinessState.LinkingState, typeof(LinkingState))]
+        [InlineData(BusinessState.LinkingDocumentOption, typeof(LinkingState))]
         [InlineData(BusinessState.BirthCertificate, typeof(BirthCertificateState))]
         [InlineData(BusinessState.ImmiCard, typeof(ImmiCardState))]
         [InlineData(BusinessState.AustralianVisa, typeof(AustralianVisaState))]

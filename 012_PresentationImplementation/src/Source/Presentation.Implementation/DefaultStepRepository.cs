@@ -72,7 +72,7 @@ namespace pribeRel.Presentation
                 { BusinessState.Medicare, typeof(MedicareState) },
                 { BusinessState.DriverLicence, typeof(DriverLicenceState) },
                 { BusinessState.BindingFailed, typeof(BindingFailedState) },
-                { BusinessState.LinkingState, typeof(LinkingState) },
+                { BusinessState.LinkingDocumentOption, typeof(LinkingState) },
                 { BusinessState.BirthCertificate, typeof(BirthCertificateState) },
                 { BusinessState.ImmiCard, typeof(ImmiCardState) },
                 { BusinessState.AustralianVisa, typeof(AustralianVisaState) },

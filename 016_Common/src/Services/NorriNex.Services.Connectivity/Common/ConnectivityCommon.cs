@@ -31,6 +31,7 @@ namespace pribeRel.Services.Connectivity.Common
 
         public void RegisterMonitor()
         {
+            UnregisterMonitor();
             _eventService.Subscribe<object>(this, EventKey.AppEnterForeground, OnEnteredForeground);
             _eventService.Subscribe<object>(this, EventKey.AppEnterBackground, OnEnteredBackground);
             _connectionMonitor.NetworkChanged += OnConnectivityChange;
