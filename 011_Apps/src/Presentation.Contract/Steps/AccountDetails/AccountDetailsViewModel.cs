@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Threading;
-using System.Threading.Tasks;
 
 using pribeRel.Business.Contract.Common.Application;
 using pribeRel.Business.Contract.Common.Process;
@@ -10,6 +8,7 @@ using pribeRel.Business.Contract.Common.Session;
 using pribeRel.Presentation.Contract.Controls;
 using pribeRel.Presentation.Contract.Steps.Dashboard;
 using pribeRel.Presentation.Contract.Steps.Dashboard.Document;
+using static pribeRel.Presentation.Contract.Steps.Dashboard.DashboardViewModel;
 
 namespace pribeRel.Presentation.Contract.Steps.AccountDetails
 {
@@ -224,11 +223,6 @@ namespace pribeRel.Presentation.Contract.Steps.AccountDetails
             }
 
             return listed;
-        }
-
-        private static Action CreateDocumentHandler(Action startDocument)
-        {
-            return () => Task.Factory.StartNew(startDocument, CancellationToken.None, TaskCreationOptions.None, TaskScheduler.Default);
         }
 
         private static string GetFullName(string firstName, string familyName)

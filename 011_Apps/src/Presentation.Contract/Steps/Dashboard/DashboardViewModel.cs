@@ -216,7 +216,7 @@ namespace pribeRel.Presentation.Contract.Steps.Dashboard
             Documents = documents;
         }
 
-        private System.Action CreateDocumentHandler(System.Action startDocument)
+        internal static System.Action CreateDocumentHandler(System.Action startDocument)
         {
             return () => Task.Factory.StartNew(startDocument, CancellationToken.None, TaskCreationOptions.None, TaskScheduler.Default);
         }
