@@ -20,7 +20,8 @@
 //   network off|on      the device's network goes / comes back
 //   token               Firebase issues the device a new push token
 // The app's settings come from the environment, as a device passes them: PRIBEREL_ENVIRONMENT (Mock by default),
-// PRIBEREL_TESTCASE (the Mock test case, "default" by default), PRIBEREL_SERVER_URL (where a named environment's server is).
+// PRIBEREL_TESTCASE (the Mock test case, "default" by default), PRIBEREL_SERVER_URL (where a named environment's server is);
+// the device's own: PRIBEREL_DEVICE_TYPE=Virtual (an emulator, whose document scans open the OCR Mock screen).
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;

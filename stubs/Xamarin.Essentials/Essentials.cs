@@ -3,7 +3,8 @@
 // data, which also holds the app's data directory, see the Android stand-in's StandInStorage), as the device keeps them
 // across starts; FileSystem.AppDataDirectory is the app's files folder in it (Context.FilesDir on a phone);
 // MainThread posts to the main loop that the device sets, and runs the work at once while there is none;
-// Connectivity reports the device's network: on (Internet) until the host takes it away with SetNetworkAccess.
+// Connectivity reports the device's network: on (Internet) until the host takes it away with SetNetworkAccess;
+// DeviceInfo.DeviceType is Physical, or what the setting PRIBEREL_DEVICE_TYPE names (Virtual: the host plays an emulator).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -127,6 +128,7 @@ namespace Xamarin.Essentials
 
         public static string Model => Environment.MachineName;
 
-        public static DeviceType DeviceType => DeviceType.Physical;
+        public static DeviceType DeviceType =>
+            Enum.TryParse<DeviceType>(Environment.GetEnvironmentVariable("PRIBEREL_DEVICE_TYPE")?.Trim(), true, out var type) ? type : DeviceType.Physical;
     }
 }

@@ -71,6 +71,23 @@ namespace pribeRel.Tests
         }
 
         [Fact]
+        public void J22_ADriverLicenceScannedOnAVirtualDevice_ThroughTheOCRMock_IsReviewedAndVerified()
+        {
+            using var server = new HostRun.ServerRun();
+            using var device = new HostRun(server: server, virtualDevice: true);
+            device.Register(server, "licence.emulator@example.com");
+
+            device.Send("tap DashboardDocumentLayout#2", "tap startButton", "tap button_action");
+            var review = device.WaitFor("ConsentCheckbox [ ]");
+            device.Send("check ConsentCheckbox", "tap button_submit");
+
+            Assert.Contains("OCRReview_Value \"12345678\"", review);
+            Assert.Contains("OCRReview_Value \"NSW\"", review);
+            server.WaitFor(@"driver licence \w+ verified");
+            Assert.Contains("Your identity strength is Standard", device.WaitFor("== DashboardActivity"));
+        }
+
+        [Fact]
         public void J23_AMedicareCardEnteredByHand_WithColourIrnAndTwoNameLines_IsVerified()
         {
             using var server = new HostRun.ServerRun();

@@ -23,8 +23,9 @@ namespace pribeRel.Tests
         private readonly StringBuilder _screens = new StringBuilder();
         private int _read;
 
-        /// <summary>Starts the device: in the Mock test case named, or (server given) in the Efix environment pointed at it.</summary>
-        public HostRun(string testCase = "default", ServerRun server = null, string home = null)
+        /// <summary>Starts the device: in the Mock test case named, or (server given) in the Efix environment pointed at it;
+        /// an emulator where virtualDevice holds.</summary>
+        public HostRun(string testCase = "default", ServerRun server = null, string home = null, bool virtualDevice = false)
         {
             Home = home ?? Directory.CreateTempSubdirectory("pribeRel-device-").FullName;
             _process = Start(Path.Combine(Output, "pribeRel.Host.dll"), start =>
@@ -32,6 +33,8 @@ namespace pribeRel.Tests
                 start.Environment["HOME"] = Home;
                 start.Environment["PRIBEREL_ENVIRONMENT"] = server == null ? "Mock" : "Efix";
                 start.Environment["PRIBEREL_TESTCASE"] = testCase;
+                if (virtualDevice)
+                    start.Environment["PRIBEREL_DEVICE_TYPE"] = "Virtual";
                 if (server != null)
                 {
                     start.Environment["PRIBEREL_SERVER_URL"] = $"https://127.0.0.1:{server.Port}/";

@@ -19,7 +19,7 @@ namespace pribeRel.Droid.Steps.OCR
         protected override string InitialText =>
 @"{
   ""CardInfo"": {
-    ""StatusCode"": ""0"",
+    ""StatusCode"": ""200"",
     ""StatusMessage"": ""Success"",
     ""CardData"": [
       { ""Key"": ""CardType"", ""Value"": ""AUS_NSW_DRIVERLICENCE"" },

@@ -20,7 +20,7 @@ namespace pribeRel.Droid.Steps.OCR
         protected override string InitialText =>
 @"{
   ""CardInfo"": {
-    ""StatusCode"": ""0"",
+    ""StatusCode"": ""200"",
     ""StatusMessage"": ""Success"",
     ""CardData"": [
       { ""Key"": ""MedicareId"", ""Value"": ""2123 45670 1"" },

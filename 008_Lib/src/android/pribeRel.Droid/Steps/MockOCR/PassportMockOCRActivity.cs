@@ -18,7 +18,7 @@ namespace pribeRel.Droid.Steps.OCR
     {
         protected override string InitialText =>
 @"{
-  ""StatusCode"": ""0"",
+  ""StatusCode"": ""200"",
   ""StatusMessage"": ""Success"",
   ""DocData"": [
     { ""Key"": ""DocumentNumber"", ""Value"": ""PA1234567"" },
