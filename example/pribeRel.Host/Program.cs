@@ -66,8 +66,9 @@ namespace pribeRel.Host
                     if (Looper.MainLooper.WaitForWork(TimeSpan.FromMilliseconds(200)))
                     {
                         Settle();
-                        if (Screen() != shown)
-                            Console.Write(shown = Screen());
+                        var screen = Screen();
+                        if (screen != shown)
+                            Console.Write(shown = screen);
                     }
                     continue;
                 }
