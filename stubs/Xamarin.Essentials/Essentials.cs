@@ -2,7 +2,7 @@
 // SecureStorage keeps its values in a file of the user's device folder (pribeRel-device in the user's local application
 // data, which also holds the app's data directory, see the Android stand-in's StandInStorage), as the device keeps them
 // across starts; FileSystem.AppDataDirectory is the app's files folder in it (Context.FilesDir on a phone);
-// MainThread posts to the main loop that the device sets, and runs the work at once while there is none;
+// MainThread posts to the main loop that the device sets, and runs the work at once while there is none (InvokeOnMainThreadAsync's task ends with the work);
 // Connectivity reports the device's network: on (Internet) until the host takes it away with SetNetworkAccess;
 // DeviceInfo.DeviceType is Physical, or what the setting PRIBEREL_DEVICE_TYPE names (Virtual: the host plays an emulator).
 using System;
@@ -77,6 +77,19 @@ namespace Xamarin.Essentials
             var loop = MainLoop;
             if (loop == null || loop == SynchronizationContext.Current) action();
             else loop.Post(_ => action(), null);
+        }
+
+        public static Task InvokeOnMainThreadAsync(Func<Task> funcTask)
+        {
+            var loop = MainLoop;
+            if (loop == null || loop == SynchronizationContext.Current) return funcTask();
+            var work = new TaskCompletionSource<Task>();
+            loop.Post(_ =>
+            {
+                try { work.SetResult(funcTask()); }
+                catch (Exception e) { work.SetException(e); }
+            }, null);
+            return work.Task.Unwrap();
         }
     }
 

@@ -55,7 +55,7 @@ namespace pribeRel.Business.Component
 
         public async Task UpdateDeviceRegistrationAsync(DeviceRegistrationModel deviceRegistration)
         {
-            MainThread.BeginInvokeOnMainThread(async () =>
+            await MainThread.InvokeOnMainThreadAsync(async () =>
             {
                 var notificationsEnabled = _tokenProviderService.NotificationsEnabled;
                 var effectiveToken = _tokenProviderService.CurrentToken;
