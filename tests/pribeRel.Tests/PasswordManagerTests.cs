@@ -61,6 +61,7 @@ namespace pribeRel.Tests
             Assert.False(_manager.CheckPassword("Secret#123").Matched);
 
             ServerDateTime.Synchronise(ServerDateTime.UtcNow.AddSeconds(301));
+            Assert.Equal(5, _manager.GetPasswordStatus().RemainingAttempts);
             var second = FailTimes(5);
             Assert.InRange(second.LockedDelay, 1_199_000, 1_200_000);
 

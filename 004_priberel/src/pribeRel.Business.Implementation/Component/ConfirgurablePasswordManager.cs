@@ -110,7 +110,7 @@ namespace pribeRel.Business.Component
 
             if (UserPasswordStageFailures > 0)
             {
-                return new VerifyPasswordResultBadAttemptModel(AllowedPasswordFailures - UserPasswordStageFailures);
+                return new VerifyPasswordResultBadAttemptModel(AllowedPasswordFailures - UserPasswordFailures % AllowedPasswordFailures);
             }
             else
             {
