@@ -44,7 +44,7 @@ namespace pribeRel.Business.Component
 
         public async Task<OpenIdResponseModel> AuthenticateAsync(ICredential credential, string userIdentity)
         {
-            SynchroniseServerDateTime();
+            await SynchroniseServerDateTimeAsync();
 
             if (!(credential is KeystoreCredential keystoreCredential))
             {
@@ -142,21 +142,18 @@ namespace pribeRel.Business.Component
             return GetTokenValidationParameters(openIdConfig.Issuer, GetClientId(credentialId), openIdConfig.SigningKeys);
         }
 
-        private void SynchroniseServerDateTime()
+        private async Task SynchroniseServerDateTimeAsync()
         {
-            Task.Run(async () =>
+            int TimeSyncRetryCount = 5;
+            while (TimeSyncRetryCount > 0)
             {
-                int TimeSyncRetryCount = 5;
-                while (TimeSyncRetryCount > 0)
+                BusinessResult<TermsAndConditionsBusinessResponseModel> result = await _termsAndConditionsComponent.GetTermsAndConditionsAsync();
+                if (result.Successful)
                 {
-                    BusinessResult<TermsAndConditionsBusinessResponseModel> result = await _termsAndConditionsComponent.GetTermsAndConditionsAsync();
-                    if (result.Successful)
-                    {
-                        break;
-                    }
-                    TimeSyncRetryCount--;
+                    break;
                 }
-            }).Wait();
+                TimeSyncRetryCount--;
+            }
         }
 
     }
