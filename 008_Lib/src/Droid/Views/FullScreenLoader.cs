@@ -116,7 +116,6 @@ namespace pribeRel.Droid.Views
                         return;
                 }
                 _dialog.Dismiss();
-                _activity = null;
             }
                 
         }
@@ -156,7 +155,6 @@ namespace pribeRel.Droid.Views
         {
             if (_dialog == null || !_dialog.IsShowing)
             {
-                _activity = null;
                 return;
             }
             
