@@ -18,7 +18,7 @@ namespace pribeRel.Droid.Views
         private Color _uncheckedTintColor;
         private float _cornerRadius;
         private LayoutSelector _layoutSelector;
-        private Dictionary<int, TransitionDrawable> _drawableMap;
+        private Dictionary<int, TransitionDrawable> _drawableMap = new Dictionary<int, TransitionDrawable>();
         private int _lastCheckId;
         private Action<string> _checkedChangeAction;
 
