@@ -1,3 +1,4 @@
+using System;
 using Android.Views;
 using Android.Widget;
 using pribeRel.Droid.Steps.Dashboard;
@@ -10,6 +11,7 @@ namespace pribeRel.Droid.Views.ActionTable.Cell
         private readonly TextView _title;
         private readonly TextView _description;
         private readonly LinearLayout _dashboardBannerView;
+        private EventHandler _bannerClickHandler;
 
         public DashboardFacialVerificationBannerViewCell(View view) : base(view)
         {
@@ -20,16 +22,23 @@ namespace pribeRel.Droid.Views.ActionTable.Cell
 
         protected override void BindSetup()
         {
+            if (_bannerClickHandler != null)
+            {
+                _dashboardBannerView.Click -= _bannerClickHandler;
+                _bannerClickHandler = null;
+            }
+
             switch (Item)
             {
                 case StepSectionActionHeader actionHeader:
                     _title.Text = actionHeader.Title.Value;
                     _description.Text = actionHeader.Description;
 
-                    _dashboardBannerView.Click += (sender, e) =>
+                    _bannerClickHandler = (sender, e) =>
                     {
                         actionHeader.ActionTitle.OnTapped.Execute(null);
                     };
+                    _dashboardBannerView.Click += _bannerClickHandler;
                     break;
 
             }
