@@ -100,6 +100,9 @@ namespace pribeRel.Droid.Navigation
             {
                 onCompletion();
 
+                if (CurrentActivity is null)
+                    return;
+
                 // Open Browser
                 var nextIntent = StepOrchestrator.GetActivity(CurrentActivity, intent.ToStep);
                 CurrentActivity.StartActivity(nextIntent);
