@@ -66,6 +66,14 @@ namespace pribeRel.Droid.Navigation
         {
             AppInBackground.Value = false;
 
+            lock (_lock)
+            {
+                if (_transitioning)
+                {
+                    return;
+                }
+            }
+
             ProcessTransitionQueue();
         }
 
@@ -86,6 +94,11 @@ namespace pribeRel.Droid.Navigation
                         completionAction(transitionAttempt, null);
                     }
                 }
+            }
+
+            if (!AppInBackground.Value)
+            {
+                ProcessTransitionQueue();
             }
         }
     }
