@@ -52,7 +52,7 @@ namespace pribeRel.Droid.Views
             {
                 var heightScaleFromParams = typedArray.GetString(Resource.Styleable.VerificationCode_BoxHeightScale);
                 if (!string.IsNullOrWhiteSpace(heightScaleFromParams))
-                    heightScale = (float) Convert.ToDouble(heightScaleFromParams);
+                    heightScale = (float) Convert.ToDouble(heightScaleFromParams, System.Globalization.CultureInfo.InvariantCulture);
             }
             finally
             {
