@@ -235,7 +235,7 @@ namespace pribeRel.Droid.Steps
                     actionBar.SetDisplayShowCustomEnabled(true);
                     actionBar.SetCustomView(bar);
                 }
-                else if (Window.DecorView is ViewGroup decor)
+                else if (FindViewById(Android.Resource.Id.Content)?.Parent is ViewGroup decor)
                 {
                     if (_actionBarView != null)
                         decor.RemoveView(_actionBarView);
