@@ -1,4 +1,3 @@
-using Android.Views;
 using AndroidX.AppCompat.App;
 using pribeRel.Services.Timer.Contract;
 
@@ -7,8 +6,8 @@ namespace pribeRel.Services.Timer.Droid
     /// <summary>
     /// An activity that reports the person's interaction to the device activity (inactivity) timer, so that the session
     /// stays open while the person works the app. The navigation orchestrator hands the timer over when the activity resumes.
-    /// A touch or key event that reaches the activity (DispatchTouchEvent / DispatchKeyEvent) counts as an interaction, as on
-    /// Android; a host acting on the device can also report one through OnUserInteraction.
+    /// A touch or key event that reaches the activity counts as an interaction: Activity.DispatchTouchEvent / DispatchKeyEvent
+    /// call OnUserInteraction, as on Android; a host acting on the device can also report one through OnUserInteraction.
     /// </summary>
     public abstract class TimerActivity : AppCompatActivity
     {
@@ -18,20 +17,6 @@ namespace pribeRel.Services.Timer.Droid
         public override void OnUserInteraction()
         {
             DeviceActivityTimer?.OnUserInteraction();
-        }
-
-        public override bool DispatchTouchEvent(MotionEvent ev)
-        {
-            if (ev.Action == MotionEventActions.Down)
-                OnUserInteraction();
-            return Window.DecorView.DispatchTouchEvent(ev);
-        }
-
-        public override bool DispatchKeyEvent(KeyEvent e)
-        {
-            if (e.Action == KeyEventActions.Down)
-                OnUserInteraction();
-            return Window.DecorView.DispatchKeyEvent(e);
         }
     }
 }
