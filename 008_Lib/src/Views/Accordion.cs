@@ -116,9 +116,18 @@ namespace pribeRel.Droid.Views
  
         private EventHandler _clickHandler;
 
+        protected override void OnAttachedToWindow()
+        {
+            base.OnAttachedToWindow();
+            if (_clickHandler == null) return;
+            _accordionHeader.Click -= _clickHandler;
+            _accordionHeader.Click += _clickHandler;
+        }
+
         protected override void OnDetachedFromWindow()
         {
             _accordionHeader.Click -= _clickHandler;
+            base.OnDetachedFromWindow();
             return;
         }
 
