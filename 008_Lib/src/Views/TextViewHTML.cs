@@ -37,7 +37,7 @@ namespace pribeRel.Droid.Views
                 if (_themedHtmlParser != null)
                 {
                     _themedHtmlParser.BoldLinks(value);
-                    UpdateText(Text);
+                    _themedHtmlParser.ApplyToTextView(this);
                 }
             }
         }
@@ -51,7 +51,7 @@ namespace pribeRel.Droid.Views
                 if (_themedHtmlParser != null)
                 {
                     _themedHtmlParser.HtmlOption(value);
-                    UpdateText(Text);
+                    _themedHtmlParser.ApplyToTextView(this);
                 }
             }
         }
