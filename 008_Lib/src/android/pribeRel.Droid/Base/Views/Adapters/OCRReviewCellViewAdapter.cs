@@ -77,6 +77,22 @@ namespace pribeRel.Droid.Steps.OCRReview
             }
         }
 
+        public override void OnViewAttachedToWindow(Java.Lang.Object holder)
+        {
+            base.OnViewAttachedToWindow(holder);
+
+            if (holder is IOCRReviewViewHolder viewHolder && holder is RecyclerView.ViewHolder recyclerHolder)
+            {
+                var position = recyclerHolder.AdapterPosition;
+
+                if (position != RecyclerView.NoPosition)
+                {
+                    viewHolder.DetachBindings();
+                    viewHolder.AttachBindings(Inputs.ElementAt(position));
+                }
+            }
+        }
+
         public override void OnViewDetachedFromWindow(Java.Lang.Object holder)
         {
             if (holder is IOCRReviewViewHolder viewHolder)
