@@ -28,6 +28,7 @@ namespace pribeRel.Droid.Steps.OCR
 
             ChangeNavigationThemeToLight();
 
+            var previousText = OCRPayloadText?.Text;
             SetContentView(Resource.Layout.MockOCR);
 
             var title = FindViewById<TextView>(Resource.Id.action_title);
@@ -41,7 +42,7 @@ namespace pribeRel.Droid.Steps.OCR
             SubmitOCRButton.Text = "Submit";
             ClearOCRButton.Text = "Clear";
             PasteOCRButton.Text = "Paste";
-            OCRPayloadText.Text = InitialText;
+            OCRPayloadText.Text = previousText ?? InitialText;
 
             SubmitOCRButton.Click += NextButton_Clicked;
             ClearOCRButton.Click += ClearButton_Clicked;
