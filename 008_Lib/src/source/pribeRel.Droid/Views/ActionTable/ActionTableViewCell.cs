@@ -83,8 +83,11 @@ namespace pribeRel.Droid.Views.ActionTable
 
     public class ActionTableHeaderViewCell : ActionTableBaseViewCell<StepSection>
     {
+        private readonly int _defaultTopPadding;
+
         public ActionTableHeaderViewCell( View view) : base(view)
         {
+            _defaultTopPadding = Title.PaddingTop;
         }
 
         protected override void BindSetup()
@@ -93,11 +96,20 @@ namespace pribeRel.Droid.Views.ActionTable
             {
                 Title.Text = Item.Header.Title.Label;
             }
+            else
+            {
+                Title.Text = string.Empty;
+            }
             
             if (!string.IsNullOrWhiteSpace(Title.Text))
             {
                 Title.SetPadding(Title.PaddingLeft,
                     Title.Context.Resources.GetDimensionPixelSize(Resource.Dimension.margin_bottom_small),
+                    Title.PaddingRight, Title.PaddingBottom);
+            }
+            else
+            {
+                Title.SetPadding(Title.PaddingLeft, _defaultTopPadding,
                     Title.PaddingRight, Title.PaddingBottom);
             }
         }
