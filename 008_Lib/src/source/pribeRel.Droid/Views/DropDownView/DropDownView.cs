@@ -138,7 +138,10 @@ namespace pribeRel.Droid.Views.DropDownView
                 _dropDownView.Background = shape;
             }
 
-            Expanded = _expand;
+            if (!_expand)
+            {
+                Toggle();
+            }
         }
 
         private View GetView()
