@@ -138,6 +138,11 @@ namespace pribeRel.Presentation.Contract.Steps.AccountDetails
             ScreenBar = copy.ScreenBar;
             BackButton = copy.BackButton;
             Documents = copy.Documents;
+            GivenNameLabel = copy.GivenNameLabel;
+            FamilyNameLabel = copy.FamilyNameLabel;
+            DateOfBirthLabel = copy.DateOfBirthLabel;
+            AuthStrengthLabel = copy.AuthStrengthLabel;
+            AuthStrengthType = copy.AuthStrengthType;
 
 
             var capabilities = application.Capabilities;
@@ -195,7 +200,8 @@ namespace pribeRel.Presentation.Contract.Steps.AccountDetails
                            IdentityProofingInformation authStrengthType, 
                            ProcessState processState)
         {
-            EmailLabel.LabelValue.Value = GetFullName(firstName, familyName);
+            GivenNameLabel.LabelValue.Value = firstName;
+            FamilyNameLabel.LabelValue.Value = familyName;
             DateOfBirthLabel.LabelValue.Value = dateOfBirth.ToString(DateFormat.DateOfBirth.GetFormat());
             EmailLabel.LabelValue.Value = email;
             AuthStrengthType = authStrengthType;
