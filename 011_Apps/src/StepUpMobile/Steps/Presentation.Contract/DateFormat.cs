@@ -45,6 +45,7 @@ namespace pribeRel.Presentation.Contract
                 case DateFormat.BlueMedicareCardExpiry:
                 case DateFormat.RegistrationDate:
                 case DateFormat.MarriageDate:
+                case DateFormat.AcquisitionDate:
                     return DefaultDatePlaceholder;
 
                 case DateFormat.GreenMedicareCardExpiry:
