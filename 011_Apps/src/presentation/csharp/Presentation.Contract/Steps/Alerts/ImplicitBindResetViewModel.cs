@@ -14,11 +14,11 @@ namespace pribeRel.Presentation.Contract.Steps.Alerts
         public ImplicitBindResetViewModel(INavigationMediator navigationMediator, Action affirmative, Action negative, string errorCode, string title, string description)
             : base(
                 navigationMediator,
-                TitleValue,
+                title ?? TitleValue,
                 errorCode,
                 affirmative,
                 "Continue", "continue",
-                title ?? description ?? DescriptionValue,
+                description ?? DescriptionValue,
                 $"Opens {CommonLinks.LinkWithoutProtocol("https://www.identity-app.example/help")} in browser")
         {
         }
