@@ -152,6 +152,11 @@ namespace pribeRel.Presentation.States
                     {
                         StepInfo errorStep = await TransitionOnBusinessErrorAsync(getPoiResult.Error);
 
+                        if (errorStep == null)
+                        {
+                            return null;
+                        }
+
                         ShowStep(errorStep.Step, errorStep.Command);
 
                         return new TransitionIntent(GetCurrentStep(), errorStep);
