@@ -186,14 +186,14 @@ namespace pribeRel.Presentation
             return validStates.Contains(stateToFind);
         }
 
-        private void OnSessionExpired(object navigationHandled)
+        private async void OnSessionExpired(object navigationHandled)
         {
             if (navigationHandled != null && (bool)navigationHandled)
             {
                 return;
             }
 
-            _eventService.Publish(Services.Event.Contract.EventKey.TransitionRequested, new TransitionIntent(null, GetNextStepAsync().Result));
+            _eventService.Publish(Services.Event.Contract.EventKey.TransitionRequested, new TransitionIntent(null, await GetNextStepAsync()));
         }
 
         private Type GetTypeByBusinessState(BusinessState businessState)
