@@ -65,7 +65,15 @@ namespace pribeRel.Presentation
                             _logger.Info($"Handling {queuedEvent.EventHandler.GetType()} with event ID {queuedEvent.EventToHandle.EventId}", "StartQueue");
 
                             _eventProcessorAvailable.Reset(); // close the pipeline for our event.
-                            queuedEvent.EventHandler.HandleEvent(queuedEvent.CurrentStep, queuedEvent.EventToHandle, CompleteEvent);
+                            try
+                            {
+                                queuedEvent.EventHandler.HandleEvent(queuedEvent.CurrentStep, queuedEvent.EventToHandle, CompleteEvent);
+                            }
+                            catch (Exception ex)
+                            {
+                                _logger.Info($"Handling {queuedEvent.EventHandler.GetType()} with event ID {queuedEvent.EventToHandle.EventId} failed: {ex}", "StartQueue");
+                                _eventProcessorAvailable.Set(); // reopen the pipeline, the handler will not complete.
+                            }
 
                             _queuedEvents.Remove(queuedEvent);
                         }
