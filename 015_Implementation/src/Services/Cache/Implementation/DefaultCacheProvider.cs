@@ -33,7 +33,9 @@ namespace pribeRel.Services.Cache.Implementation
                 
                 if ( v != null )
                 {
-                    _storage.SetValue( CacheKeyPrefix, v.Replace(key + ";" , "") );
+                    var remainingKeys = new List<string>( v.Split( ';' ) );
+                    remainingKeys.RemoveAll( k => k == key );
+                    _storage.SetValue( CacheKeyPrefix, string.Join( ";", remainingKeys.ToArray() ) );
                 }
                 _storage.DeleteKey( CachePrefix + "-" + key );
             }
