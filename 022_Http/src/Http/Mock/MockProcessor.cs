@@ -269,7 +269,15 @@ namespace pribeRel.Services.Http.Mock
                     }
                     else
                     {
-                        message.Headers.Add(header.Key, header.Value);
+                        try
+                        {
+                            message.Headers.Add(header.Key, header.Value);
+                        }
+                        catch (InvalidOperationException)
+                        {
+                            message.Content.Headers.Remove(header.Key);
+                            message.Content.Headers.Add(header.Key, header.Value);
+                        }
                     }
                 }
 
