@@ -40,6 +40,14 @@ namespace pribeRel.Services.Log.Droid
             output.Write(":");
             JsonValueFormatter.WriteQuotedJsonString(logEvent.MessageTemplate.ToString(), output);
 
+            if (logEvent.Exception != null)
+            {
+                output.Write(",");
+                JsonValueFormatter.WriteQuotedJsonString("Exception", output);
+                output.Write(":");
+                JsonValueFormatter.WriteQuotedJsonString(logEvent.Exception.ToString(), output);
+            }
+
             output.Write("}" + System.Environment.NewLine);
         }
     }
