@@ -86,10 +86,8 @@ namespace pribeRel.Services.Timer.Common
 
         public void Stop()
         {
-            if (!_timer.Enabled)
-                return;
-
-            _timer.Stop();
+            if (_timer.Enabled)
+                _timer.Stop();
 
             _onExpire = null;
             _paused = false;
