@@ -28,7 +28,7 @@ namespace pribeRel.Services.Uri.Droid
                     parameters.Add(key, match.BoundVariables[key]);
                 }
 
-            return new UriMatchResult(match.BoundVariables.Keys.Count > 0, parameters);
+            return new UriMatchResult(true, parameters);
         }
 
         private string FrameUrl(string baseUrl, string contextPath)
