@@ -62,6 +62,13 @@ namespace  pribeRel.Droid.Steps.Dashboard
 				base.OnViewDetachedFromWindow(holder);
 		}
 
+		public override void OnViewAttachedToWindow(Object holder)
+		{
+			if (holder is DashboardAccordionContainerViewCell accordionHolder && accordionHolder.Item != null)
+				accordionHolder.Bind(accordionHolder.Item);
+			base.OnViewAttachedToWindow(holder);
+		}
+
         public override void OnBindViewHolder(RecyclerView.ViewHolder holder, int position)
 		{
 			var item = Items[position];
