@@ -1,168 +1,95 @@
 using System;
-using System.Collections.Generic;
-using AndroidX.RecyclerView.Widget;
+using AndroidX.AppCompat.App;
+using Android.Content;
+using Android.Net;
 using Android.Views;
 using Android.Widget;
+using AndroidX.RecyclerView.Widget;
 using GalaSoft.MvvmLight.Helpers;
+using pribeRel.Presentation.Contract.Controls;
 using pribeRel.Presentation.Contract.Steps;
+using HelpersMvvm = GalaSoft.MvvmLight.Helpers;
 using Xamarin.Essentials;
 
+// ReSharper disable once CheckNamespace
 namespace pribeRel.Droid.Views.ActionTable
 {
-    public abstract class ActionTableBaseViewCell<TItem> : RecyclerView.ViewHolder
-        where TItem : IStepSection
+    public class ActionTableViewCell : ActionTableBaseViewCell<IStepSectionItem>
     {
-        protected TItem Item;
-        protected TextView Title;
-        protected LinearLayout RootView;
-        protected EventHandler OnClickHandler;
+        public readonly ImageView TrailingIcon;
 
-        protected abstract void BindSetup();
-
-        protected IList<Binding> BindingList = new List<Binding>();
-
-        protected ActionTableBaseViewCell(
-           View view) : base(view)
+        public ActionTableViewCell(View view) : base(view)
         {
-            RootView = view.FindViewById<LinearLayout>(Resource.Id.ActionTableBaseViewCell_Root);
-            Title = view.FindViewById<TextView>
-                (Resource.Id.ActionTableBaseViewCell_Title);
+            TrailingIcon = view.FindViewById<ImageView>(Resource.Id.trailing_icon);
         }
 
-        public void Bind(TItem item)
+        protected override void BindSetup()
         {
-            Item = item;
+            if (Item is IStepSectionActionItem actionItem)
+            {
+                Title.Text = actionItem.ActionTitle.Value;
+            }
+            else
+            {
+                Title.Text = Item.Title.Value;
+            }
 
-            RootView.Enabled = item.Enabled;
-            RootView.Clickable = item.Clickable;
+            var showTrailingIcon = (Item as StepSectionItem)?.ShowIndicator ?? true;
+            TrailingIcon.Visibility = showTrailingIcon ? ViewStates.Visible : ViewStates.Invisible;
 
-            Unbind();
-            SetupBindings();
-            BindSetup();
-        }
-
-        public void Unbind()
-        {
             if (OnClickHandler != null)
             {
                 RootView.Click -= OnClickHandler;
             }
 
-            foreach (var binding in BindingList)
+            if (Item is IStepSectionActionItem item)
             {
-                binding.Detach();
-            }
-
-            BindingList.Clear();
-        }
-
-        private void SetupBindings()
-        {
-            var enabledBind = this.SetBinding(() => Item.Enabled).WhenSourceChanges(() =>
-            {
-                MainThread.BeginInvokeOnMainThread(() =>
-                {
-                    RootView.Enabled = Item.Enabled;
-                    RootView.Clickable = Item.Enabled;
-                });
-            });
-
-            var clickableBind = this.SetBinding(() => Item.Clickable).WhenSourceChanges(() =>
-            {
-                MainThread.BeginInvokeOnMainThread(() =>
-                {
-                    RootView.Enabled = Item.Clickable;
-                    RootView.Clickable = Item.Clickable;
-                });
-            });
-            
-            BindingList.Add(enabledBind);
-            BindingList.Add(clickableBind);
-        }
-    }
-
-    public class ActionTableHeaderViewCell : ActionTableBaseViewCell<StepSection>
-    {
-        private readonly int _defaultTopPadding;
-
-        public ActionTableHeaderViewCell( View view) : base(view)
-        {
-            _defaultTopPadding = Title.PaddingTop;
-        }
-
-        protected override void BindSetup()
-        {
-            if (Item.Header != null)
-            {
-                Title.Text = Item.Header.Title.Label;
-            }
-            else
-            {
-                Title.Text = string.Empty;
-            }
-            
-            if (!string.IsNullOrWhiteSpace(Title.Text))
-            {
-                Title.SetPadding(Title.PaddingLeft,
-                    Title.Context.Resources.GetDimensionPixelSize(Resource.Dimension.margin_bottom_small),
-                    Title.PaddingRight, Title.PaddingBottom);
-            }
-            else
-            {
-                Title.SetPadding(Title.PaddingLeft, _defaultTopPadding,
-                    Title.PaddingRight, Title.PaddingBottom);
-            }
-        }
-    }
-
-    public class ActionTableSwitchViewCell : ActionTableBaseViewCell<IStepSectionSwitchItem>
-    {
-        private Switch _switch;
-
-        public ActionTableSwitchViewCell(View view) : base(view)
-        {
-            this._switch = view.FindViewById<Switch>(Resource.Id.ActionTableSwitchViewCell_Switch);
-        }
-
-        protected override void BindSetup()
-        {
-            Title.Text = Item.Title.Value;
-            _switch.Checked = Item.Selected.Value;
-
-            var enabledBind = this.SetBinding(() => Item.Selected.Enabled).WhenSourceChanges(() =>
-            {
-                MainThread.BeginInvokeOnMainThread(() =>
-                {
-                    try
+                OnClickHandler = (sender, e) => item.ActionTitle.OnTapped.Execute(null);
+                RootView.Click += OnClickHandler;
+                var binding = new Binding<bool, bool>(
+                        item.ActionTitle, () => item.ActionTitle.Enabled)
+                    .WhenSourceChanges(() =>
                     {
-                        _switch.Enabled = Item.Selected.Enabled;
-                    }
-                    catch (ObjectDisposedException e)
-                    {
-                        System.Console.WriteLine("Object disposed. Ignoring exception.\n" + e.Message + "\n" + e.StackTrace);
-                    }
-                });
-            });
-
-            BindingList.Add(enabledBind);
-
-            var switchBind = this.SetBinding(_switch,
-                    () => _switch.Checked)
-                .WhenSourceChanges(() =>
+                        MainThread.BeginInvokeOnMainThread(() =>
+                        {
+                            try
+                            {
+                                RootView.Enabled = item.ActionTitle.Enabled;
+                                RootView.Clickable = item.ActionTitle.Enabled;
+                            }
+                            catch (ObjectDisposedException e)
+                            {
+                                //Stop the app crashing, It is a known issue with Fody Changed - https://github.com/Fody/Changed/issues/46
+                                Console.WriteLine($"Object disposed. Ignoring exception.\n{e.Message}\n{e.StackTrace}");
+                            }
+                        });
+                    });
+                BindingList.Add(binding);
+                RootView.ContentDescription = $"{item.ActionTitle.Value}. {item.Description}";
+            }
+            else if (Item is IStepSectionLinkItem linkItem)
+            {
+                OnClickHandler = (s, e) =>
                 {
-                    if (Item.Selected.Value == _switch.Checked)
+                    var activity = RootView.Context as AppCompatActivity;
+
+                    if (linkItem.Title.Value == "Notifications")
                     {
+                        var intent = new Intent();
+                        intent.SetAction("android.settings.APP_NOTIFICATION_SETTINGS");
+                        intent.PutExtra("android.provider.extra.APP_PACKAGE", activity.PackageName);
+                        activity.StartActivityForResult(intent, 100);
+
                         return;
                     }
 
-                    Item.Selected.Value = _switch.Checked;
-                    Item.Selected.OnTapped.Execute(null);
-                });
-
-            BindingList.Add(switchBind);
-
-            var toggleBind = this.SetBinding(() => _switch.Checked, Item, () => Item.Selected.Value, BindingMode.TwoWay);
-            BindingList.Add(toggleBind);
+                    var url = Android.Net.Uri.Parse(linkItem.Url.Value);
+                    var intent2 = new Intent(Intent.ActionView, url);
+                    intent2.AddFlags(ActivityFlags.NewTask);
+                    activity.StartActivity(intent2);
+                };
+                RootView.Click += OnClickHandler;
+            }
         }
     }
 }
