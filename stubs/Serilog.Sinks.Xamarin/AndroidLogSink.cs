@@ -1,4 +1,4 @@
-// Stand-in for the Android log sink of Serilog.Sinks.Xamarin (not served by the package registry): `WriteTo.AndroidLog(outputTemplate: ...)` as 025_Services'
+// Stand-in for the Android log sink of Serilog.Sinks.Xamarin (not served by the package registry): `WriteTo.AndroidLog(outputTemplate: ...)` as droid/Services/Log/Droid's
 // SerilogLogger calls it. Each event is rendered with the output template and written to Android.Util.Log (the Android stand-in's logcat) at the event's level.
 // Needs the Serilog package (the project that compiles this file references Serilog and the Android stand-in). No device input.
 using System;

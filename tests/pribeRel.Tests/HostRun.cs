@@ -150,7 +150,7 @@ namespace pribeRel.Tests
 
                 // the device trusts the server's TLS certificate (the app pins it as well)
                 Trust = Path.Combine(Path.GetTempPath(), $"pribeRel-trust-{Port}.pem");
-                var certificate = Convert.ToBase64String(File.ReadAllBytes(Path.Combine(Repository, "001_ApplicationLauncher/src/Application.Launcher/Certificates/cert_efix.crt")), Base64FormattingOptions.InsertLineBreaks);
+                var certificate = Convert.ToBase64String(File.ReadAllBytes(Path.Combine(Repository, "src/Application/Launcher/Certificates/cert_efix.crt")), Base64FormattingOptions.InsertLineBreaks);
                 var system = File.Exists("/etc/ssl/certs/ca-certificates.crt") ? File.ReadAllText("/etc/ssl/certs/ca-certificates.crt") : "";
                 File.WriteAllText(Trust, system + "\n-----BEGIN CERTIFICATE-----\n" + certificate + "\n-----END CERTIFICATE-----\n");
 

@@ -1,5 +1,5 @@
 // Stand-in for the Galredex Orbit passport MRZ SDK binding (Com.Galredex.Orbit.Mrz: OrbitMrzSDK, ScanMode, ResultField); the result class MRZOCRResult is the
-// app's own binding source (010_Additions). OrbitMrzSDK.Start opens the scanner screen (Com.Galredex.OrbitScannerActivity).
+// app's own binding source (droid/Com/Galredex/Orbit/Mrz). OrbitMrzSDK.Start opens the scanner screen (Com.Galredex.OrbitScannerActivity).
 // DEVICE INPUT: Com.Galredex.OrbitScanner.NextScan (see OrbitScanner.cs) - the text the camera reads (the two MRZ lines of the passport).
 using System;
 using Android.App;

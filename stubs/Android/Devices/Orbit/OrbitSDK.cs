@@ -1,5 +1,5 @@
 // Stand-in for the Galredex Orbit ID-card SDK binding (Com.Galredex.Orbitsdk: OrbitSDK with its nested Java types, ScanIDOCRResult); the app's own binding
-// sources 009_CContext (CContext, ResourceImage) belong to this package. OrbitSDK.Start opens the scanner screen (Com.Galredex.OrbitScannerActivity).
+// sources droid/Com/Galredex/Orbitsdk (CContext, ResourceImage) belong to this package. OrbitSDK.Start opens the scanner screen (Com.Galredex.OrbitScannerActivity).
 // DEVICE INPUT: Com.Galredex.OrbitScanner.NextScan (see OrbitScanner.cs) - the text the camera reads.
 using System;
 using System.Linq;
@@ -32,7 +32,7 @@ namespace Com.Galredex.Orbitsdk
                 ReadContext<string>("OverlayHeaderLabelText"), ReadContext<string>("OverlaySubLabelText"), requestCode);
         }
 
-        // The SDK's configuration lives in the Java class com.galredex.orbitsdk.CContext, whose binding is the app's own source (009_CContext).
+        // The SDK's configuration lives in the Java class com.galredex.orbitsdk.CContext, whose binding is the app's own source (droid/Com/Galredex/Orbitsdk).
         // Like the Java SDK, creating the SDK gives the custom buttons their default objects so that CContext.CloseButton.ButtonVisible = ... works.
         private static void InitialiseContext()
         {

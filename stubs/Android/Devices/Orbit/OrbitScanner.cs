@@ -220,7 +220,7 @@ namespace Com.Galredex
         }
 
         /// <summary>
-        /// The passport result type, com.galredex.orbit.mrz.MRZOCRResult, is a binding class of the app (010_Additions), so it is made the way the
+        /// The passport result type, com.galredex.orbit.mrz.MRZOCRResult, is a binding class of the app (droid/Com/Galredex/Orbit/Mrz), so it is made the way the
         /// Java side makes one: through its (Parcel) constructor, then its fields are set through the binding's own setters.
         /// </summary>
         private static Java.Lang.Object CreateMrzResult(string json, string statusCode, string statusMessage)
