@@ -12,7 +12,7 @@ namespace pribeRel.Tests
     public class AppStartTests
     {
         [Fact]
-        public void J1_J3_StartShowsTheWelcomeScreen_AndTheExistingUserAlert()
+        public void StartShowsTheWelcomeScreen_AndTheExistingUserAlert()
         {
             Environment.SetEnvironmentVariable("PRIBEREL_ENVIRONMENT", "Mock");
             Environment.SetEnvironmentVariable("PRIBEREL_TESTCASE", "default");

@@ -4,8 +4,8 @@ using Xunit;
 namespace pribeRel.Tests
 {
     /// <summary>
-    /// Jobs that rest on what the person does to the device rather than on the screen: follow a link in a text (J14), lose
-    /// the network (J34), get a new push token (J36).
+    /// Jobs that rest on what the person does to the device rather than on the screen: follow a link in a text, lose
+    /// the network, get a new push token.
     /// </summary>
     public class DeviceJobTests
     {

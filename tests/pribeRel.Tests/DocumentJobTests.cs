@@ -3,7 +3,7 @@ using Xunit;
 namespace pribeRel.Tests
 {
     /// <summary>
-    /// The identity document jobs (J21-J28) against the identity-server stand-in: a new user (Alex Citizen, born
+    /// The identity document jobs against the identity-server stand-in: a new user (Alex Citizen, born
     /// 1 January 1990) registered to the dashboard adds a document. The classes run in parallel; their tests one by one.
     /// </summary>
     public static class DocumentJobs
@@ -23,7 +23,7 @@ namespace pribeRel.Tests
     public class PassportJobTests
     {
         [Fact]
-        public void J21_AScannedPassport_ReviewedAndSubmitted_IsVerified()
+        public void AScannedPassport_ReviewedAndSubmitted_IsVerified()
         {
             using var server = new HostRun.ServerRun();
             using var device = DocumentJobs.Registered(server, "passport.scan@example.com");
@@ -38,7 +38,7 @@ namespace pribeRel.Tests
         }
 
         [Fact]
-        public void J21_APassportEnteredByHand_IsVerified()
+        public void APassportEnteredByHand_IsVerified()
         {
             using var server = new HostRun.ServerRun();
             using var device = DocumentJobs.Registered(server, "passport.manual@example.com");
@@ -57,7 +57,7 @@ namespace pribeRel.Tests
     public class CardJobTests
     {
         [Fact]
-        public void J22_ADriverLicenceEnteredByHand_WithItsState_IsVerified()
+        public void ADriverLicenceEnteredByHand_WithItsState_IsVerified()
         {
             using var server = new HostRun.ServerRun();
             using var device = DocumentJobs.Registered(server, "licence@example.com");
@@ -71,7 +71,7 @@ namespace pribeRel.Tests
         }
 
         [Fact]
-        public void J22_ADriverLicenceScannedOnAVirtualDevice_ThroughTheOCRMock_IsReviewedAndVerified()
+        public void ADriverLicenceScannedOnAVirtualDevice_ThroughTheOCRMock_IsReviewedAndVerified()
         {
             using var server = new HostRun.ServerRun();
             using var device = new HostRun(server: server, virtualDevice: true);
@@ -88,7 +88,7 @@ namespace pribeRel.Tests
         }
 
         [Fact]
-        public void J23_AMedicareCardEnteredByHand_WithColourIrnAndTwoNameLines_IsVerified()
+        public void AMedicareCardEnteredByHand_WithColourIrnAndTwoNameLines_IsVerified()
         {
             using var server = new HostRun.ServerRun();
             using var device = DocumentJobs.Registered(server, "medicare@example.com");
@@ -109,7 +109,7 @@ namespace pribeRel.Tests
     public class CertificateJobTests
     {
         [Fact]
-        public void J24_ABirthCertificate_WithTheRegistrationDateItsStateAsksFor_IsVerified()
+        public void ABirthCertificate_WithTheRegistrationDateItsStateAsksFor_IsVerified()
         {
             using var server = new HostRun.ServerRun();
             using var device = DocumentJobs.Registered(server, "birth@example.com");
@@ -124,7 +124,7 @@ namespace pribeRel.Tests
         }
 
         [Fact]
-        public void J25_AnImmiCard_IsVerified()
+        public void AnImmiCard_IsVerified()
         {
             using var server = new HostRun.ServerRun();
             using var device = DocumentJobs.Registered(server, "immicard@example.com");
@@ -141,7 +141,7 @@ namespace pribeRel.Tests
     public class ImmigrationDocumentJobTests
     {
         [Fact]
-        public void J26_AVisa_ByItsForeignPassport_IsVerified()
+        public void AVisa_ByItsForeignPassport_IsVerified()
         {
             using var server = new HostRun.ServerRun();
             using var device = DocumentJobs.Registered(server, "visa@example.com");
@@ -155,7 +155,7 @@ namespace pribeRel.Tests
         }
 
         [Fact]
-        public void J27_ACitizenshipCertificate_IsVerified()
+        public void ACitizenshipCertificate_IsVerified()
         {
             using var server = new HostRun.ServerRun();
             using var device = DocumentJobs.Registered(server, "citizenship@example.com");
@@ -178,7 +178,7 @@ namespace pribeRel.Tests
         }
 
         [Fact]
-        public void J28_ALicenceInAMarriedName_Cancelled_ThenSavedForLater_IsLinkedWithAMarriageCertificateOnceCorrected()
+        public void ALicenceInAMarriedName_Cancelled_ThenSavedForLater_IsLinkedWithAMarriageCertificateOnceCorrected()
         {
             using var server = new HostRun.ServerRun();
             using var device = DocumentJobs.Registered(server, "linking@example.com");

@@ -2,7 +2,7 @@ using Xunit;
 
 namespace pribeRel.Tests
 {
-    /// <summary>The error screens (J33): the implicit-bind reset, the recoverable error with retry, the OpenID system error.</summary>
+    /// <summary>The error screens: the implicit-bind reset, the recoverable error with retry, the OpenID system error.</summary>
     public class ErrorScreenJobTests
     {
         private const string LogIn = "tap loginButton";

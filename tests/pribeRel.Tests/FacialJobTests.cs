@@ -8,7 +8,7 @@ using Xunit;
 
 namespace pribeRel.Tests
 {
-    /// <summary>The facial verification (J30) against the identity-server stand-in, after a verified passport.</summary>
+    /// <summary>The facial verification against the identity-server stand-in, after a verified passport.</summary>
     public class FacialJobTests
     {
         private const string Passport = "scan P<AUSCITIZEN<<ALEX<<<<<<<<<<<<<<<<<<<<<<<<<< PA12345673AUS9001011M3001019<<<<<<<<<<<<<<00";

@@ -12,7 +12,7 @@ namespace pribeRel.Tests
         private static readonly string[] ToTerms = { "tap registerButton", "swipe viewPager", "swipe viewPager", "swipe viewPager", "tap nextButton" };
 
         [Fact]
-        public void J2_ForcedUpgrade_UpdateOpensTheStoreLink()
+        public void ForcedUpgrade_UpdateOpensTheStoreLink()
         {
             var screens = Run("upgrade_required", "tap AlertComponentActivity_Next");
 
@@ -22,7 +22,7 @@ namespace pribeRel.Tests
         }
 
         [Fact]
-        public void J2_OptionalUpgrade_NotNowGoesOnToTheWelcomeScreen()
+        public void OptionalUpgrade_NotNowGoesOnToTheWelcomeScreen()
         {
             var screens = Run("upgrade_optional", "tap AlertComponentActivity_Previous");
 
@@ -33,7 +33,7 @@ namespace pribeRel.Tests
         }
 
         [Fact]
-        public void J3_ASystemMessageThatIsNoOutage_IsShownOnTheWelcomeScreen_AndDismissed()
+        public void ASystemMessageThatIsNoOutage_IsShownOnTheWelcomeScreen_AndDismissed()
         {
             var screens = Run("system_message", "tap btn_close_alert");
 
@@ -44,7 +44,7 @@ namespace pribeRel.Tests
         }
 
         [Fact]
-        public void J4_Onboarding_PagesToStartNow_AndCloses()
+        public void Onboarding_PagesToStartNow_AndCloses()
         {
             var screens = Run("default", new[] { "tap registerButton", "tap closeButton" }.Concat(ToTerms).ToArray());
 
@@ -57,7 +57,7 @@ namespace pribeRel.Tests
         }
 
         [Fact]
-        public void J5_J6_DecliningTheTermsAsks_ThenGoesBackToWelcome_AcceptingGoesOnToTheEmail()
+        public void DecliningTheTermsAsks_ThenGoesBackToWelcome_AcceptingGoesOnToTheEmail()
         {
             var screens = Run("default", ToTerms.Concat(new[] { "tap cancel_button", "tap AlertComponentActivity_Next" })
                 .Concat(ToTerms).Concat(new[] { "tap nextButton" }).ToArray());
@@ -70,7 +70,7 @@ namespace pribeRel.Tests
         }
 
         [Fact]
-        public void J7_AnInvalidEmailIsRefused_AValidOneGoesOnToTheCode()
+        public void AnInvalidEmailIsRefused_AValidOneGoesOnToTheCode()
         {
             var screens = Run("default", ToTerms.Concat(new[]
             {
@@ -84,7 +84,7 @@ namespace pribeRel.Tests
         }
 
         [Fact]
-        public void J9_MismatchAndWeakPasswordAreRefused_TheBiometricsChoiceIsCarriedToSettings()
+        public void MismatchAndWeakPasswordAreRefused_TheBiometricsChoiceIsCarriedToSettings()
         {
             var screens = Run("default", ToTerms.Concat(new[]
             {
@@ -107,7 +107,7 @@ namespace pribeRel.Tests
         }
 
         [Fact]
-        public void J33_ACertificatePinningFailure_EndsInUpdateYourApp_WhoseButtonOpensTheStore()
+        public void ACertificatePinningFailure_EndsInUpdateYourApp_WhoseButtonOpensTheStore()
         {
             var screens = Run("certificate_pinning", "tap AlertComponentActivity_Next");
 

@@ -14,7 +14,7 @@ namespace pribeRel.Tests
         private static readonly string[] LogIn = { "type passwordTextField MockPassw0rd!", "tap loginButton" };
 
         [Fact]
-        public void J3_ASystemMessageThatIsNoOutage_IsShownOnTheDashboard_AndDismissed()
+        public void ASystemMessageThatIsNoOutage_IsShownOnTheDashboard_AndDismissed()
         {
             var screens = Run("system_message_registered", "tap btn_close_alert");
 
@@ -24,7 +24,7 @@ namespace pribeRel.Tests
         }
 
         [Fact]
-        public void J13_ForgottenPassword_AsksThenGoesToTheWelcomeScreen()
+        public void ForgottenPassword_AsksThenGoesToTheWelcomeScreen()
         {
             var screens = JobTests.Run("registered", "tap forgotPassword", "tap AlertComponentActivity_Previous");
 
@@ -34,7 +34,7 @@ namespace pribeRel.Tests
         }
 
         [Fact]
-        public void J15_About_ShowsTheVersion_AndSendsItsLinksToTheBrowser()
+        public void About_ShowsTheVersion_AndSendsItsLinksToTheBrowser()
         {
             var screens = Run("registered", "tap AboutTabButton",
                 "tap ActionTableBaseViewCell_Root#2", "tap ActionTableBaseViewCell_Root#6", "tap ActionTableBaseViewCell_Root#8", "tap ActionTableBaseViewCell_Root#10");
@@ -47,7 +47,7 @@ namespace pribeRel.Tests
         }
 
         [Fact]
-        public void J17_Settings_KeepTheBiometricsSwitch_AndOpenTermsPrivacyAndNotifications()
+        public void Settings_KeepTheBiometricsSwitch_AndOpenTermsPrivacyAndNotifications()
         {
             var screens = Run("registered", "tap SettingsTabButton", "check ActionTableSwitchViewCell_Switch", "back", "tap SettingsTabButton",
                 "tap ActionTableBaseViewCell_Root#7", "tap ActionTableBaseViewCell_Root#9", "tap ActionTableBaseViewCell_Root#11");
@@ -61,7 +61,7 @@ namespace pribeRel.Tests
         }
 
         [Fact]
-        public void J19_LogOut_AsksShowsTheNotice_AndLogsInAgain()
+        public void LogOut_AsksShowsTheNotice_AndLogsInAgain()
         {
             var screens = Run("registered", new[] { "tap SettingsTabButton", "tap ActionTableBaseViewCell_Root#16", "tap AlertComponentActivity_Next",
                 "tap AlertComponentActivity_Next", "tap loginButton" }.Concat(LogIn).ToArray());
@@ -74,7 +74,7 @@ namespace pribeRel.Tests
         }
 
         [Fact]
-        public void J20_ResetTheApp_AsksThenLeavesTheWelcomeScreenOfANewUser()
+        public void ResetTheApp_AsksThenLeavesTheWelcomeScreenOfANewUser()
         {
             var screens = Run("registered", "tap SettingsTabButton", "tap ActionTableBaseViewCell_Root#13", "tap AlertComponentActivity_Next");
 
@@ -85,7 +85,7 @@ namespace pribeRel.Tests
         }
 
         [Fact]
-        public void J35_TheTutorialPagesToDone_ItsHelpAndTheDashboardsLinksOpenTheBrowser()
+        public void TheTutorialPagesToDone_ItsHelpAndTheDashboardsLinksOpenTheBrowser()
         {
             var screens = Run("registered", "tap ActionTableBaseViewCell_Root", "swipe _3_tutorial_viewPager", "swipe _3_tutorial_viewPager",
                 "tap moreHelp", "tap nextButton", "tap ActionTableBaseViewCell_Root#3");
@@ -101,7 +101,7 @@ namespace pribeRel.Tests
         }
 
         [Fact]
-        public void J38_ADeadEndShipsTheLogToTheServer()
+        public void ADeadEndShipsTheLogToTheServer()
         {
             using var device = new HostRun("connection_lost");
             device.WaitFor("== AuthenticateActivity");

@@ -9,7 +9,7 @@ namespace pribeRel.Tests
     public class JobTestsServer
     {
         [Fact]
-        public void J32_ARenewalAskedForIssuesANewCertificate_WhichTheNextLogInUses()
+        public void ARenewalAskedForIssuesANewCertificate_WhichTheNextLogInUses()
         {
             using var server = new HostRun.ServerRun();
             using var device = new HostRun(server: server);

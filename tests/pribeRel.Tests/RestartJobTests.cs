@@ -7,8 +7,8 @@ using Xunit;
 namespace pribeRel.Tests
 {
     /// <summary>
-    /// The device started again (J1, J12): it keeps the app's data in its device folder, so a registered user's second start
-    /// shows the log-in screen; and a device holding an earlier version's data migrates it at launch (J39).
+    /// The device started again: it keeps the app's data in its device folder, so a registered user's second start
+    /// shows the log-in screen; and a device holding an earlier version's data migrates it at launch.
     /// </summary>
     public class RestartJobTests
     {

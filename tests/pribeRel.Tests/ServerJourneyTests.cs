@@ -3,7 +3,7 @@ using Xunit;
 namespace pribeRel.Tests
 {
     /// <summary>
-    /// The new user's journey (J1, J3-J10) as it is run here: the identity-server stand-in on this machine, and the app
+    /// The new user's journey as it is run here: the identity-server stand-in on this machine, and the app
     /// on the host example in the Efix environment pointed at it, each in its own process.
     /// </summary>
     public class ServerJourneyTests

@@ -16,8 +16,8 @@ using Xunit;
 namespace pribeRel.Tests
 {
     /// <summary>
-    /// The session's jobs on the host example: page errors (J8, J12, J18, J29, J31), the session's identity (J10, J14, J16,
-    /// J29), its expiry (J11) and the log-in requests it answers (J31); Mock test cases where they cover the job, else the
+    /// The session's jobs on the host example: page errors, the session's identity, its expiry and the log-in requests it
+    /// answers; Mock test cases where they cover the job, else the
     /// identity-server stand-in.
     /// </summary>
     public class SessionJobTests
@@ -25,7 +25,7 @@ namespace pribeRel.Tests
         private const string Password = "Secret#12345";
 
         [Fact]
-        public void J8_AWrongEmailCodeShowsItsError_TheRightOneGoesOn()
+        public void AWrongEmailCodeShowsItsError_TheRightOneGoesOn()
         {
             using var device = new HostRun();
             device.Send("tap registerButton", "swipe viewPager", "swipe viewPager", "swipe viewPager", "tap nextButton",
@@ -37,7 +37,7 @@ namespace pribeRel.Tests
         }
 
         [Fact]
-        public void J10_J14_TheDashboardGreetsTheNameJustEntered()
+        public void TheDashboardGreetsTheNameJustEntered()
         {
             using var server = new HostRun.ServerRun();
             using var device = new HostRun(server: server);
@@ -48,7 +48,7 @@ namespace pribeRel.Tests
         }
 
         [Fact]
-        public void J11_TheSessionExpires_TheNoticeThenTheWelcomeBackScreen()
+        public void TheSessionExpires_TheNoticeThenTheWelcomeBackScreen()
         {
             using var device = new HostRun("session_expiry");
             device.Send("type passwordTextField MockPassw0rd!", "tap loginButton");
@@ -60,7 +60,7 @@ namespace pribeRel.Tests
         }
 
         [Fact]
-        public void J12_AWrongPasswordShowsItsError_FiveLockTheLogIn()
+        public void AWrongPasswordShowsItsError_FiveLockTheLogIn()
         {
             using var device = new HostRun("registered");
             device.Send("tap loginButton");
@@ -79,7 +79,7 @@ namespace pribeRel.Tests
         }
 
         [Fact]
-        public void J16_MyIdentityListsTheDocuments_OneOpensItsFlow()
+        public void MyIdentityListsTheDocuments_OneOpensItsFlow()
         {
             using var server = new HostRun.ServerRun();
             using var device = new HostRun(server: server);
@@ -97,7 +97,7 @@ namespace pribeRel.Tests
         }
 
         [Fact]
-        public void J18_AWrongCurrentPasswordIsRefused_TheNewOneLogsIn()
+        public void AWrongCurrentPasswordIsRefused_TheNewOneLogsIn()
         {
             using var server = new HostRun.ServerRun();
             using var device = new HostRun(server: server);
@@ -113,7 +113,7 @@ namespace pribeRel.Tests
         }
 
         [Fact]
-        public void J29_TheNewAddressIsShownAfterItsCode()
+        public void TheNewAddressIsShownAfterItsCode()
         {
             using var server = new HostRun.ServerRun();
             using var device = new HostRun(server: server);
@@ -129,7 +129,7 @@ namespace pribeRel.Tests
         }
 
         [Fact]
-        public void J31_AWrongReferenceCodeShowsItsError_ApproveAndDeclineReachTheServer()
+        public void AWrongReferenceCodeShowsItsError_ApproveAndDeclineReachTheServer()
         {
             using var server = new HostRun.ServerRun();
             using var device = new HostRun(server: server);
