@@ -21,13 +21,6 @@ namespace pribeRel.Droid.Navigation
         {
             _queue.Enqueue(transition);
             _completionDictionary.TryAdd(transition, onCompletion);
-            lock (_lock)
-            {
-                if (_transitioning)
-                {
-                    return;
-                }
-            }
 
             // Background Check
             if (AppInBackground.Value)
@@ -40,6 +33,14 @@ namespace pribeRel.Droid.Navigation
 
         private void ProcessTransitionQueue()
         {
+            lock (_lock)
+            {
+                if (_transitioning)
+                {
+                    return;
+                }
+            }
+
             if (!_queue.IsEmpty && _queue.TryPeek(out var peekModel))
             {
                 ProcessTransition(peekModel);
@@ -65,14 +66,6 @@ namespace pribeRel.Droid.Navigation
         protected virtual void OnAppForegrounded()
         {
             AppInBackground.Value = false;
-
-            lock (_lock)
-            {
-                if (_transitioning)
-                {
-                    return;
-                }
-            }
 
             ProcessTransitionQueue();
         }
