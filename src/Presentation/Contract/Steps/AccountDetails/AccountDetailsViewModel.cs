@@ -231,11 +231,6 @@ namespace pribeRel.Presentation.Contract.Steps.AccountDetails
             return listed;
         }
 
-        private static string GetFullName(string firstName, string familyName)
-        {
-            return $"{firstName}{(string.IsNullOrEmpty(firstName) ? "" : " ")}{familyName}";
-        }
-
         private static string GetIdentityStrengthHeader(IdentityProofingInformation identityStrength, ProcessState processState)
         {
             switch (processState)
