@@ -81,14 +81,12 @@ namespace Xamarin.Essentials
 
         public static Task InvokeOnMainThreadAsync(Func<Task> funcTask)
         {
-            var loop = MainLoop;
-            if (loop == null || loop == SynchronizationContext.Current) return funcTask();
             var work = new TaskCompletionSource<Task>();
-            loop.Post(_ =>
+            BeginInvokeOnMainThread(() =>
             {
                 try { work.SetResult(funcTask()); }
                 catch (Exception e) { work.SetException(e); }
-            }, null);
+            });
             return work.Task.Unwrap();
         }
     }
