@@ -24,8 +24,8 @@ namespace pribeRel.Tests
         private int _read;
 
         /// <summary>Starts the device: in the Mock test case named, or (server given) in the Efix environment pointed at it;
-        /// an emulator where virtualDevice holds.</summary>
-        public HostRun(string testCase = "default", ServerRun server = null, string home = null, bool virtualDevice = false)
+        /// an emulator where virtualDevice holds; in Mock, a device with biometrics (and a test case that uses them) where biometrics holds.</summary>
+        public HostRun(string testCase = "default", ServerRun server = null, string home = null, bool virtualDevice = false, bool biometrics = false)
         {
             Home = home ?? Directory.CreateTempSubdirectory("pribeRel-device-").FullName;
             _process = Start(Path.Combine(Output, "pribeRel.Host.dll"), start =>
@@ -35,6 +35,8 @@ namespace pribeRel.Tests
                 start.Environment["PRIBEREL_TESTCASE"] = testCase;
                 if (virtualDevice)
                     start.Environment["PRIBEREL_DEVICE_TYPE"] = "Virtual";
+                if (biometrics)
+                    start.Environment["PRIBEREL_BIOMETRICS"] = "true";
                 if (server != null)
                 {
                     start.Environment["PRIBEREL_SERVER_URL"] = $"https://127.0.0.1:{server.Port}/";

@@ -86,7 +86,7 @@ namespace pribeRel.Tests
         [Fact]
         public void MismatchAndWeakPasswordAreRefused_TheBiometricsChoiceIsCarriedToSettings()
         {
-            var screens = Run("default", ToTerms.Concat(new[]
+            var screens = Run(new HostRun(biometrics: true), ToTerms.Concat(new[]
             {
                 "tap nextButton", "type emailAddress alex@example.com", "tap nextButton", "type verificationCode 123456", "tap nextButton",
                 "tap nextButton",
@@ -119,9 +119,12 @@ namespace pribeRel.Tests
         /// <summary>
         /// Runs the input lines on a new device in the Mock test case; the screens: [0] the first, [n] the one after the nth line.
         /// </summary>
-        internal static string[] Run(string testCase, params string[] lines)
+        internal static string[] Run(string testCase, params string[] lines) => Run(new HostRun(testCase), lines);
+
+        /// <summary>As Run(testCase, lines), on the device given.</summary>
+        internal static string[] Run(HostRun started, string[] lines)
         {
-            using var device = new HostRun(testCase);
+            using var device = started;
             device.Send(lines);
             var all = device.Finish();
             var screens = all.Split("\n> ");

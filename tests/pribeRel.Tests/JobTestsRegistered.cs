@@ -49,15 +49,16 @@ namespace pribeRel.Tests
         [Fact]
         public void Settings_KeepTheBiometricsSwitch_AndOpenTermsPrivacyAndNotifications()
         {
-            var screens = Run("registered", "tap SettingsTabButton", "check ActionTableSwitchViewCell_Switch", "back", "tap SettingsTabButton",
-                "tap ActionTableBaseViewCell_Root#7", "tap ActionTableBaseViewCell_Root#9", "tap ActionTableBaseViewCell_Root#11");
+            var screens = JobTests.Run(new HostRun("registered", biometrics: true), new[] { "finger yes", "tap SettingsTabButton",
+                "check ActionTableSwitchViewCell_Switch", "back", "tap SettingsTabButton",
+                "tap ActionTableBaseViewCell_Root#7", "tap ActionTableBaseViewCell_Root#9", "tap ActionTableBaseViewCell_Root#11" });
 
-            Assert.Contains("ActionTableSwitchViewCell_Switch [ ]", screens[3]);
-            Assert.StartsWith("== DashboardActivity", screens[5]);
-            Assert.Contains("ActionTableSwitchViewCell_Switch [x]", screens[6]);
-            Assert.Contains("-> sent to another app: android.settings.APP_NOTIFICATION_SETTINGS", screens[7]);
-            Assert.Contains("android.intent.action.VIEW https://www.identity-app.example/terms", screens[8]);
-            Assert.Contains("android.intent.action.VIEW https://www.identity-app.example/privacy", screens[9]);
+            Assert.Contains("ActionTableSwitchViewCell_Switch [x]", screens[2]);
+            Assert.StartsWith("== DashboardActivity", screens[4]);
+            Assert.Contains("ActionTableSwitchViewCell_Switch [ ]", screens[5]);
+            Assert.Contains("-> sent to another app: android.settings.APP_NOTIFICATION_SETTINGS", screens[6]);
+            Assert.Contains("android.intent.action.VIEW https://www.identity-app.example/terms", screens[7]);
+            Assert.Contains("android.intent.action.VIEW https://www.identity-app.example/privacy", screens[8]);
         }
 
         [Fact]
@@ -76,7 +77,7 @@ namespace pribeRel.Tests
         [Fact]
         public void ResetTheApp_AsksThenLeavesTheWelcomeScreenOfANewUser()
         {
-            var screens = Run("registered", "tap SettingsTabButton", "tap ActionTableBaseViewCell_Root#13", "tap AlertComponentActivity_Next");
+            var screens = Run("registered", "tap SettingsTabButton", "tap ActionTableBaseViewCell_Root#10", "tap AlertComponentActivity_Next");
 
             Assert.StartsWith("== AuthenticateActivity", screens[0]);
             Assert.Contains("AlertComponentActivity_Title \"Reset your app\"", screens[4]);

@@ -33,7 +33,8 @@ namespace pribeRel.Tests
             Assert.Contains("pageErrorLabel \"Incorrect code", device.WaitFor("pageErrorLabel"));
 
             device.Send("type verificationCode 123456", "tap nextButton");
-            device.WaitFor("== SecureAccountActivity");
+            // a Mock device without biometrics is offered none: the password comes next
+            device.WaitFor("== CapturePasswordActivity");
         }
 
         [Fact]

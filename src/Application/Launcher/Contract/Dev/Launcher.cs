@@ -33,6 +33,7 @@ namespace pribeRel.Application.Launcher.Contract.Dev
                     capabilities.Remove(DeviceCapabilityInfo.BiometricFace);
                     capabilities.Remove(DeviceCapabilityInfo.BiometricFingerprint);
                     capabilities.Remove(DeviceCapabilityInfo.BiometricTouch);
+                    capabilities.Remove(DeviceCapabilityInfo.BiometricGeneric);
                 }
 
                 if (HasCameraOverride.HasValue)
