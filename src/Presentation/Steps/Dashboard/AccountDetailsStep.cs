@@ -1,8 +1,6 @@
 using System;
-using System.Threading.Tasks;
 using pribeRel.Presentation.Contract;
 using pribeRel.Presentation.Contract.Steps.AccountDetails;
-using pribeRel.Presentation.Contract.Steps.Browse;
 using pribeRel.Presentation.Contract.Steps.Dashboard;
 using pribeRel.Business.Contract.Common.Application;
 using pribeRel.Business.Contract.Common.Process;
@@ -59,7 +57,7 @@ namespace pribeRel.Presentation.Steps.Dashboard
 
         public void OnSupportedServices()
         {
-            Task.Factory.StartNew<IStep>(() => new BrowseStep(State, new BrowseViewModel("https://www.priberel.gov.au/supportedservices")));
+            State.LaunchUrl("https://www.priberel.gov.au/supportedservices");
         }
 
         public void OnAustralianVisa()
