@@ -61,9 +61,9 @@ namespace pribeRel.Droid.Steps.AustralianVisa
             _actionTitle = FindViewById<TextView>(Resource.Id.tv_title);
 
             _documentNumber = FindViewById<EditText>(Resource.Id.enter_manually_australian_visa_number_value);
-            _givenName = FindViewById<EditText>(2131362149);
-            _familyName = FindViewById<EditText>(2131362116);
-            _dateOfBirth = FindViewById<EditText>(2131362029);
+            _givenName = FindViewById<EditText>(Resource.Id.enter_manually_given_name_value);
+            _familyName = FindViewById<EditText>(Resource.Id.enter_manually_family_name_value);
+            _dateOfBirth = FindViewById<EditText>(Resource.Id.enter_manually_date_of_birth_value);
             _consent = FindViewById<CheckBox>(Resource.Id.enter_manually_confirmation);
 
 

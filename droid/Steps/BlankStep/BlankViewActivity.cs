@@ -13,7 +13,7 @@ namespace pribeRel.Droid.Steps.BlankStep
     {
         protected override void OnViewModelLoaded()
         {
-            SetActionBar(2131558460, Resource.String.empty_string);
+            SetActionBar(Resource.Layout.custom_actionbar, Resource.String.empty_string);
             SetContentView(Resource.Layout.act_step_blank);
 
             this.

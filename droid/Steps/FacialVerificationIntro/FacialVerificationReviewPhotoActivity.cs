@@ -25,7 +25,7 @@ namespace pribeRel.Droid.Steps.FacialVerificationIntro
 
         protected override void OnViewModelLoaded()
         {
-            SetActionBar(2131558457, ViewModel.Title.Label);
+            SetActionBar(Resource.Layout.Application_SimpleActionBar, ViewModel.Title.Label);
             SetContentView(Resource.Layout.TakePhotoReviewPage);
 
             _screenTitle = FindViewById<RelativeLayout>(Resource.Id.Screen_ToolBar_Title);
